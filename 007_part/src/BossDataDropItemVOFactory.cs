@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Named factory type; behavior is inherited unchanged for BossDataDropItemVO records.
+/// </summary>
+public class BossDataDropItemVOFactory : DefaultDataSerializableFactory<BossDataDropItemVO> {
+ 
+}

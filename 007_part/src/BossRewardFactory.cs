@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Named factory type; behavior is inherited unchanged for BossRewardData records.
+/// </summary>
+public class BossRewardFactory : DefaultDataSerializableFactory<BossRewardData> {
+ 
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds enemy attribute entries set in the inspector.
+/// </summary>
+public class EnemyLevelConfig : MonoBehaviour {
+
+	public EnemyAttribute[] enemyAttributes;	
+}
