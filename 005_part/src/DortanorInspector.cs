@@ -7,6 +7,7 @@ public abstract class DortanorInspector : PropertyAttribute {
 	private DortanorInspectorType m_inspectorType;
 	public DortanorInspectorType inspectorType{get{ return m_inspectorType;}}
     public int index;
+	public string toolTip;
 	public DortanorInspector(DortanorInspectorType inspectorTypeVal){
 		m_inspectorType = inspectorTypeVal;
 	}

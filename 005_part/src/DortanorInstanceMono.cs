@@ -38,6 +38,7 @@ public class DortanorInstanceMono<T>:MonoBehaviour where T : DortanorInstanceMon
 	public void DestroyMono(){
 		if(m_instance != null)
 		{
+			OnDestroyMono();
 			Destroy(this.gameObject);
 		}
 	}

@@ -9,15 +9,15 @@ public class TransformDic
 {
     public const string ROOT_NAME = "ROOT_TRANS";
     private Dictionary<string, Transform> dic = new Dictionary<string, Transform>();
-    private Func<bool, Transform> loopFunc;
+    private Func<Transform, bool> loopFunc;
     public TransformDic() { }
 
-    public TransformDic(Func<bool, Transform> func)
+    public TransformDic(Func<Transform, bool> func)
     {
         this.loopFunc = func;
     }
 
-    public TransformDic(Func<bool, Transform> func, Transform tr)
+    public TransformDic(Func<Transform, bool> func, Transform tr)
     {
         this.loopFunc = func;
         SetTarget(tr);

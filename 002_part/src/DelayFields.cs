@@ -1,0 +1,4 @@
+public partial class Delay {
+    public float delayTime;
+    bool start;
+}

@@ -1,0 +1,31 @@
+// The start: does Unity's part and no more. It registers a builder for each scene the code loads, builds
+// scene 0 and runs the frame loop until the run's work is done, printing the game's log as it goes.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        RegisterScenes();
+        StandInEngine.LoadScene(0);
+        int frames = (int)(3f / StandInEngine.FrameTime);
+        StandInEngine.RunFrames(frames);
+        Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; "
+            + UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Length + " behaviours live");
+        return 0;
+    }
+
+    public static void RegisterScenes()
+    {
+        StandInEngine.RegisterScene(0, "Loading", BuildLoadingScene);
+    }
+
+    // Scene 0: the objects that live through every scene.
+    public static void BuildLoadingScene()
+    {
+        DortanorSoundManager sound = DortanorSoundManager.instance;
+        UnityEngine.Object.DontDestroyOnLoad(sound.gameObject);
+        Debug.Log("[host] scene 0: " + sound.name + " set up");
+    }
+}
