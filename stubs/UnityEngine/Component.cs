@@ -238,7 +238,7 @@ namespace UnityEngine
                 if (!more) { stack.Pop(); continue; }
                 object y = top.Current;
                 resumeFrame = Time.frameCount + 1;
-                if (y is WaitForSeconds w) { resumeAt = Time.time + w.seconds; resumeFrame = 0; }
+                if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
                 else if (y is WaitForEndOfFrame) { waitEndOfFrame = true; }
                 else if (y is Coroutine c) { waitCoroutine = c; resumeFrame = 0; }
                 else if (y is AsyncOperation op) { waitOperation = op; resumeFrame = 0; }

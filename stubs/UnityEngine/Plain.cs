@@ -22,7 +22,7 @@ namespace UnityEngine
     // Plays nothing: it keeps the clip, volume and playing state; a clip ends after its length.
     public class AudioSource : Behaviour
     {
-        float startedAt;
+        float startedAt, pausedAt;
         bool playing, paused;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -45,8 +45,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { playing = false; paused = false; }
-        public void Pause() { if (playing) paused = true; }
-        public void UnPause() { paused = false; }
+        public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.time; } }
+        public void UnPause() { if (paused) { paused = false; startedAt += Time.time - pausedAt; } }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
 
