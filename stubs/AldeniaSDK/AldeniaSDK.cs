@@ -1,5 +1,5 @@
 // Stands in for the Aldenia publisher SDK (sign-in, carrier checks, nickname, rank page): no user is signed
-// in, no carrier is detected, and a nickname update fails.
+// in, no carrier is detected; a nickname update is kept in memory and accepted.
 using System;
 using UnityEngine;
 
@@ -16,10 +16,14 @@ public class AldeniaSDK : MonoBehaviour
     /// <summary>No user signed in.</summary>
     public string getUid() { return ""; }
 
-    /// <summary>No user signed in, so the update fails.</summary>
+    /// <summary>What the server was sent: the last nickname and icon.</summary>
+    public static string sentNickName, sentIconName;
+
     public void UpdateNickName(string nickName, string iconName, Action<bool> onResult)
     {
-        if (onResult != null) onResult(false);
+        sentNickName = nickName;
+        sentIconName = iconName;
+        if (onResult != null) onResult(true);
     }
 
     /// <summary>The rank page is not shown.</summary>
