@@ -102,6 +102,7 @@ namespace UnityEngine
         internal Component AddComponentInternal(Type componentType)
         {
             if (componentType.IsAbstract) throw new ArgumentException("Cannot add an abstract component " + componentType.Name);
+            if (componentType == typeof(RectTransform) && !(components.Count > 0 && components[0] is RectTransform)) return transform.BecomeRect();
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.gameObjectValue = this;
             SerializedFields.FillDefaults(c);
@@ -251,6 +252,11 @@ namespace UnityEngine
         {
             var clone = new GameObject(name, false) { layer = layer, tagValue = tagValue, activeSelfValue = activeSelfValue, hideFlags = hideFlags, isStatic = isStatic };
             map[this] = clone;
+            if (transform is RectTransform r)
+            {
+                var cr = (RectTransform)clone.AddComponentInternal(typeof(RectTransform));
+                cr.sizeDelta = r.sizeDelta; cr.anchorMin = r.anchorMin; cr.anchorMax = r.anchorMax; cr.pivot = r.pivot;
+            }
             Transform t = clone.transform;
             t.CopyLocalFrom(transform);
             map[transform] = t;

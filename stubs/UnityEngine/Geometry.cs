@@ -312,6 +312,11 @@ namespace UnityEngine
     public static class GeometryUtility
     {
         // Planes in Unity's order: left, right, bottom, top, near, far; normals point inwards.
+        public static Plane[] CalculateFrustumPlanes(Camera camera)
+        {
+            return CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix);
+        }
+
         public static Plane[] CalculateFrustumPlanes(Matrix4x4 worldToProjectionMatrix)
         {
             Plane[] planes = new Plane[6];

@@ -46,6 +46,20 @@ namespace UnityEngine
             if (p != null) { p.children.Add(this); gameObject.dontDestroyOnLoad = false; }
         }
 
+        // A UI component turns the object's Transform into a RectTransform, keeping its place and children.
+        internal RectTransform BecomeRect()
+        {
+            var rect = new RectTransform { gameObjectValue = gameObject };
+            rect.CopyLocalFrom(this);
+            rect.parentValue = parentValue;
+            if (parentValue != null) parentValue.children[parentValue.children.IndexOf(this)] = rect;
+            foreach (Transform c in children) { c.parentValue = rect; rect.children.Add(c); }
+            children.Clear();
+            gameObject.components[0] = rect;
+            destroyed = true;
+            return rect;
+        }
+
         internal void CopyLocalFrom(Transform t)
         {
             localPositionValue = t.localPositionValue; localRotationValue = t.localRotationValue; localScaleValue = t.localScaleValue;
