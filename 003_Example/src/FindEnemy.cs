@@ -32,7 +32,7 @@ public class FindEnemy : MonoBehaviour
 								EnemyControlData enemy = seg.obstacles[j].enemyFields[x].enemyWaves[y].enemys[z];
 								// Only small monsters count, so a matching enemyID under another
 								// type is ignored.
-								if (enemy.enemyType == EnemyControlData.EnemyType.SmallMonster)
+								if (enemy.enemyType == (int)EnemyControlData.EnemyType.SmallMonster)
                                 {
                                     if (enemy.enemyID == this.enemyID)
                                     {

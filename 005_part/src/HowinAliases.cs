@@ -1,4 +1,4 @@
-// The other parts spell the 005 logger and inspector markers with the Howin prefix.
+// The other parts spell the 005 logger and inspector markers with the Howin prefix, and call HowinMonoUtil without its namespace.
 global using HowinLog = DortanorLog;
 global using HowinInspectorLabel = DortanorInspectorLabel;
 global using HowinInspectorHide = DortanorInspectorHide;
@@ -6,3 +6,4 @@ global using HowinInspectorTag = DortanorInspectorTag;
 global using HowinInspectorBoxStart = DortanorInspectorBoxStart;
 global using HowinInspectorBoxEnd = DortanorInspectorBoxEnd;
 global using HowinInspectorButton = DortanorInspectorButton;
+global using HowinMonoUtil = Howin.HowinMonoUtil;

@@ -5,7 +5,21 @@ using UnityEngine;
 /// </summary>
 public class EnemyControlData : IDataSerializable
 {
+	/// <summary>
+	/// The values of enemyType, in the order of EnemyControl.EnemyType; stored as an int so the level data stays plain.
+	/// </summary>
+	public enum EnemyType { SmallMonster, Boss }
+
 	#region public serialzable
+	[DataSerializable] public int enemyType;
+	[DataSerializable] public int hp;
+	[DataSerializable] public int attack;
+	[DataSerializable] public bool openIndependentCamera;
+	[DataSerializable] public int independentCameraID;
+	[DataSerializable] public bool hasEndSkillMust;
+	[DataSerializable] public BossWeakData[] bossWeakLastBlood;
+	[DataSerializable] public BossAttackData[] bossAttackData;
+
 	[DataSerializable]
 	public Vector3 localPosition;
 	
@@ -72,6 +86,7 @@ public class EnemyControlData : IDataSerializable
 		dataSerializer.Serialize("localPosition", ref localPosition);
 		dataSerializer.Serialize("localRotation", ref localRotation);
 		dataSerializer.Serialize("localScale", ref localScale);
+		dataSerializer.Serialize("enemyType", ref enemyType);
 		dataSerializer.Serialize("enemyID", ref enemyID);
 		dataSerializer.Serialize("actionID", ref actionID);
 		dataSerializer.Serialize("activeType", ref activeType);
@@ -89,6 +104,13 @@ public class EnemyControlData : IDataSerializable
 		dataSerializer.Serialize("lostItemData", ref lostItemData, DefaultDataSerializableFactory<EnemyLostItemData>.Instance);
 		dataSerializer.Serialize("lostPropData", ref lostPropData, DefaultDataSerializableFactory<EnemyLostPropData>.Instance);
 		dataSerializer.Serialize("obstacleMoveComponent", ref obstacleMoveComponent, DefaultDataSerializableFactory<ObstacleMoveComponentData>.Instance);
+		dataSerializer.Serialize("hp", ref hp);
+		dataSerializer.Serialize("attack", ref attack);
+		dataSerializer.Serialize("openIndependentCamera", ref openIndependentCamera);
+		dataSerializer.Serialize("independentCameraID", ref independentCameraID);
+		dataSerializer.Serialize("hasEndSkillMust", ref hasEndSkillMust);
+		dataSerializer.Serialize("bossWeakLastBlood", ref bossWeakLastBlood, DefaultDataSerializableFactory<BossWeakData>.Instance);
+		dataSerializer.Serialize("bossAttackData", ref bossAttackData, DefaultDataSerializableFactory<BossAttackData>.Instance);
 	}
 
 	#endregion

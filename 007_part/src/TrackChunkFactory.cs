@@ -1,0 +1,6 @@
+/// <summary>
+/// Named factory type for TrackChunk; all behavior comes from the generic base.
+/// </summary>
+public class TrackChunkFactory : DefaultDataSerializableFactory<TrackChunk> {
+
+}

@@ -1,0 +1,161 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class LevelDataTests : EngineTest
+{
+	static T RoundTrip<T>(T record, IDataSerializableFactory factory) where T : IDataSerializable
+	{
+		return (T)DataSerializer.Deserialize(DataSerializer.Serialize(record), factory);
+	}
+
+	static string Text(IDataSerializable record)
+	{
+		return Encoding.UTF8.GetString(DataSerializer.Serialize(record));
+	}
+
+	static TrackChunk Chunk(params Vector3[] waypoints)
+	{
+		return new TrackChunk { trackType = TrackMaterialType.Underworld, waypoints = waypoints, width = 4 };
+	}
+
+	[Fact]
+	public void TheLevelRecordsSurviveARoundTripThroughTheirFactories()
+	{
+		EnemyControlData boss = new EnemyControlData
+		{
+			enemyType = (int)EnemyControlData.EnemyType.Boss, enemyID = 7, localRotation = Quaternion.Euler(0, 90, 0), isKeyEnemy = true,
+			activeEnemyIndex = new[] { 1, 2 }, lostItemData = new EnemyLostItemData { maxLostCount = 3, lostStoneRate = 0.25f },
+			lostPropData = new[] { new EnemyLostPropData { propID = 4, rate = 0.5f }, new EnemyLostPropData() },
+			obstacleMoveComponent = new ObstacleMoveComponentData(),
+			bossAttackData = new[] { new BossAttackData { damage = new[] { 30 }, fireBallCount = new[] { 1, 3 } } },
+		};
+		EnemyFieldData field = new EnemyFieldData { startPos = new Vector3(1, 2, 3), isLimitCount = false, enemyWaves = new[] {
+			new EnemyContainerData { containerID = 2, interval = 1.5f, enemys = new[] { new EnemyControlData { enemyID = 5 }, boss } } } };
+		SegmentSequence segment = new SegmentSequence
+		{
+			chunks = new[] { Chunk(Vector3.zero, new Vector3(0, 0, 50)), Chunk(Vector3.zero, new Vector3(-1.5f, 0, 20)) },
+			obstacles = new[] { new ObstacleGroupData(), new ObstacleGroupData { enemyFields = new[] { field } } },
+			builds = new[] { new BuildGroupData() },
+		};
+
+		SegmentSequence read = RoundTrip(segment, SegmentFactory.Instance);
+
+		Assert.Equal(Text(segment), Text(read));
+		Assert.Equal(new Vector3(-1.5f, 0, 20), read.chunks[1].waypoints[1]);
+		EnemyFieldData readField = read.obstacles[1].enemyFields[0];
+		Assert.False(readField.isLimitCount);
+		EnemyControlData readBoss = readField.enemyWaves[0].enemys[1];
+		Assert.Equal((7, 1, 3, 0.5f, 30), (readBoss.enemyID, readBoss.enemyType, readBoss.lostItemData.maxLostCount, readBoss.lostPropData[0].rate, readBoss.bossAttackData[0].damage[0]));
+		Assert.Equal(90f, readBoss.localRotation.eulerAngles.y, 3);
+
+		IDataSerializable[] others =
+		{
+			new CameraParameterRecorderData { name = "cam", localScale = Vector3.one, type = 2, isOnce = true, fileOfView = 60.5f },
+			new ObstacleCGData { fildId = 3, size = new Vector3(4, 5, 6) },
+			new ObstacleCameraData { time = new[] { 1f, 2.5f }, nodesLocalPosition = new[] { Vector3.up }, isReturnStart = false },
+			new PlebData { runState = PlebRunState.正常行走, points = new[] { Vector3.forward }, dropPropId = new[] { 8 },
+				selfSpawnDataList = new[] { new PlebDataPickupVO { num = 3 } }, animName = "walk" },
+			new PushPointData { pushType = 1, createDisatnce = 12 },
+			new TrainModeTriggerData { colliderSize = new Vector3(1, 1, 9) },
+			new BrokenLinePointData { point = Vector3.right, activeType = 2, enemyHpRate = 0.3f },
+			new BossWeakData { weakType = new[] { 1 }, lastBloodRate = 0.2f },
+			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), new BossRewardData(), new BossAttackRandomData(),
+		};
+		IDataSerializableFactory[] factories =
+		{
+			DefaultDataSerializableFactory<CameraParameterRecorderData>.Instance, ObstacleCGFactory.Instance, ObstacleCameraFactory.Instance, PlebDataFactory.Instance,
+			PushPointFactory.Instance, TrainModeTriggerFactory.Instance, BrokenLinePointFactory.Instance, DefaultDataSerializableFactory<BossWeakData>.Instance,
+			BossDataFactory.Instance, BossDataDropVOFactory.Instance, BossDataDropItemVOFactory.Instance, BossRewardFactory.Instance, BossAttackRandomFactory.Instance,
+		};
+		for (int i = 0; i < others.Length; i++)
+			Assert.Equal(Text(others[i]), Text(RoundTrip(others[i], factories[i])));
+	}
+
+	[Fact]
+	public void TheSegmentSequenceWalksAndPlacesItsChunks()
+	{
+		// The first chunk turns to +x at its end, so the second one is laid along +x from (10, 0, 50).
+		SegmentSequence segment = new SegmentSequence { chunks = new[] { Chunk(Vector3.zero, new Vector3(0, 0, 50), new Vector3(10, 0, 50)), Chunk(Vector3.zero, new Vector3(0, 0, 30)) } };
+		segment.Init(0);
+		Assert.Equal(0, segment.GetNextChunk().debugInfo.chunkNumber);
+		Assert.Equal(1, segment.GetNextChunk().debugInfo.chunkNumber);
+		Assert.False(segment.HasNextChunk());
+
+		int number;
+		Assert.NotNull(segment.FindClosestTrackChunk(new Vector3(25, 0, 51), out number));
+		Assert.Equal(1, number);
+		Assert.Null(segment.FindClosestTrackChunk(new Vector3(25, 0, 60), out number));
+		Assert.Equal(-1, number);
+		Assert.NotNull(segment.FindClosestTrackChunk(new Bounds(new Vector3(38, 0, 50), Vector3.one), out number));
+		Assert.Equal(1, number);
+		Assert.True(segment.GetTrackChunkByNumber(1).LastWaypoint().position == new Vector3(40, 0, 50));
+		Assert.Null(segment.GetTrackChunkByNumber(2));
+
+		SegmentSequence straight = SegmentSequence.GenerateStraightSegment(20, segment.chunks[0]);
+		Assert.Equal(1, straight.GetMaxChunkNumber());
+		Assert.Equal(4, straight.chunks[0].width);
+		Assert.True(straight.GetTrackChunkByNumber(0).LastWaypoint().position == new Vector3(0, 0, 20));
+	}
+
+	[Fact]
+	public void FindEnemyNamesWhereASmallMonsterStandsInTheLevelFiles()
+	{
+		Directory.CreateDirectory(Path.Combine(TempDir, "Segments"));
+		File.WriteAllText(Path.Combine(TempDir, "Segments", "road1.txt"),
+@"class: SegmentSequence
+# a plan without enemies, then one with a field of two waves
+obstacles:
+  -
+  - enemyFields:
+      - enemyWaves:
+          - enemys:
+              - enemyID: 7
+                enemyType: 1
+          - enemys:
+              - enemyID: 3
+              - enemyID: 7
+");
+		Resources.RootPath = TempDir;
+		Debug.lines.Clear();
+		FindEnemy finder = new GameObject("finder").AddComponent<FindEnemy>();
+		finder.enemyID = 7;
+
+		finder.SendMessage("Find");
+
+		Assert.Equal(new[] { "Error: road1,障碍方案2,场1,波次2,怪物2" }, Debug.lines.ToArray());
+	}
+
+	[Fact]
+	public void AKeyAbsentFromTheDataKeepsTheRecordsDefault()
+	{
+		EnemyFieldData field = (EnemyFieldData)DataSerializer.Deserialize(Encoding.UTF8.GetBytes("startRot: 0, 90, 0\n\nendPos: 1, 2, 3\n"), EnemyFieldFactory.Instance);
+
+		Assert.True(field.isLimitCount);
+		Assert.Null(field.enemyWaves);
+		Assert.Equal(90f, field.startRot.eulerAngles.y, 3);
+		Assert.True(field.endPos == new Vector3(1, 2, 3));
+	}
+
+	[Fact]
+	public void AChunkWithoutTwoWaypointsStopsTheSearch()
+	{
+		SegmentSequence segment = new SegmentSequence { chunks = new[] { Chunk(Vector3.zero, new Vector3(0, 0, 50)), Chunk(Vector3.zero) } };
+		int number;
+
+		Assert.Null(segment.FindClosestTrackChunk(Vector3.zero, out number));
+		Assert.Equal(-1, number);
+		Assert.Null(segment.FindClosestTrackChunk(new Bounds(new Vector3(0, 0, 500), Vector3.one), out number));
+		Assert.Equal(1, number);
+		Assert.Null(segment.GetTrackChunkByNumber(1));
+	}
+
+	[Fact]
+	public void BadLevelDataIsRefused()
+	{
+		Assert.Throws<InvalidDataException>(() => DataSerializer.Deserialize(Encoding.UTF8.GetBytes("class: EnemyFieldData\n"), SegmentFactory.Instance));
+		Assert.Throws<InvalidDataException>(() => DataSerializer.Deserialize(Encoding.UTF8.GetBytes("class: SegmentSequence\nchunks:\n    - width: 1\n  - width: 2\n"), SegmentFactory.Instance));
+	}
+}
