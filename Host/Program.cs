@@ -27,5 +27,8 @@ public static class Program
         DortanorSoundManager sound = DortanorSoundManager.instance;
         UnityEngine.Object.DontDestroyOnLoad(sound.gameObject);
         Debug.Log("[host] scene 0: " + sound.name + " set up");
+        // The player's data: it keeps itself across scenes and reads the saved data and the item table.
+        DataController data = new GameObject("DataController").AddComponent<DataController>();
+        Debug.Log("[host] scene 0: " + data.name + " set up");
     }
 }

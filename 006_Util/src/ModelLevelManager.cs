@@ -1,4 +1,3 @@
-using GameHelper;
 using Howell.dataTable;
 using ruler.serverConnector;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using GameHelper;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameHelper;
 
 public class CostCurrencyListener : OnCostCurrencyListener
 {
@@ -30,7 +29,7 @@ public class CostCurrencyListener : OnCostCurrencyListener
         int showZValue = UIManager.instance.GetTopPanelZ();
         StoreItemModel sim = StoreManager.instance.getStoreItemByItemIDCount((int)itemId, requestCount);
         string adFree = "";
-        if (GameHelper.GameHelper.HasAdType(1))
+        if (GameHelper.HasAdType(1))
         {
             adFree = itemId == ItemID.DIAMOND ? "免费钻石" : "免费金币";
         }
@@ -46,7 +45,7 @@ public class CostCurrencyListener : OnCostCurrencyListener
                     break;
                 // The video path grants a reward but never calls onResult.
                 case 1:
-                    GameHelper.GameHelper.ShowDomobVideo(DomobVideoPosType.kOnlyVideo, OnVideoSuccess);
+                    GameHelper.ShowDomobVideo(DomobVideoPosType.kOnlyVideo, OnVideoSuccess);
                     break;
                 default:
                     UIUniversalView.Hide();
@@ -56,7 +55,7 @@ public class CostCurrencyListener : OnCostCurrencyListener
                     }
                     break;
             }
-        }, false, false, GameHelper.GameHelper.HasAdType(1), UIManager.instance.GetTopPanelZ() + 2000, false);
+        }, false, false, GameHelper.HasAdType(1), UIManager.instance.GetTopPanelZ() + 2000, false);
     }
 
     private void OnVideoSuccess()

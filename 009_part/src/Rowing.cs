@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using GameHelper.Data;
 using LitJson;
 using UnityEngine.UI;
-using GameHelper.Net;
 
 public enum SkillTypeV2  
 {  

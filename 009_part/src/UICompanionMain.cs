@@ -612,7 +612,7 @@ public class UICompanionMain : MonoBehaviour
             return;
         ItemCountChangeEvent e = (ItemCountChangeEvent)evt;
         // Plays the unlock animation only for the companion on screen.
-        if (e.itemId == m_config.itemID)
+        if ((int)e.itemId == m_config.itemID)
         {
             m_animatorLock.gameObject.SetActive(true);
             m_animatorLock.SetTrigger("open");

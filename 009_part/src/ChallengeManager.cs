@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's PK profile, kept in PlayerPrefs under "challenge_" + the field's name: sign-up
+/// (nickname, icon), daily logins, points and ranks, the box reached and the role chosen.
+/// </summary>
+public static class ChallengeManager
+{
+    static int getInt(string name) { return PlayerPrefs.GetInt("challenge_" + name); }
+    static void setInt(string name, int value) { PlayerPrefs.SetInt("challenge_" + name, value); }
+
+    /// <summary>The day of the year of the last daily login counted.</summary>
+    public static int LoginTime
+    {
+        get { return getInt("LoginTime"); }
+        set { setInt("LoginTime", value); }
+    }
+
+    /// <summary>The days the player has logged in on.</summary>
+    public static int LoginGameTimes
+    {
+        get { return getInt("LoginGameTimes"); }
+        set { setInt("LoginGameTimes", value); }
+    }
+
+    public static string PlayerIconName
+    {
+        get { return PlayerPrefs.GetString("challenge_PlayerIconName"); }
+        set { PlayerPrefs.SetString("challenge_PlayerIconName", value); }
+    }
+
+    public static string NickName
+    {
+        get { return PlayerPrefs.GetString("challenge_NickName"); }
+        set { PlayerPrefs.SetString("challenge_NickName", value); }
+    }
+
+    public static bool IsRegistered
+    {
+        get { return getInt("IsRegistered") == 1; }
+        set { setInt("IsRegistered", value ? 1 : 0); }
+    }
+
+    public static int CurrentBoxNum
+    {
+        get { return getInt("CurrentBoxNum"); }
+        set { setInt("CurrentBoxNum", value); }
+    }
+
+    public static int PlayerPoint
+    {
+        get { return getInt("PlayerPoint"); }
+        set { setInt("PlayerPoint", value); }
+    }
+
+    public static int HighPoint
+    {
+        get { return getInt("HighPoint"); }
+        set { setInt("HighPoint", value); }
+    }
+
+    public static int SelectRoleIndex
+    {
+        get { return getInt("SelectRoleIndex"); }
+        set { setInt("SelectRoleIndex", value); }
+    }
+
+    /// <summary>The rank of PlayerPoint; the lowest before any is set.</summary>
+    public static RankEnum UserRank
+    {
+        get { return (RankEnum)PlayerPrefs.GetInt("challenge_UserRank", (int)RankEnum.倔强青铜II); }
+        set { setInt("UserRank", (int)value); }
+    }
+
+    /// <summary>The rank of HighPoint; the lowest before any is set.</summary>
+    public static RankEnum UserHighestRank
+    {
+        get { return (RankEnum)PlayerPrefs.GetInt("challenge_UserHighestRank", (int)RankEnum.倔强青铜II); }
+        set { setInt("UserHighestRank", (int)value); }
+    }
+}
