@@ -1,0 +1,57 @@
+using System;
+
+/// <summary>
+/// One golden skin (Resources/goldenSkinConfig.json): showIndex is the role it dresses. Blood,
+/// attack and defense grow linearly with the level from their first-level value to their max.
+/// </summary>
+[Serializable]
+public class GoldenSkinConfig : PayDataConfig, ICommonPay
+{
+    public int showIndex;
+    public string SkinIcon = "";
+    public int blood;
+    public int bloodMax;
+    public int attack;
+    public int attackMax;
+    public int defense;
+    public int defenseMax;
+    public int evolutionMaxLevel;
+    public int superEvolutionMaxLevel;
+    public int evolutionPayConfigId;
+    public int superEvolutionPayConfigId;
+
+    public int getBloodDataByLevel(int level)
+    {
+        return (int)valueByLevel(this.blood, this.bloodMax, level);
+    }
+
+    public int getAttackDataByLevel(int level)
+    {
+        return (int)valueByLevel(this.attack, this.attackMax, level);
+    }
+
+    public int getDefenseDataByLevel(int level)
+    {
+        return (int)valueByLevel(this.defense, this.defenseMax, level);
+    }
+
+    public int getEvolutionMaxLevel()
+    {
+        return this.evolutionMaxLevel;
+    }
+
+    public int getSuperEvolutionMaxLevel()
+    {
+        return this.superEvolutionMaxLevel;
+    }
+
+    public int getPayConfigIDEvolution()
+    {
+        return this.evolutionPayConfigId;
+    }
+
+    public int getPayConfigIDSuperEvolution()
+    {
+        return this.superEvolutionPayConfigId;
+    }
+}
