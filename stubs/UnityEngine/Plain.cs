@@ -1,5 +1,5 @@
-// Stand-in for Unity's device-side parts, which are not rebuilt: audio, rendering, art assets and the
-// Animator keep the state the code sets and do nothing more. Art assets are blank placeholders.
+// Stand-in for Unity's device-side parts, which are not rebuilt: audio, rendering, art assets, fog and the
+// immediate-mode GUI keep the state the code sets and do nothing more. Art assets are blank placeholders.
 using System;
 using System.Collections.Generic;
 
@@ -112,45 +112,27 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
     public class TrailRenderer : Renderer { public float time { get; set; } = 5f; public void Clear() { } }
     public class Mesh : Object { public Bounds bounds { get; set; } }
+
+    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+        public static Color fogColor { get; set; } = Color.gray;
+        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
+        public static float fogDensity { get; set; } = 0.01f;
+        public static float fogStartDistance { get; set; }
+        public static float fogEndDistance { get; set; } = 300f;
+    }
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
+    }
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
         public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
-    }
-
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-    }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
-    }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2f * transform.lossyScale.x); } }
-    }
-
-    // Keeps the state played and its normalized time; Update(dt) advances it.
-    public class Animator : Behaviour
-    {
-        public float speed { get; set; } = 1f;
-        public string currentState { get; private set; } = "";
-        public int currentLayer { get; private set; }
-        public float normalizedTime { get; private set; }
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            currentState = stateName; currentLayer = layer; this.normalizedTime = normalizedTime;
-        }
-        public void Update(float deltaTime) { normalizedTime += deltaTime * speed; }
     }
 
     // Immediate-mode GUI: nothing is drawn and no button is ever pressed.

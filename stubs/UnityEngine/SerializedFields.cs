@@ -27,7 +27,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
             return IsSerializableType(f.FieldType);
         }
@@ -43,8 +43,8 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray || typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t == typeof(object)) return false;
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return false;
-            if (t.IsValueType) return t.IsSerializable || t.Namespace == "UnityEngine";
-            return t.IsSerializable && !t.IsAbstract && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>));
+            if (t.IsValueType) return t.IsDefined(typeof(SerializableAttribute), false) || t.Namespace == "UnityEngine";
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>));
         }
 
         // After AddComponent: serialized strings, arrays, lists and [Serializable] classes are never null.
@@ -64,7 +64,7 @@ namespace UnityEngine
             if (t == typeof(string)) return "";
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
-            if (!t.IsValueType && !typeof(Object).IsAssignableFrom(t) && t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null)
+            if (!t.IsValueType && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 object o = Activator.CreateInstance(t, true);
                 FillDefaults(o, depth + 1);

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<int, Action> sceneBuilders = new Dictionary<int, Action>();
         static readonly Dictionary<string, int> sceneIndexes = new Dictionary<string, int>();
-        internal static readonly List<Action> fixedSteps = new List<Action>();
 
         /// <summary>Seconds that one frame advances the clock (before Time.timeScale).</summary>
         public static float FrameTime = 0.02f;
@@ -39,10 +38,11 @@ namespace UnityEngine
         {
             foreach (GameObject go in GameObject.liveObjects.ToArray()) if (go.transform.parent == null) go.DestroyNow();
             GameObject.liveObjects.Clear();
-            timers.Clear(); pendingDestroy.Clear(); sceneBuilders.Clear(); sceneIndexes.Clear(); fixedSteps.Clear();
+            timers.Clear(); pendingDestroy.Clear(); sceneBuilders.Clear(); sceneIndexes.Clear();
             SceneManagement.SceneManager.ResetAll();
             Time.ResetClock();
             Input.Clear();
+            Physics.ResetContacts();
             Resources.ClearCache();
         }
 
@@ -61,7 +61,7 @@ namespace UnityEngine
             Time.Advance(FrameTime);
             Behaviour[] all = Behaviours();
             foreach (Behaviour b in all) if (b.isOn) Messages.Call(b, "FixedUpdate");
-            foreach (Action step in fixedSteps.ToArray()) step();
+            Physics.TriggerStep();
             RunTimers();
             foreach (Behaviour b in Behaviours()) if (b.isOn && !b.started) { b.started = true; Messages.Call(b, "Start"); }
             foreach (Behaviour b in Behaviours()) if (b.isOn && b.started) Messages.Call(b, "Update");

@@ -1,0 +1,178 @@
+// Stand-in for Unity's animation: the legacy Animation with its AnimationStates, AnimationClip, and the Animator.
+// Nothing is posed; each keeps the clip or state played and its time, which runs on the frame loop's clock, and
+// a clip or state that does not loop ends after its length (a blank clip lasts DefaultLength seconds).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class TrackedReference
+    {
+        public static implicit operator bool(TrackedReference r) { return !ReferenceEquals(r, null); }
+    }
+
+    public class AnimationClip : Object
+    {
+        /// <summary>The length of a blank clip, the stand-in's one fixed default.</summary>
+        public const float DefaultLength = 1f;
+        public float length { get; set; } = DefaultLength;
+        public WrapMode wrapMode { get; set; }
+        public bool legacy { get; set; } = true;
+        public float frameRate { get; set; } = 30f;
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
+    public sealed class AnimationState : TrackedReference
+    {
+        internal Animation owner;
+        float startedAt, pausedTime;
+        internal bool playing;
+        public AnimationClip clip { get; internal set; }
+        public string name { get; internal set; }
+        public float speed { get; set; } = 1f;
+        public float weight { get; set; } = 1f;
+        public float length { get { return clip.length; } }
+        public WrapMode wrapMode { get; set; }
+        public bool enabled { get { return playing; } set { if (value && !playing) Start(time); else if (!value && playing) { pausedTime = time; playing = false; } } }
+        WrapMode Wrap { get { return wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip.wrapMode; } }
+        internal bool Loops { get { WrapMode w = Wrap; return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever; } }
+        public float time
+        {
+            get { return playing ? (Time.time - startedAt) * speed : pausedTime; }
+            set { if (playing) startedAt = Time.time - (speed == 0f ? 0f : value / speed); else pausedTime = value; }
+        }
+        public float normalizedTime { get { return length <= 0f ? 1f : time / length; } set { time = value * length; } }
+        internal void Start(float at) { playing = true; startedAt = Time.time; time = at; }
+        internal bool Finished { get { return playing && !Loops && (speed >= 0f ? time >= length : time <= 0f); } }
+    }
+
+    public sealed class Animation : Behaviour, IEnumerable
+    {
+        readonly List<AnimationState> states = new List<AnimationState>();
+        readonly Queue<string> queued = new Queue<string>();
+        public AnimationClip clip { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        public bool animatePhysics { get; set; }
+
+        // A missing clip is a blank placeholder, as the art is not here.
+        public AnimationState this[string name] { get { return State(name); } }
+        AnimationState State(string name)
+        {
+            foreach (AnimationState s in states) if (s.name == name) return s;
+            AnimationClip c = clip != null && clip.name == name ? clip : new AnimationClip { name = name };
+            var state = new AnimationState { owner = this, name = name, clip = c };
+            states.Add(state);
+            return state;
+        }
+        public AnimationClip GetClip(string name) { return State(name).clip; }
+        public void AddClip(AnimationClip c, string newName) { State(newName).clip = c; }
+        public int GetClipCount() { return states.Count; }
+        public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
+
+        public bool Play() { return clip != null && Play(clip.name); }
+        public bool Play(string animation)
+        {
+            foreach (AnimationState s in states) s.playing = false;
+            queued.Clear();
+            State(animation).Start(0f);
+            return true;
+        }
+        public bool Play(PlayMode mode) { return Play(); }
+        public bool Play(string animation, PlayMode mode) { return Play(animation); }
+        public void CrossFade(string animation) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
+        public AnimationState PlayQueued(string animation)
+        {
+            if (!isPlaying) Play(animation); else queued.Enqueue(animation);
+            return State(animation);
+        }
+        public void Stop() { foreach (AnimationState s in states) { s.playing = false; s.time = 0f; } queued.Clear(); }
+        public void Stop(string name) { AnimationState s = State(name); s.playing = false; s.time = 0f; }
+        public void Sample() { }
+        public bool IsPlaying(string name) { Advance(); AnimationState s = states.Find(x => x.name == name); return s != null && s.playing; }
+        public bool isPlaying { get { Advance(); return states.Exists(s => s.playing); } }
+
+        // A clip that does not loop stops after its length; a queued one then starts.
+        void Advance()
+        {
+            foreach (AnimationState s in states)
+                if (s.Finished) { s.playing = false; s.time = s.length; if (queued.Count > 0) State(queued.Dequeue()).Start(0f); }
+        }
+    }
+
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+        public float length { get; internal set; }
+        public float normalizedTime { get; internal set; }
+        public float speed { get; internal set; }
+        public float speedMultiplier { get { return 1f; } }
+        public bool loop { get; internal set; }
+        public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
+        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
+        public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
+    }
+
+    // The Animator keeps the state played (by name; transitions are in the controller asset, which is not
+    // here) and its parameters; the state's normalized time runs on the frame loop's clock.
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        string state = "";
+        float stateStart, extra;
+        public float speed { get; set; } = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public bool applyRootMotion { get; set; }
+        public string currentState { get { return state; } }
+
+        float StateLength
+        {
+            get
+            {
+                if (runtimeAnimatorController != null)
+                    foreach (AnimationClip c in runtimeAnimatorController.animationClips) if (c != null && c.name == state) return c.length;
+                return AnimationClip.DefaultLength;
+            }
+        }
+
+        public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            state = stateName ?? "";
+            stateStart = Time.time;
+            extra = normalizedTime * StateLength;
+        }
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { Play(stateNameHash.ToString(), layer, normalizedTime); }
+        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+        /// <summary>Advances the state at once by deltaTime (scaled by speed).</summary>
+        public void Update(float deltaTime) { extra += deltaTime * speed; }
+        public void Rebind() { state = ""; extra = 0f; stateStart = Time.time; }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            float length = StateLength;
+            float elapsed = (Time.time - stateStart) * speed + extra;
+            return new AnimatorStateInfo { name = state, length = length, normalizedTime = length <= 0f ? 1f : elapsed / length, speed = speed };
+        }
+
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+    }
+}
