@@ -33,12 +33,19 @@ public class LevelDataTests : EngineTest
 			bossAttackData = new[] { new BossAttackData { damage = new[] { 30 }, fireBallCount = new[] { 1, 3 } } },
 		};
 		EnemyFieldData field = new EnemyFieldData { startPos = new Vector3(1, 2, 3), isLimitCount = false, enemyWaves = new[] {
-			new EnemyContainerData { containerID = 2, interval = 1.5f, enemys = new[] { new EnemyControlData { enemyID = 5 }, boss } } } };
+			new EnemyContainerData { containerID = 2, interval = 1.5f, enemys = new[] { new EnemyControlData { enemyID = 5 }, boss } } },
+			isBossRange = true, bossRightPos = new Vector3(4, 0, 1), bossLeftRot = Quaternion.Euler(0, 180, 0), protectedNpcControl = new ProtectedNpcControlData { hp = 50, defend = 3 } };
 		SegmentSequence segment = new SegmentSequence
 		{
 			chunks = new[] { Chunk(Vector3.zero, new Vector3(0, 0, 50)), Chunk(Vector3.zero, new Vector3(-1.5f, 0, 20)) },
-			obstacles = new[] { new ObstacleGroupData(), new ObstacleGroupData { enemyFields = new[] { field } } },
-			builds = new[] { new BuildGroupData() },
+			obstacles = new[] { new ObstacleGroupData(), new ObstacleGroupData { enemyFields = new[] { field },
+				obstacleInfoList = new[] { new ObstacleComponentFieldInfoData { obstacleID = 12 } },
+				trapControls = new[] { new TrapControlData { trapId = 2, activeType = 1, colliderSize = Vector3.one, dropTimes = new[] { 0.5f, 1.25f } } } } },
+			builds = new[] { new BuildGroupData(), new BuildGroupData {
+				buildList = new[] { new BuildInfoData { buildName = "tree", localRotation = new Vector3(0, 45, 0),
+					buildCompInfo = new BuildComponentInfoData { moveType = 1, acceration = 2, animClip = new ObstacleAnimClipData { name = "sway", wrapMode = 2 } } } },
+				deadZone = new[] { new DeadTriggerData { name = "pit", resurrectPosition = Vector3.up } },
+				boxCollider = new[] { new BoxColliderData { name = "floor", colliderSize = new Vector3(8, 1, 40) } } } },
 		};
 
 		SegmentSequence read = RoundTrip(segment, SegmentFactory.Instance);
@@ -50,6 +57,8 @@ public class LevelDataTests : EngineTest
 		EnemyControlData readBoss = readField.enemyWaves[0].enemys[1];
 		Assert.Equal((7, 1, 3, 0.5f, 30), (readBoss.enemyID, readBoss.enemyType, readBoss.lostItemData.maxLostCount, readBoss.lostPropData[0].rate, readBoss.bossAttackData[0].damage[0]));
 		Assert.Equal(90f, readBoss.localRotation.eulerAngles.y, 3);
+		Assert.Equal((50, 12, 1.25f, "sway"), (readField.protectedNpcControl.hp, read.obstacles[1].obstacleInfoList[0].obstacleID,
+			read.obstacles[1].trapControls[0].dropTimes[1], read.builds[1].buildList[0].buildCompInfo.animClip.name));
 
 		IDataSerializable[] others =
 		{
@@ -63,12 +72,15 @@ public class LevelDataTests : EngineTest
 			new BrokenLinePointData { point = Vector3.right, activeType = 2, enemyHpRate = 0.3f },
 			new BossWeakData { weakType = new[] { 1 }, lastBloodRate = 0.2f },
 			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), new BossRewardData(), new BossAttackRandomData(),
+			new RoadIndependentCameraData { ID = 2, triggerType = 1, triggerDis = 15, animBoneName = "cam" },
+			new StoryControlData { storyID = 9, localRotation = Quaternion.identity, size = new Vector3(2, 2, 2) },
 		};
 		IDataSerializableFactory[] factories =
 		{
 			DefaultDataSerializableFactory<CameraParameterRecorderData>.Instance, ObstacleCGFactory.Instance, ObstacleCameraFactory.Instance, PlebDataFactory.Instance,
 			PushPointFactory.Instance, TrainModeTriggerFactory.Instance, BrokenLinePointFactory.Instance, DefaultDataSerializableFactory<BossWeakData>.Instance,
 			BossDataFactory.Instance, BossDataDropVOFactory.Instance, BossDataDropItemVOFactory.Instance, BossRewardFactory.Instance, BossAttackRandomFactory.Instance,
+			DefaultDataSerializableFactory<RoadIndependentCameraData>.Instance, DefaultDataSerializableFactory<StoryControlData>.Instance,
 		};
 		for (int i = 0; i < others.Length; i++)
 			Assert.Equal(Text(others[i]), Text(RoundTrip(others[i], factories[i])));

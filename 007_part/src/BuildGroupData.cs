@@ -1,8 +1,21 @@
 /// <summary>
-/// One decoration plan of a segment. Its builds, dead zones and colliders are not read from the level
-/// data yet, so it stores none.
+/// One decoration plan of a segment: its builds, dead zones and ground collision boxes.
 /// </summary>
 public class BuildGroupData : IDataSerializable
 {
-	public void Serialize(DataSerializer dataSerializer) { }
+	[DataSerializable]
+	public BuildInfoData[] buildList;
+
+	[DataSerializable]
+	public DeadTriggerData[] deadZone;
+
+	[DataSerializable]
+	public BoxColliderData[] boxCollider;
+
+	public void Serialize(DataSerializer dataSerializer)
+	{
+		dataSerializer.Serialize("buildList", ref buildList, DefaultDataSerializableFactory<BuildInfoData>.Instance);
+		dataSerializer.Serialize("deadZone", ref deadZone, DefaultDataSerializableFactory<DeadTriggerData>.Instance);
+		dataSerializer.Serialize("boxCollider", ref boxCollider, DefaultDataSerializableFactory<BoxColliderData>.Instance);
+	}
 }

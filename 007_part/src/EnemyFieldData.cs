@@ -26,6 +26,15 @@ public class EnemyFieldData : IDataSerializable
 	[DataSerializable]
 	public Quaternion endRot;
 
+	[DataSerializable]
+	public bool isBossRange;
+
+	[DataSerializable]
+	public Vector3 bossLeftPos, bossRightPos;
+
+	[DataSerializable]
+	public Quaternion bossLeftRot, bossRightRot;
+
     /// <summary>
     /// Starts true on a newly created record. Serialize passes it by ref, so loading can replace
     /// this default.
@@ -35,6 +44,9 @@ public class EnemyFieldData : IDataSerializable
 
 	[DataSerializable]
 	public EnemyContainerData[] enemyWaves;
+
+	[DataSerializable]
+	public ProtectedNpcControlData protectedNpcControl;
 
 	#region IDataSerializable implementation
 
@@ -47,10 +59,16 @@ public class EnemyFieldData : IDataSerializable
         dataSerializer.Serialize("startRot", ref startRot);
         dataSerializer.Serialize("endPos", ref endPos);
         dataSerializer.Serialize("endRot", ref endRot);
+        dataSerializer.Serialize("isBossRange", ref isBossRange);
+        dataSerializer.Serialize("bossLeftPos", ref bossLeftPos);
+        dataSerializer.Serialize("bossLeftRot", ref bossLeftRot);
+        dataSerializer.Serialize("bossRightPos", ref bossRightPos);
+        dataSerializer.Serialize("bossRightRot", ref bossRightRot);
         dataSerializer.Serialize("isLimitCount", ref isLimitCount);
 		// Waves are built through the EnemyContainerData factory, and each wave builds its own
 		// enemies in turn.
 		dataSerializer.Serialize("enemyWaves", ref enemyWaves, DefaultDataSerializableFactory<EnemyContainerData>.Instance);
+		dataSerializer.Serialize("protectedNpcControl", ref protectedNpcControl, DefaultDataSerializableFactory<ProtectedNpcControlData>.Instance);
 	}
 
 	#endregion

@@ -111,7 +111,12 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
     public class TrailRenderer : Renderer { public float time { get; set; } = 5f; public void Clear() { } }
-    public class Mesh : Object { public Bounds bounds { get; set; } }
+    public class Mesh : Object
+    {
+        public Bounds bounds { get; set; }
+        // The stand-in's meshes hold no vertices, so combining them leaves nothing to join.
+        public void CombineMeshes(CombineInstance[] combine) { }
+    }
 
     public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
     public static class RenderSettings

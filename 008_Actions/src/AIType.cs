@@ -1,0 +1,6 @@
+/// <summary>
+/// The AI kind of an obstacle NPC (ObstacleComponent.aiType); the code names no kind.
+/// </summary>
+public enum AIType
+{
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// A dead zone of a decoration plan in the level data: its pose, trigger box and the place the player
+/// comes back at.
+/// </summary>
+public class DeadTriggerData : IDataSerializable
+{
+    [DataSerializable]
+    public string name;
+
+    [DataSerializable]
+    public Vector3 localPosition;
+
+    [DataSerializable]
+    public Quaternion localRotation;
+
+    [DataSerializable]
+    public Vector3 localScale;
+
+    [DataSerializable]
+    public Vector3 colliderCenter;
+
+    [DataSerializable]
+    public Vector3 colliderSize;
+
+    [DataSerializable]
+    public Vector3 resurrectPosition;
+
+    public void Serialize(DataSerializer dataSerializer)
+    {
+        dataSerializer.Serialize("name", ref name);
+        dataSerializer.Serialize("localPosition", ref localPosition);
+        dataSerializer.Serialize("localRotation", ref localRotation);
+        dataSerializer.Serialize("localScale", ref localScale);
+        dataSerializer.Serialize("colliderCenter", ref colliderCenter);
+        dataSerializer.Serialize("colliderSize", ref colliderSize);
+        dataSerializer.Serialize("resurrectPosition", ref resurrectPosition);
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by the AssetManager when the roads of the level are loaded.
+/// </summary>
+public delegate void OnAssetLoaded();

@@ -1,0 +1,8 @@
+/// <summary>
+/// The currency a pickup gives.
+/// </summary>
+public enum TypeCollection
+{
+    EnergyCrystal,
+    MoneyGolden,
+}
