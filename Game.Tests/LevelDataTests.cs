@@ -29,7 +29,7 @@ public class LevelDataTests : EngineTest
 			enemyType = (int)EnemyControlData.EnemyType.Boss, enemyID = 7, localRotation = Quaternion.Euler(0, 90, 0), isKeyEnemy = true,
 			activeEnemyIndex = new[] { 1, 2 }, lostItemData = new EnemyLostItemData { maxLostCount = 3, lostStoneRate = 0.25f },
 			lostPropData = new[] { new EnemyLostPropData { propID = 4, rate = 0.5f }, new EnemyLostPropData() },
-			obstacleMoveComponent = new ObstacleMoveComponentData(),
+			obstacleMoveComponent = new ObstacleMoveComponentData { moveType = ObstacleMoveType.曲线移动, points = new[] { Vector3.zero, Vector3.up }, time = 1.5f },
 			bossAttackData = new[] { new BossAttackData { damage = new[] { 30 }, fireBallCount = new[] { 1, 3 } } },
 		};
 		EnemyFieldData field = new EnemyFieldData { startPos = new Vector3(1, 2, 3), isLimitCount = false, enemyWaves = new[] {
@@ -49,8 +49,11 @@ public class LevelDataTests : EngineTest
 		Assert.False(readField.isLimitCount);
 		EnemyControlData readBoss = readField.enemyWaves[0].enemys[1];
 		Assert.Equal((7, 1, 3, 0.5f, 30), (readBoss.enemyID, readBoss.enemyType, readBoss.lostItemData.maxLostCount, readBoss.lostPropData[0].rate, readBoss.bossAttackData[0].damage[0]));
+		Assert.Equal(ObstacleMoveType.曲线移动, readBoss.obstacleMoveComponent.moveType);
 		Assert.Equal(90f, readBoss.localRotation.eulerAngles.y, 3);
 
+		BossRewardData reward = new BossRewardData { drops = new[] {
+			new BossDataDropVO { items = new[] { new BossDataDropItemVO(), new BossDataDropItemVO { itemId = 4, num = 5 } } }, new BossDataDropVO() } };
 		IDataSerializable[] others =
 		{
 			new CameraParameterRecorderData { name = "cam", localScale = Vector3.one, type = 2, isOnce = true, fileOfView = 60.5f },
@@ -62,7 +65,7 @@ public class LevelDataTests : EngineTest
 			new TrainModeTriggerData { colliderSize = new Vector3(1, 1, 9) },
 			new BrokenLinePointData { point = Vector3.right, activeType = 2, enemyHpRate = 0.3f },
 			new BossWeakData { weakType = new[] { 1 }, lastBloodRate = 0.2f },
-			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), new BossRewardData(), new BossAttackRandomData(),
+			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), reward, new BossAttackRandomData(),
 		};
 		IDataSerializableFactory[] factories =
 		{
@@ -72,6 +75,7 @@ public class LevelDataTests : EngineTest
 		};
 		for (int i = 0; i < others.Length; i++)
 			Assert.Equal(Text(others[i]), Text(RoundTrip(others[i], factories[i])));
+		Assert.Equal(5, RoundTrip(reward, BossRewardFactory.Instance).drops[0].items[1].num);
 	}
 
 	[Fact]

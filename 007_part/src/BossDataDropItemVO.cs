@@ -1,7 +1,17 @@
 /// <summary>
-/// One item of a boss drop in the level data (made by BossDataDropItemVOFactory). Nothing reads or writes its fields yet, so it stores none.
+/// One item of a boss drop (made by BossDataDropItemVOFactory): num of the item itemId.
 /// </summary>
 public class BossDataDropItemVO : IDataSerializable
 {
-	public void Serialize(DataSerializer dataSerializer) { }
+	[DataSerializable]
+	public int itemId;
+
+	[DataSerializable]
+	public int num;
+
+	public void Serialize(DataSerializer dataSerializer)
+	{
+		dataSerializer.Serialize("itemId", ref itemId);
+		dataSerializer.Serialize("num", ref num);
+	}
 }

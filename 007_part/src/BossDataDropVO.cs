@@ -1,7 +1,13 @@
 /// <summary>
-/// A boss drop record of the level data (made by BossDataDropVOFactory). Nothing reads or writes its fields yet, so it stores none.
+/// What one boss drops (made by BossDataDropVOFactory): every item of items.
 /// </summary>
 public class BossDataDropVO : IDataSerializable
 {
-	public void Serialize(DataSerializer dataSerializer) { }
+	[DataSerializable]
+	public BossDataDropItemVO[] items;
+
+	public void Serialize(DataSerializer dataSerializer)
+	{
+		dataSerializer.Serialize("items", ref items, BossDataDropItemVOFactory.Instance);
+	}
 }

@@ -1,7 +1,14 @@
 /// <summary>
-/// A boss reward record of the level data (made by BossRewardFactory). Nothing reads or writes its fields yet, so it stores none.
+/// The boss rewards (Resources/bossReward.txt, made by BossRewardFactory, read by BossSystem):
+/// drops[i] is what the boss in slot i drops.
 /// </summary>
 public class BossRewardData : IDataSerializable
 {
-	public void Serialize(DataSerializer dataSerializer) { }
+	[DataSerializable]
+	public BossDataDropVO[] drops;
+
+	public void Serialize(DataSerializer dataSerializer)
+	{
+		dataSerializer.Serialize("drops", ref drops, BossDataDropVOFactory.Instance);
+	}
 }

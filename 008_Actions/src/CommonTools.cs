@@ -2,10 +2,75 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Small shared tools: finding children by name or tag, random orders, joining arrays.
+/// Small shared tools: playing effects, finding children by name or tag, random orders, joining
+/// arrays.
 /// </summary>
 public static class CommonTools
 {
+    /// <summary>
+    /// Plays the effect's particle systems from their start; returns the longest of their durations,
+    /// the time to wait for the effect.
+    /// </summary>
+    public static float PlayEffect(GameObject effect)
+    {
+        return PlayEffect(effect.GetComponentsInChildren<ParticleSystem>());
+    }
+
+    /// <summary>
+    /// Plays the particle systems from their start (none for a missing array); returns the longest
+    /// of their durations.
+    /// </summary>
+    public static float PlayEffect(ParticleSystem[] particles)
+    {
+        float longest = 0f;
+        if (particles == null)
+            return longest;
+        for (int i = 0; i < particles.Length; i++)
+        {
+            particles[i].Stop();
+            particles[i].Clear();
+            particles[i].Play();
+            longest = Mathf.Max(longest, particles[i].main.duration);
+        }
+        return longest;
+    }
+
+    public static void StopEffect(ParticleSystem[] particles)
+    {
+        if (particles == null)
+            return;
+        for (int i = 0; i < particles.Length; i++)
+        {
+            particles[i].Stop();
+            particles[i].Clear();
+        }
+    }
+
+    /// <summary>
+    /// Whether any of the particle systems still plays.
+    /// </summary>
+    public static bool IsEffectPlaying(ParticleSystem[] particles)
+    {
+        for (int i = 0; i < particles.Length; i++)
+        {
+            if (particles[i].isPlaying)
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Plays every legacy Animation on the object and under it from its start.
+    /// </summary>
+    public static void PlayAnimation(GameObject obj)
+    {
+        foreach (Animation animation in obj.GetComponentsInChildren<Animation>())
+        {
+            animation.Stop();
+            animation.Play();
+        }
+    }
+
     /// <summary>
     /// The first object named name under parent, searched depth first; null when there is none.
     /// </summary>

@@ -19,6 +19,11 @@ public class PetAction : MonoBehaviour
 	public const int State_Attack = 4;
 	public const int State_Skill = 5;
 
+	/// <summary>
+	/// The states as the skills name them: Wolk follows the boat again, 攻击 plays the pet's skill.
+	/// </summary>
+	public enum ActionState { Wolk = State_Run, 攻击 = State_Skill }
+
 	private PlayerControl playerCtrl;
 	private PetControl petCtrl;
 	private PetAnimatorControl aniControl;
@@ -84,6 +89,11 @@ public class PetAction : MonoBehaviour
             aniControl.playStand();
 
 		}
+	}
+
+	public void SetState(ActionState newState)
+	{
+		SetState((int)newState);
 	}
 
 	public void SetState(int newState)

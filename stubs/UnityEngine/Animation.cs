@@ -118,6 +118,8 @@ namespace UnityEngine
         public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
         public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
+        /// <summary>The states' tags are set in the controller asset, which is not here: no state has one.</summary>
+        public bool IsTag(string tag) { return false; }
     }
 
     // The Animator keeps the state played (by name; transitions are in the controller asset, which is not
@@ -127,7 +129,9 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
         float stateStart, extra;
-        public float speed { get; set; } = 1f;
+        float speedValue = 1f;
+        /// <summary>A new speed counts from now on; the time already played stays.</summary>
+        public float speed { get { return speedValue; } set { extra += (Time.time - stateStart) * speedValue; stateStart = Time.time; speedValue = value; } }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public bool applyRootMotion { get; set; }
         public string currentState { get { return state; } }
@@ -153,7 +157,19 @@ namespace UnityEngine
             extra = normalizedTime * StateLength;
         }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { Play(stateNameHash.ToString(), layer, normalizedTime); }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            bool current = stateNameHash == StringToHash(state) || stateNameHash == StringToHash("Base Layer." + state);
+            Play(current ? state : stateNameHash.ToString(), layer, normalizedTime);
+        }
+        /// <summary>A state is one of the controller's clips (by name), or the state playing.</summary>
+        public bool HasState(int layerIndex, int stateID)
+        {
+            if (stateID == StringToHash(state)) return true;
+            if (runtimeAnimatorController != null)
+                foreach (AnimationClip c in runtimeAnimatorController.animationClips) if (c != null && StringToHash(c.name) == stateID) return true;
+            return false;
+        }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         /// <summary>Advances the state at once by deltaTime (scaled by speed).</summary>
         public void Update(float deltaTime) { extra += deltaTime * speed; }
@@ -165,6 +181,9 @@ namespace UnityEngine
             float elapsed = (Time.time - stateStart) * speed + extra;
             return new AnimatorStateInfo { name = state, length = length, normalizedTime = length <= 0f ? 1f : elapsed / length, speed = speed };
         }
+
+        /// <summary>There are no transitions here, so there is never a next state.</summary>
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters.Remove(name); }

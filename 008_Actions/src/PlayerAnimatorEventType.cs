@@ -1,0 +1,36 @@
+/// <summary>
+/// What a PlayerAnimatorEvent asks the player models (body and wings) to play.
+/// </summary>
+public enum PlayerAnimatorEventType
+{
+    Stand,
+    Run,
+    DefendMoveBack,
+    Attack,
+    SpecialAttack,
+    Hurt,
+    Dead,
+    Skill,
+    SkillBQ,
+    SkillNext,
+    Resurrect,
+    Success,
+    Select,
+    WakeUp,
+    Swing,
+    CG,
+    Fall,
+    FallGround,
+    Bounce,
+    WingLevelUp,
+    Fail,
+    Push,
+    PKFinishHurt,
+    Roll,
+    HurtFlyUp,
+    HurtFlyFall,
+    HurtFlyStand,
+    PKStart,
+    PKWin,
+    PKDead_Ground,
+}
