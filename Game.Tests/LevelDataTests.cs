@@ -29,7 +29,7 @@ public class LevelDataTests : EngineTest
 			enemyType = (int)EnemyControlData.EnemyType.Boss, enemyID = 7, localRotation = Quaternion.Euler(0, 90, 0), isKeyEnemy = true,
 			activeEnemyIndex = new[] { 1, 2 }, lostItemData = new EnemyLostItemData { maxLostCount = 3, lostStoneRate = 0.25f },
 			lostPropData = new[] { new EnemyLostPropData { propID = 4, rate = 0.5f }, new EnemyLostPropData() },
-			obstacleMoveComponent = new ObstacleMoveComponentData(),
+			obstacleMoveComponent = new ObstacleMoveComponentData { moveType = ObstacleMoveType.曲线移动, points = new[] { Vector3.zero, Vector3.up }, time = 1.5f },
 			bossAttackData = new[] { new BossAttackData { damage = new[] { 30 }, fireBallCount = new[] { 1, 3 } } },
 		};
 		EnemyFieldData field = new EnemyFieldData { startPos = new Vector3(1, 2, 3), isLimitCount = false, enemyWaves = new[] {
@@ -56,10 +56,13 @@ public class LevelDataTests : EngineTest
 		Assert.False(readField.isLimitCount);
 		EnemyControlData readBoss = readField.enemyWaves[0].enemys[1];
 		Assert.Equal((7, 1, 3, 0.5f, 30), (readBoss.enemyID, readBoss.enemyType, readBoss.lostItemData.maxLostCount, readBoss.lostPropData[0].rate, readBoss.bossAttackData[0].damage[0]));
+		Assert.Equal(ObstacleMoveType.曲线移动, readBoss.obstacleMoveComponent.moveType);
 		Assert.Equal(90f, readBoss.localRotation.eulerAngles.y, 3);
 		Assert.Equal((50, 12, 1.25f, "sway"), (readField.protectedNpcControl.hp, read.obstacles[1].obstacleInfoList[0].obstacleID,
 			read.obstacles[1].trapControls[0].dropTimes[1], read.builds[1].buildList[0].buildCompInfo.animClip.name));
 
+		BossRewardData reward = new BossRewardData { drops = new[] {
+			new BossDataDropVO { items = new[] { new BossDataDropItemVO(), new BossDataDropItemVO { itemId = 4, num = 5 } } }, new BossDataDropVO() } };
 		IDataSerializable[] others =
 		{
 			new CameraParameterRecorderData { name = "cam", localScale = Vector3.one, type = 2, isOnce = true, fileOfView = 60.5f },
@@ -71,7 +74,7 @@ public class LevelDataTests : EngineTest
 			new TrainModeTriggerData { colliderSize = new Vector3(1, 1, 9) },
 			new BrokenLinePointData { point = Vector3.right, activeType = 2, enemyHpRate = 0.3f },
 			new BossWeakData { weakType = new[] { 1 }, lastBloodRate = 0.2f },
-			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), new BossRewardData(), new BossAttackRandomData(),
+			new BossData(), new BossDataDropVO(), new BossDataDropItemVO(), reward, new BossAttackRandomData(),
 			new RoadIndependentCameraData { ID = 2, triggerType = 1, triggerDis = 15, animBoneName = "cam" },
 			new StoryControlData { storyID = 9, localRotation = Quaternion.identity, size = new Vector3(2, 2, 2) },
 		};
@@ -84,6 +87,7 @@ public class LevelDataTests : EngineTest
 		};
 		for (int i = 0; i < others.Length; i++)
 			Assert.Equal(Text(others[i]), Text(RoundTrip(others[i], factories[i])));
+		Assert.Equal(5, RoundTrip(reward, BossRewardFactory.Instance).drops[0].items[1].num);
 	}
 
 	[Fact]
