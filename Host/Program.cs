@@ -30,5 +30,22 @@ public static class Program
         // The player's data: it keeps itself across scenes and reads the saved data and the item table.
         DataController data = new GameObject("DataController").AddComponent<DataController>();
         Debug.Log("[host] scene 0: " + data.name + " set up");
+        // The publisher SDK (with its log sender) starts once the billing is ready (PaymentManager.onResult).
+        new GameObject("AldeniaManager").AddComponent<AldeniaManager>();
+        // The iOS SDK and the app store's billing, laid out as IOSSDKManager's framework check lays them out.
+        new GameObject("IOSSDKManager", typeof(IOSSDK), typeof(IOSSDKManager));
+        new GameObject("StoreKitManager", typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
+        new GameObject("PaymentManager").AddComponent<PaymentManager>();
+        new GameObject("UIManager").AddComponent<UIManager>();
+        new GameObject("MusicManager").AddComponent<MusicManager>();
+        // The level and story tables, loaded once for the whole game.
+        ModelLevelManager levels = new GameObject("ModelLevelManager").AddComponent<ModelLevelManager>();
+        UnityEngine.Object.DontDestroyOnLoad(levels.gameObject);
+        levels.Initialize();
+        StoryManager story = new GameObject("StoryManager").AddComponent<StoryManager>();
+        UnityEngine.Object.DontDestroyOnLoad(story.gameObject);
+        story.Initialize();
+        Debug.Log("[host] scene 0: " + levels.getLevelNumber() + " levels, " + story.storys.Length + " stories, "
+            + LuckyMananger.instance.getCount() + " lucky rewards, billing and SDK managers set up");
     }
 }

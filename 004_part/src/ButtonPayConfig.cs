@@ -142,7 +142,7 @@ public class ButtonPayConfig : MonoBehaviour
     }
 
     public void init(int id, CallBack_Bool_V callbackPrice,
-        string stringPrice, string stringPriceNot, TypeButtonPay type = TypeButtonPay.None, int Level = 0,
+        string stringPrice, string stringPriceNot = null, TypeButtonPay type = TypeButtonPay.None, int Level = 0,
         bool showButton = true)
     {
         // An id of -1 means there is no pay config, so the button is treated as free.

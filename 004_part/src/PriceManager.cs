@@ -17,7 +17,7 @@ public class PriceManager : MonoBehaviour
     /// <summary>
     /// Conversion is skipped only when an instance exists with IsChinesePrice off. With no
     /// instance, the Chinese form is returned. Examples: "12" gives "十二", "10" gives "十", "7" gives
-    /// "七".
+    /// "七"; a price of more than two digits ("128", "0.5") is returned as it is.
     /// </summary>
     public static string GetChinesePrice(string numPrice)
     {
@@ -41,6 +41,7 @@ public class PriceManager : MonoBehaviour
         char[] a;
         if (numPrice.Length > 2)
         {
+            if (numPrice.Length > 3 || numPrice[2] != '元') return numPrice;
             a = numPrice.Substring(0, 2).ToCharArray();
         }
         else

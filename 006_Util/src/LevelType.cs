@@ -12,4 +12,7 @@ public enum LevelType
     HoldTime = 5,//持续生存时间(持续XX秒)
     GetPickUp = 6,//获得道具数量(累计获得XX金币)
     ChallengLv = 7,//挑战关卡(挑战第XX关)
+    Enemy = KillEnemy,
+    Defend = Protect,
+    Time = HoldTime,
 }

@@ -391,7 +391,7 @@ public class ModelLevelMessage : IComparable
         // Grades basic/target: up to 0.3 is 1 star, up to 0.5 is 2, and above that is 3. A basic
         // of 40 against 100 is 0.4, giving 2 stars. A target of 0 gives infinity, which grades 3
         // stars.
-        float score = (float)basic / (float)target;
+        double score = (double)basic / (double)target;
 
         if (score > 0 && score <= 0.3)
         {

@@ -81,8 +81,8 @@ public class TalkContent{
 	public string[] soundArry;
 		
 		/// <summary>
-		/// float.Parse and int.Parse throw if off or sou is not a plain number; content is further
-		/// split on '#' into contentArr.
+		/// float.Parse and int.Parse throw if off or the first '#' part of sou is not a plain
+		/// number; content and sou are further split on '#' into contentArr and soundArry.
 		/// </summary>
 		public TalkContent(string con,int modelId,string off,string sou ,string roleName)
 		{
@@ -90,7 +90,7 @@ public class TalkContent{
 	    contentArr = con.Split('#');
 			this.modelId = modelId;
 			offset = float.Parse(off);
-			soundId = int.Parse(sou);
+			soundId = int.Parse(sou.Split('#')[0]);
 	    soundArry = sou.Split('#');
 			RoleName = roleName;
 		}

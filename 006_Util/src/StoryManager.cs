@@ -99,7 +99,7 @@ public class StoryManager : MonoBehaviour
     /// <summary> 显示剧情的对话框(通关时显示) </summary>
     public void ShowStoryPanel()
     {
-        int curLevel = ModelLevelManager.instance.lastLevelIndex();
+        int curLevel = ModelLevelManager.instance.CurLevelID;
         StoryClass sc = instance.GetStory(curLevel, 1);
         if(sc != null && curLevel > LastStoryFrontLevel)
         {

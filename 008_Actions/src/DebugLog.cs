@@ -11,6 +11,11 @@ public class DebugLog : MonoBehaviour {
     {
     }
 
+    public static void SendButtonLog(PageID pageId, ButtonID btnId)
+    {
+        AldeniaManager.instance.logSender.SendDebugLog(false, (int)btnId, ((int)pageId).ToString());
+    }
+
     void OnGUI()
     {
         // GroundManager.instance is fetched lazily, since it may not exist yet at Start.

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The game's shared helpers: what build this is, the server's parameters, the levels of pay rows
-/// and of their tables, and small object and sprite helpers.
+/// and of their tables, deals (what a purchase costs and what it gives), panels, ads, and small object
+/// and sprite helpers.
 /// </summary>
 public static class GameHelper
 {
@@ -126,5 +127,145 @@ public static class GameHelper
     public static List<IPayData> getListAvailableIsGet(IPayDataManager manager)
     {
         return manager.getListData().FindAll(data => data.isGet());
+    }
+
+    /// <summary>
+    /// How many times the weapon has been reborn: once past its evolution, twice past its super
+    /// evolution.
+    /// </summary>
+    public static int getRebornCount(EquipmentConfig equipment)
+    {
+        int level = getLevel(equipment);
+        if (level >= equipment.getSuperEvolutionMaxLevel()) return 2;
+        return level >= equipment.getEvolutionMaxLevel() ? 1 : 0;
+    }
+
+    /// <summary>
+    /// Whether the player holds the fragments the config can be paid with.
+    /// </summary>
+    public static bool isFragmentEnough(PayConfigItem config)
+    {
+        return config.buyInFragmentId != -1 && config.priceInFragment > 0
+            && ItemManager.instance.GetItem(config.buyInFragmentId).Count >= config.priceInFragment;
+    }
+
+    /// <summary>
+    /// Whether the config is paid with fragments and nothing else.
+    /// </summary>
+    public static bool isOnlyFragment(PayConfigItem config)
+    {
+        return config.priceInFragment > 0 && config.priceInCoin <= 0 && config.priceInDiamond <= 0 && config.priceInMoney <= 0;
+    }
+
+    /// <summary>
+    /// Whether the config is paid with money and nothing else.
+    /// </summary>
+    public static bool isOnlyMoney(PayConfigItem config)
+    {
+        return config.priceInMoney > 0 && config.priceInCoin <= 0 && config.priceInDiamond <= 0 && config.priceInFragment <= 0;
+    }
+
+    /// <summary>
+    /// Whether money prices carry a buy caption; this build shows the price alone.
+    /// </summary>
+    public static bool IsShowBuyText()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Buys for data what reason asks: unlock (and the VIP buy) at its first level, an upgrade to
+    /// the next level, a quick upgrade to the last, evolution and super evolution to their levels
+    /// (data is then an ICommonPay); the pay config is the row's own for that reason.
+    /// </summary>
+    public static void dealPay(IPayData data, DealReason reason, PayPosCustom pos, CallBack_Void_B callback = null)
+    {
+        ICommonPay stages = data as ICommonPay;
+        switch (reason)
+        {
+            case DealReason.Upgrade:
+            case DealReason.UpgradeWeapon:
+                dealPay(data, reason, pos, data.getPayConfigIDUpgradeByLevel(getLevel(data)), getLevel(data) + 1, callback);
+                break;
+            case DealReason.QuickUpgrade:
+                dealPay(data, reason, pos, data.getPayConfigIDQuickUpgrade(), data.getMaxLevel(), callback);
+                break;
+            case DealReason.Evolution:
+                dealPay(data, reason, pos, stages.getPayConfigIDEvolution(), stages.getEvolutionMaxLevel(), callback);
+                break;
+            case DealReason.SuperEvolution:
+                dealPay(data, reason, pos, stages.getPayConfigIDSuperEvolution(), stages.getSuperEvolutionMaxLevel(), callback);
+                break;
+            default:
+                dealPay(data, reason, pos, data.getPayConfigIDUnlock(), data.getMinLevel(), callback);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The position as a number (PayPosCustom's).
+    /// </summary>
+    public static void dealPay(IPayData data, DealReason reason, int pos, CallBack_Void_B callback = null)
+    {
+        dealPay(data, reason, (PayPosCustom)pos, callback);
+    }
+
+    /// <summary>
+    /// Pays the pay config payConfigId (fragments when the player holds enough, else coins, else
+    /// diamonds, else money through PaymentManager; a config with no price is free) and, when paid,
+    /// takes data to toLevel for reason (IPayData.dealSuccess); callback is told whether it was.
+    /// </summary>
+    public static void dealPay(IPayData data, DealReason reason, PayPosCustom pos, int payConfigId, int toLevel, CallBack_Void_B callback = null)
+    {
+        CallBack_Void_B done = isOK =>
+        {
+            if (isOK) data.dealSuccess(reason, toLevel);
+            if (callback != null) callback(isOK);
+        };
+        PayConfigItem config = PayConfigManager.getPayConfig(payConfigId);
+        if (config == null)
+            done(false);
+        else if (isFragmentEnough(config))
+            done(ItemManager.instance.UseItemWithoutLog(config.buyInFragmentId, config.priceInFragment));
+        else if (config.priceInCoin > 0)
+            done(ItemManager.instance.UseItem(ItemID.Coin, config.priceInCoin));
+        else if (config.priceInDiamond > 0)
+            done(ItemManager.instance.UseItem(ItemID.DIAMOND, config.priceInDiamond));
+        else if (config.priceInMoney > 0)
+            PaymentManager.instance.StartBuyItem(payConfigId, data.Iitem.itemId, 0, (isOK, itemId, count) => done(isOK));
+        else
+            done(!isOnlyFragment(config));
+    }
+
+    public static void ShowPanelPoor(UIManager manager, string name, int z = 0)
+    {
+        manager.ShowPanel(name, z);
+    }
+
+    public static void HidePanelPoor(UIManager manager, string name, bool isDestroy = false)
+    {
+        manager.HidePanel(name, isDestroy);
+    }
+
+    /// <summary>
+    /// Whether an ad of the kind can be shown now (the iOS SDK's answer; no SDK, no ad).
+    /// </summary>
+    public static bool HasAdType(int type)
+    {
+        return IOSSDKManager.instance != null && IOSSDKManager.instance.CanShowAd(type);
+    }
+
+    /// <summary>
+    /// Shows the rewarded video of the position through the iOS SDK; onRewarded runs only when the
+    /// SDK answers that the video was watched ("1"). No SDK or no answer: no reward.
+    /// </summary>
+    public static void ShowDomobVideo(DomobVideoPosType pos, System.Action onRewarded = null)
+    {
+        if (IOSSDKManager.instance == null)
+            return;
+        IOSSDKManager.instance.ShowDomobVideo((int)pos, result =>
+        {
+            if (result == "1" && onRewarded != null) onRewarded();
+        });
     }
 }

@@ -97,6 +97,7 @@ namespace UnityEngine
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (ViewReferences.Take(line)) continue;
                 int colon = line.IndexOf(':');
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
                 string[] types = colon < 0 ? new string[0] : line.Substring(colon + 1).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
@@ -117,6 +118,7 @@ namespace UnityEngine
                     if (go.GetComponent(ct) == null) go.AddComponent(ct);
                 }
             }
+            ViewReferences.Apply(rootObject);
             return rootObject ?? new GameObject(Path.GetFileNameWithoutExtension(file), false);
         }
 

@@ -1,0 +1,118 @@
+// Stand-in for what a prefab keeps besides its objects and components (Unity saves it with the prefab): the
+// references between its objects and the inspector's values. After a view file is read, a script's empty object
+// field (or empty list or array of objects) is joined to the objects under it named after the field, in
+// hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
+// value (strings, numbers, booleans, enums, and lists or arrays of them).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class ViewReferences
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        [ThreadStatic] static List<string> settings;
+
+        /// <summary>Keeps a "set ..." line of the view being read for Apply; false for any other line.</summary>
+        internal static bool Take(string line)
+        {
+            if (!line.StartsWith("set ")) return false;
+            (settings ?? (settings = new List<string>())).Add(line.Substring(4));
+            return true;
+        }
+
+        internal static void Apply(GameObject root)
+        {
+            List<string> lines = settings;
+            settings = null;
+            if (root == null) return;
+            foreach (Component c in root.GetComponentsInChildren<Component>(true)) Join(c);
+            if (lines != null) foreach (string line in lines) Set(root, line);
+        }
+
+        static IEnumerable<FieldInfo> ScriptFields(Type type)
+        {
+            for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Fields))
+                    if (!f.IsInitOnly && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
+        }
+
+        static Type ElementOf(Type t)
+        {
+            if (t.IsArray) return t.GetElementType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return t.GetGenericArguments()[0];
+            return null;
+        }
+
+        static void Join(Component c)
+        {
+            foreach (FieldInfo f in ScriptFields(c.GetType()))
+            {
+                Type element = ElementOf(f.FieldType) ?? f.FieldType;
+                if (!typeof(Object).IsAssignableFrom(element)) continue;
+                List<Object> named = new List<Object>();
+                Named(c.transform, f.Name, element, named);
+                if (named.Count == 0) continue;
+                object current = f.GetValue(c);
+                if (f.FieldType.IsArray)
+                {
+                    if (current != null && ((Array)current).Length > 0) continue;
+                    Array array = Array.CreateInstance(element, named.Count);
+                    for (int i = 0; i < named.Count; i++) array.SetValue(named[i], i);
+                    f.SetValue(c, array);
+                }
+                else if (f.FieldType != element)
+                {
+                    IList list = (IList)current ?? (IList)Activator.CreateInstance(f.FieldType);
+                    if (list.Count > 0) continue;
+                    foreach (Object o in named) list.Add(o);
+                    f.SetValue(c, list);
+                }
+                else if (current as Object == null) f.SetValue(c, named[0]);
+            }
+        }
+
+        static void Named(Transform under, string name, Type type, List<Object> found)
+        {
+            foreach (Transform child in under.children)
+            {
+                if (child.name == name)
+                {
+                    Object o = type == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(type);
+                    if (o != null) found.Add(o);
+                }
+                Named(child, name, type, found);
+            }
+        }
+
+        static void Set(GameObject root, string line)
+        {
+            int colon = line.IndexOf(':'), equals = line.IndexOf('=');
+            string path = line.Substring(0, colon).Trim();
+            string field = line.Substring(colon + 1, equals - colon - 1).Trim();
+            string[] values = line.Substring(equals + 1).Split('|');
+            if (path.StartsWith(root.name + "/")) path = path.Substring(root.name.Length + 1);
+            GameObject go = path == root.name ? root : root.transform.Find(path).gameObject;
+            foreach (Component c in go.GetComponents<Component>())
+                foreach (FieldInfo f in ScriptFields(c.GetType()))
+                {
+                    if (f.Name != field) continue;
+                    Type element = ElementOf(f.FieldType);
+                    if (element == null) { f.SetValue(c, Value(values[0].Trim(), f.FieldType)); continue; }
+                    Array array = Array.CreateInstance(element, values.Length);
+                    for (int i = 0; i < values.Length; i++) array.SetValue(Value(values[i].Trim(), element), i);
+                    f.SetValue(c, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
+                }
+        }
+
+        static object Value(string text, Type type)
+        {
+            if (type == typeof(string)) return text;
+            if (type.IsEnum) return Enum.Parse(type, text);
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+    }
+}
