@@ -32,8 +32,9 @@ public static class Program
         Debug.Log("[host] scene 0: " + data.name + " set up");
         // The publisher SDK (with its log sender) starts once the billing is ready (PaymentManager.onResult).
         new GameObject("AldeniaManager").AddComponent<AldeniaManager>();
-        // The iOS SDK and the app store's billing, laid out as IOSSDKManager's framework check lays them out.
-        new GameObject("IOSSDKManager", typeof(IOSSDK), typeof(IOSSDKManager));
+        // The iOS SDK (with the log SDK's receiver) and the app store's billing, laid out as IOSSDKManager's
+        // framework check lays them out.
+        new GameObject("IOSSDKManager", typeof(IOSSDK), typeof(IOSLogSDK), typeof(IOSSDKManager));
         new GameObject("StoreKitManager", typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
         new GameObject("PaymentManager").AddComponent<PaymentManager>();
         new GameObject("UIManager").AddComponent<UIManager>();
