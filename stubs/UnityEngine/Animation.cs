@@ -29,24 +29,26 @@ namespace UnityEngine
     public sealed class AnimationState : TrackedReference
     {
         internal Animation owner;
-        float startedAt, pausedTime;
+        float baseTime, baseAt;
         internal bool playing;
         public AnimationClip clip { get; internal set; }
         public string name { get; internal set; }
-        public float speed { get; set; } = 1f;
+        float speedValue = 1f;
+        /// <summary>A new speed counts from now on; the time already played stays.</summary>
+        public float speed { get { return speedValue; } set { float t = time; speedValue = value; time = t; } }
         public float weight { get; set; } = 1f;
         public float length { get { return clip.length; } }
         public WrapMode wrapMode { get; set; }
-        public bool enabled { get { return playing; } set { if (value && !playing) Start(time); else if (!value && playing) { pausedTime = time; playing = false; } } }
+        public bool enabled { get { return playing; } set { if (value && !playing) Start(time); else if (!value && playing) { baseTime = time; playing = false; } } }
         WrapMode Wrap { get { return wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip.wrapMode; } }
         internal bool Loops { get { WrapMode w = Wrap; return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever; } }
         public float time
         {
-            get { return playing ? (Time.time - startedAt) * speed : pausedTime; }
-            set { if (playing) startedAt = Time.time - (speed == 0f ? 0f : value / speed); else pausedTime = value; }
+            get { return playing ? baseTime + (Time.time - baseAt) * speed : baseTime; }
+            set { baseTime = value; baseAt = Time.time; }
         }
         public float normalizedTime { get { return length <= 0f ? 1f : time / length; } set { time = value * length; } }
-        internal void Start(float at) { playing = true; startedAt = Time.time; time = at; }
+        internal void Start(float at) { playing = true; time = at; }
         internal bool Finished { get { return playing && !Loops && (speed >= 0f ? time >= length : time <= 0f); } }
     }
 
@@ -179,6 +181,11 @@ namespace UnityEngine
         {
             float length = StateLength;
             float elapsed = (Time.time - stateStart) * speed + extra;
+            // A state ends a frame after its length (the transitions out of it are in the controller asset).
+            if (state.Length > 0 && elapsed >= length + StandInEngine.FrameTime * speed && speed > 0f)
+            {
+                state = ""; stateStart = Time.time; extra = 0f; elapsed = 0f;
+            }
             return new AnimatorStateInfo { name = state, length = length, normalizedTime = length <= 0f ? 1f : elapsed / length, speed = speed };
         }
 
