@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One obstacle plan of a segment: the enemy fields laid along it, its obstacles and its traps.
+/// One obstacle plan of a segment: the enemy fields laid along it, its obstacles and its traps, and the
+/// cameras, cut scenes, stories, train-mode triggers and road cameras set along it.
 /// </summary>
 public class ObstacleGroupData : IDataSerializable
 {
@@ -14,10 +15,30 @@ public class ObstacleGroupData : IDataSerializable
 	[DataSerializable]
 	public TrapControlData[] trapControls;
 
+	[DataSerializable]
+	public ObstacleCameraData[] obstacleCameras;
+
+	[DataSerializable]
+	public ObstacleCGData[] obstacleCGs;
+
+	[DataSerializable]
+	public StoryControlData[] storyControls;
+
+	[DataSerializable]
+	public TrainModeTriggerData[] trainModeTriggers;
+
+	[DataSerializable]
+	public RoadIndependentCameraData[] independentCameras;
+
 	public void Serialize(DataSerializer dataSerializer)
 	{
 		dataSerializer.Serialize("enemyFields", ref enemyFields, DefaultDataSerializableFactory<EnemyFieldData>.Instance);
 		dataSerializer.Serialize("obstacleInfoList", ref obstacleInfoList, DefaultDataSerializableFactory<ObstacleComponentFieldInfoData>.Instance);
 		dataSerializer.Serialize("trapControls", ref trapControls, DefaultDataSerializableFactory<TrapControlData>.Instance);
+		dataSerializer.Serialize("obstacleCameras", ref obstacleCameras, DefaultDataSerializableFactory<ObstacleCameraData>.Instance);
+		dataSerializer.Serialize("obstacleCGs", ref obstacleCGs, DefaultDataSerializableFactory<ObstacleCGData>.Instance);
+		dataSerializer.Serialize("storyControls", ref storyControls, DefaultDataSerializableFactory<StoryControlData>.Instance);
+		dataSerializer.Serialize("trainModeTriggers", ref trainModeTriggers, DefaultDataSerializableFactory<TrainModeTriggerData>.Instance);
+		dataSerializer.Serialize("independentCameras", ref independentCameras, DefaultDataSerializableFactory<RoadIndependentCameraData>.Instance);
 	}
 }

@@ -13,6 +13,7 @@ public class CameraFollow : MonoBehaviour
     public float enterFieldDamping = 10f;
 
     static CameraFollow instance;
+    public static float Screen_Density_X = 1f, Screen_Density_Y = 1f; // the screen's scale against the one the enemies' screen insets were set on
 
     public Transform target;
     public Camera[] cam;

@@ -69,6 +69,14 @@ public class DataController : MonoBehaviour
     }
 
     /// <summary>
+    /// Whether the models wear their wings in a run (server switch, on by default).
+    /// </summary>
+    public bool GetWingStatus()
+    {
+        return GameHelper.GetIntParamNet("showWing", 1) == 1;
+    }
+
+    /// <summary>
     /// Hides the unlock, skin-unlock and upgrade buttons in the review layout.
     /// </summary>
     public void HidePushButtons(GameObject unlock, GameObject unlockSkin, GameObject upgrade)

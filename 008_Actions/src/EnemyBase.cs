@@ -123,7 +123,7 @@ public class EnemyBase : MonoBehaviour, ISkill
         return false;
     }
 	
-	public virtual bool OnHurtSkill(SkillManage.TypeSkill type, SkillBase skill, Transform tf, bool isLastAttack)
+	public virtual bool OnHurtSkill(SkillManage.TypeSkill type, SkillBase skill, Transform tf, bool isLastAttack = false)
 	{
 		return false;
 	}

@@ -95,6 +95,7 @@ public class EnemyContainer : MonoBehaviour {
 	}
 }
 
+#if false // the same class as 007_part/src/EnemyContainerData.cs, whose IDataSerializable copy is the one built
 //EnemyContainer 对应的编辑器序列化配置类
 [System.Serializable]
 public class EnemyContainerData
@@ -111,3 +112,4 @@ public class EnemyContainerData
 	public Quaternion localRotation;
 	public Vector3 localScale;
 }
+#endif

@@ -1,3 +1,4 @@
+using Chronos;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -1752,7 +1753,7 @@ public class PKAIControl : MonoBehaviour
                         curHP = 0;
                     }
                     if (PKGameRunPanel.instance)
-                        PKGameRunPanel.instance.OnAIDropBlood(curHP);
+                        PKGameRunPanel.instance.OnAIDropBlood(hurtValue);
                 }
                 if (curHP == 0)
                 {
@@ -1897,7 +1898,7 @@ public class PKAIControl : MonoBehaviour
             maxHeight = Mathf.Max(curHeight, attackData.enemyFlyHeight);
         else
             maxHeight = attackData.enemyFlyHeight;
-        gravity = attackData.enemyFlyGravity;
+        hurtGravity = attackData.enemyFlyGravity;
         distance = attackData.enemyDistance;
         accelerate = attackData.enemyAccelerate;
 
@@ -2054,7 +2055,7 @@ public class PKAIControl : MonoBehaviour
         }
     }
 
-    public void OnHurtSkill(SkillManage.TypeSkill m_typeSkill, SkillBase m_skillbase, Transform transform, bool isLastAttack)
+    public void OnHurtSkill(SkillManage.TypeSkill m_typeSkill, SkillBase m_skillbase, Transform transform = null, bool isLastAttack = false)
     {
         if (SkillBase.s_skillConfig == null)
             return;
@@ -2093,7 +2094,7 @@ public class PKAIControl : MonoBehaviour
                     maxHeight = Mathf.Max(curHeight, 2.5f);
                 else
                     maxHeight = 2.5f;
-                gravity = 30;
+                hurtGravity = 30;
                 distance = 0.3f;
                 accelerate = 3f;
                 break;
@@ -2119,7 +2120,7 @@ public class PKAIControl : MonoBehaviour
                     maxHeight = Mathf.Max(curHeight, tempData.m_maxHeight);
                 else
                     maxHeight = tempData.m_maxHeight;
-                gravity = tempData.m_gravity;
+                hurtGravity = tempData.m_gravity;
                 distance = tempData.m_distance;
                 accelerate = tempData.m_accelerate;
                 break;
@@ -2201,7 +2202,7 @@ public class PKAIControl : MonoBehaviour
                         curHP = 0;
                     }
                     if (PKGameRunPanel.instance)
-                        PKGameRunPanel.instance.OnAIDropBlood(curHP);
+                        PKGameRunPanel.instance.OnAIDropBlood(hurtValue);
                 }
                 if (curHP == 0)
                 {
@@ -2287,7 +2288,7 @@ public class PKAIControl : MonoBehaviour
                 curHP = 0;
             }
             if (PKGameRunPanel.instance)
-                PKGameRunPanel.instance.OnAIDropBlood(curHP);
+                PKGameRunPanel.instance.OnAIDropBlood(attackValue);
         }
 
         if (curHP == 0 && curHeight <= 0)

@@ -1,3 +1,4 @@
+using Chronos;
 using System.Collections.Generic;
 using UnityEngine;
 

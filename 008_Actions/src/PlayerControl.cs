@@ -1533,7 +1533,7 @@ public class PlayerControl : MonoBehaviour
             {
                 playerAction.hurtHeight = attackData.enemyFlyHeight;
             }
-            playerAction.gravity = attackData.enemyFlyGravity;
+            playerAction.hurtGravity = attackData.enemyFlyGravity;
             playerAction.hurtDistance = attackData.enemyDistance;
             playerAction.accelerate = attackData.enemyAccelerate;
 
@@ -1570,7 +1570,7 @@ public class PlayerControl : MonoBehaviour
     /// null. The minimum of 1 is applied before PK_HurtPercent, so the truncated result can still
     /// be 0.
     /// </summary>
-    public void OnHurtSkill(SkillManage.TypeSkill m_typeSkill, SkillBase m_skillbase,Transform transform, bool isLastAttack)
+    public void OnHurtSkill(SkillManage.TypeSkill m_typeSkill, SkillBase m_skillbase,Transform transform = null, bool isLastAttack = false)
     {
         if (SkillBase.s_skillConfig == null) return;
         isInHurt = true;
@@ -1604,7 +1604,7 @@ public class PlayerControl : MonoBehaviour
                else
                    playerAction.hurtHeight = 2.5f;
 
-               playerAction.gravity = 30;
+               playerAction.hurtGravity = 30;
                playerAction.hurtDistance = 0.3f;
                playerAction.accelerate = 3;
                 break;
@@ -1632,7 +1632,7 @@ public class PlayerControl : MonoBehaviour
                     else
                         playerAction.hurtHeight = skill.m_maxHeight;
 
-                    playerAction.gravity = skill.m_gravity;
+                    playerAction.hurtGravity = skill.m_gravity;
                     playerAction.hurtDistance = skill.m_distance;
                     playerAction.accelerate = skill.m_accelerate;
 

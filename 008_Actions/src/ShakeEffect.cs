@@ -60,7 +60,7 @@ public class ShakeEffect : MonoBehaviour
         ShowShakeEffect(m_shakeDurationDefault, m_shakeRateDefault, m_shakeRateDefault, m_shakeStrenthDefault, m_shakeStrenthDefault, false);
     }
 
-    public void ShowShakeEffect(float duration, float rate,float rateFinish,float strength, float strengthFinish, bool isBreak)
+    public void ShowShakeEffect(float duration, float rate,float rateFinish,float strength, float strengthFinish, bool isBreak = false)
     {
         // A running shake is only replaced when isBreak is true; otherwise the request is dropped.
         if (!m_showEffect || isBreak)

@@ -278,7 +278,7 @@ public class ShipsControl : MonoBehaviour
                     if (PlayerControl.Instance.pkPetCtrl.petModelCtrl != null)
                     {
                         PlayerControl.Instance.pkPetCtrl.petModelCtrl.init();
-                        PlayerControl.Instance.pkPetCtrl.petModelCtrl.ChangeSkin(DataSaveManger.instance.GetVal(GameData_Type.PKAIPetColour));
+                        PlayerControl.Instance.pkPetCtrl.petModelCtrl.ChangeSkin(DataSaveManger.instance.GetVal(GameData_Type.Data_PetUseSkin));
                     }
                     PlayerControl.Instance.pkPetCtrl.Init(petId);
                 }
@@ -288,7 +288,7 @@ public class ShipsControl : MonoBehaviour
                     if (PetControl.instance.petModelCtrl != null)
                     {
                         PetControl.instance.petModelCtrl.init();
-                        PetControl.instance.petModelCtrl.ChangeSkin(DataSaveManger.instance.GetVal(GameData_Type.PKAIPetColour));
+                        PetControl.instance.petModelCtrl.ChangeSkin(DataSaveManger.instance.GetVal(GameData_Type.Data_PetUseSkin));
                     }
                     PetControl.instance.Init(petId);
                 }

@@ -88,7 +88,7 @@ public class SkillManage : MonoBehaviour {
 	/// Rejects a new skill while one is active; the player's position is saved before the skill
 	/// starts.
 	/// </summary>
-	public bool UseSkill(TypeSkill type, bool isPet, SkillConfig skill = null) {
+	public bool UseSkill(TypeSkill type, bool isPet = false, SkillConfig skill = null) {
 		if (m_typeSkill == TypeSkill.None) {
 			PlayerControl.Instance.SetPlayerPosBeforeSkill();
 			SetState(type, isPet, skill);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BuildComponent;
+using static BuildComponent;
 
 /// <summary>
 /// Swings child back and forth about one axis between +angle and -angle, starting from rest

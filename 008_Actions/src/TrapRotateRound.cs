@@ -1,5 +1,5 @@
 using UnityEngine;
-using BuildComponent;
+using static BuildComponent;
 
 /// <summary>
 /// 旋转一周的陷阱

@@ -78,4 +78,12 @@ public static class ChallengeManager
         get { return (RankEnum)PlayerPrefs.GetInt("challenge_UserHighestRank", (int)RankEnum.倔强青铜II); }
         set { setInt("UserHighestRank", (int)value); }
     }
+
+    /// <summary>The PK opponent met; of the player's own rank until a match sets another.</summary>
+    public static PKEnemyRank EnemyRank
+    {
+        get { return enemyRank ?? new PKEnemyRank { rankEnum = UserRank }; }
+        set { enemyRank = value; }
+    }
+    static PKEnemyRank enemyRank;
 }

@@ -1,0 +1,5 @@
+namespace Game
+{
+    /// <summary>The game names this namespace (PlayerControl.cs) and takes nothing from it.</summary>
+    internal static class NamespaceMarker { }
+}

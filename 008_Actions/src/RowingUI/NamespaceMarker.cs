@@ -1,0 +1,5 @@
+namespace RowingUI
+{
+    /// <summary>The game names this namespace (SkillData.cs) and takes nothing from it.</summary>
+    internal static class NamespaceMarker { }
+}

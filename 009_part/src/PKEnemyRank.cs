@@ -1,0 +1,7 @@
+/// <summary>
+/// The PK opponent met (ChallengeManager.EnemyRank): its rank, which picks the AI's tuning.
+/// </summary>
+public class PKEnemyRank
+{
+    public RankEnum rankEnum;
+}
