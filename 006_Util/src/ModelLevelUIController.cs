@@ -16,6 +16,8 @@ public static class ModelLevelUIController
         public const string c_gameRunName = "GameRunUI";
         public const string c_failureName = "UIGameResultFailure";
         public const string c_storyName = "UISpeak";
+        /// <summary>The scene of a run (scene 0 loads, scene 1 holds the menus).</summary>
+        public const int c_levelScene = 2;
 
         public void PlayWinMusic()
         {
@@ -93,6 +95,38 @@ public static class ModelLevelUIController
         public void OnGameOver(int toMap)
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+            if (toMap == 1)
+                LevelMapUI.Show();
+            else
+                UIMain.Show(false, true, 0, true);
+        }
+
+        /// <summary>
+        /// Enters the level chosen on the map (ModelLevelManager.CurLevelID): it must be open and
+        /// its stamina is spent, then the level scene loads; else a tip says why not.
+        /// </summary>
+        public void EnterModelLevel()
+        {
+            switch (ModelLevelManager.instance.CheckCanGame(true))
+            {
+                case EnterGameResult.Success:
+                    UnityEngine.SceneManagement.SceneManager.LoadScene(c_levelScene);
+                    break;
+                case EnterGameResult.Lock_Physical:
+                    UIManager.instance.showAlertTip("体力不足!");
+                    break;
+                default:
+                    UIManager.instance.showAlertTip("该关卡尚未开启!");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Starts the endless run (the ship's start): the level scene, with no level check or stamina.
+        /// </summary>
+        public void EndEndless()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(c_levelScene);
         }
 
         /// <summary>

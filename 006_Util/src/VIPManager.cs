@@ -37,4 +37,30 @@ public static class VIPManager
             level = Mathf.Max(1, getVipLevel());
         return s_listMessage.Find(message => message.level == level);
     }
+
+    /// <summary>
+    /// What the VIP screens read from the game: the additions' texts (AdditionManager).
+    /// </summary>
+    public static AdditionManager mInf
+    {
+        get { return AdditionManager.instance; }
+    }
+
+    public static bool hasNextLevel(int level)
+    {
+        return getMessage(level + 1) != null;
+    }
+
+    /// <summary>
+    /// Whether the daily gift of VIP level was collected today (kept in PlayerPrefs by the day).
+    /// </summary>
+    public static bool isTodayHasCollected(int level)
+    {
+        return PlayerPrefs.GetInt("VIP_collected_" + level, 0) == TimeManager.getTodayOfYear();
+    }
+
+    public static void setTodayHasCollected(int level, bool isCollected)
+    {
+        PlayerPrefs.SetInt("VIP_collected_" + level, isCollected ? TimeManager.getTodayOfYear() : 0);
+    }
 }

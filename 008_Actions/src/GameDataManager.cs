@@ -100,4 +100,20 @@ public static class GameDataManager
     {
         return channel;
     }
+
+    /// <summary>
+    /// The mode the menus are in: 0 for the levels, Constant.GAMEMODE_PK from the PK's main panel
+    /// on (PKGameMainPanel and UIMain set it).
+    /// </summary>
+    static int gameMode;
+
+    public static int GetCurrentGameMode()
+    {
+        return gameMode;
+    }
+
+    public static void SetCurrentGameMode(int mode)
+    {
+        gameMode = mode;
+    }
 }

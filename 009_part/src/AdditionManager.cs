@@ -48,4 +48,13 @@ public class AdditionManager
         m_dicAddition.TryGetValue(id, out item);
         return item;
     }
+
+    /// <summary>
+    /// The text of addition id; "" for an id not in the table.
+    /// </summary>
+    public string GetAdditionDesc(int id)
+    {
+        AdditionItem item = GetAddition(id);
+        return item == null ? "" : item.desc;
+    }
 }

@@ -86,6 +86,25 @@ public static class GameHelper
     }
 
     /// <summary>
+    /// The button's look: the sprite of its Image.
+    /// </summary>
+    public static void SetSpriteCustom(Button button, Sprite sprite)
+    {
+        button.GetComponent<Image>().sprite = sprite;
+    }
+
+    /// <summary>
+    /// Swipes over the behaviour's panel page it: a swipe to the right calls onPrevious, one to the
+    /// left onNext (UISwipeListener).
+    /// </summary>
+    public static void addTouchListener(MonoBehaviour behaviour, CallBack_Void onPrevious, CallBack_Void onNext)
+    {
+        UISwipeListener listener = behaviour.gameObject.AddComponent<UISwipeListener>();
+        listener.onPrevious = onPrevious;
+        listener.onNext = onNext;
+    }
+
+    /// <summary>
     /// The row's level: its item's level, and its first level while it has none (not owned yet).
     /// </summary>
     public static int getLevel(IPayData data)

@@ -9,4 +9,12 @@ public class IptvPanel : MonoBehaviour
     public virtual void Cancel()
     {
     }
+
+    public virtual void OnEnable()
+    {
+    }
+
+    public virtual void OnDisable()
+    {
+    }
 }

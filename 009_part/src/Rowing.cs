@@ -47,7 +47,7 @@ public enum ShowCustom{
 	Pet = 4,       //宠物定制
 	Wing = 107,    //翅膀定制     
 }
-public struct UIMainBottomButtonData{
+public class UIMainBottomButtonData{
 	public UIMainBottomButtonType type;
 	/// <summary>
 	/// Holds the purchasable item that the bottom button acts on, paired with the button's state in
@@ -96,17 +96,6 @@ public enum RankEnum{
 }
 #endregion
 
-/// <summary>
-/// 商店打开类型
-/// </summary>
-public enum TypeModelShow
-{
-	Default,
-	Special,//预定义的
-	SpecielEquipment,
-    SpeciclPet,
-	 SpeciclPetTrue,
-}
 /// <summary>
 /// 领取奖励类型. 目前只有金币和钻石. 会员的话,比较特殊. 因为它涉及的东西比较多.
 /// </summary>

@@ -12,4 +12,15 @@ public static class TimeManager
     {
         return DateTime.Now.DayOfYear;
     }
+
+    /// <summary>
+    /// The hour of the day from which the rank list (UserInfoManager) may be rolled again on a new
+    /// day: midnight.
+    /// </summary>
+    public const int c_refreshListHour = 0;
+
+    public static bool canRefreshList()
+    {
+        return DateTime.Now.Hour >= c_refreshListHour;
+    }
 }
