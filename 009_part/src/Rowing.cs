@@ -96,6 +96,19 @@ public enum RankEnum{
 }
 #endregion
 
+#if false // declared again in 009_part/src/UIModelHelper.cs, whose copy is the one built
+/// <summary>
+/// 商店打开类型
+/// </summary>
+public enum TypeModelShow
+{
+	Default,
+	Special,//预定义的
+	SpecielEquipment,
+    SpeciclPet,
+	 SpeciclPetTrue,
+}
+#endif
 /// <summary>
 /// 领取奖励类型. 目前只有金币和钻石. 会员的话,比较特殊. 因为它涉及的东西比较多.
 /// </summary>
