@@ -1,0 +1,49 @@
+// The typed lines that stand for the player's taps and swipes (the engine's input), read by the start:
+//   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
+//   tap <object> <OnClickMethod>  that tap handler of the object's scripts is called
+//   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
+//   swipe left|right              a short hold of A or D, as the player's swipe moves the runner
+//   wait <seconds>                the frames of that much game time run
+//   # ...                         a comment
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class InputLines
+{
+    public static void Run(IEnumerable<string> lines)
+    {
+        foreach (string raw in lines)
+        {
+            string line = raw.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("[input] " + line);
+            string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (words[0])
+            {
+                case "tap": Tap(words[1], words.Length > 2 ? words[2] : null); StandInEngine.RunFrame(); break;
+                case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
+                case "swipe": Hold(words[1] == "left" ? KeyCode.A : KeyCode.D, 0.3f); break;
+                case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
+                default: Console.WriteLine("[input] unknown line: " + line); break;
+            }
+        }
+    }
+
+    static void Tap(string target, string handler)
+    {
+        GameObject go = GameObject.Find(target);
+        if (go == null) { Console.WriteLine("[input] nothing to tap: " + target + " is not on screen"); return; }
+        if (handler != null) { go.SendMessage(handler, SendMessageOptions.DontRequireReceiver); return; }
+        Button button = go.GetComponent<Button>();
+        if (button == null) { Console.WriteLine("[input] " + target + " is not a button"); return; }
+        button.onClick.Invoke();
+    }
+
+    static void Hold(KeyCode key, float seconds)
+    {
+        int frames = Math.Max(1, Mathf.CeilToInt(seconds / StandInEngine.FrameTime));
+        for (int i = 0; i < frames; i++) { Input.Press(key); StandInEngine.RunFrame(); }
+    }
+}
