@@ -102,6 +102,7 @@ public class PayTests : EngineTest
         Assert.NotNull(aldenia.logSender);
         Assert.IsType<UILib.EmptyGameDataInf>(aldenia.mUIInf);
 
+        aldenia.logSender.sent.Clear(); // the loading screen's steps went first
         VIPDebugLog.SendButtonLog(VIPButtonID.VIP领取按钮);
         ModelLeveLDebugLog.SendPageLog(ModelLevelPageID.关卡结算界面);
         Assert.Equal(new[] { "debug:False,19,", "debug:True,0," }, aldenia.logSender.sent);

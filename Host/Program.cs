@@ -19,6 +19,7 @@ public static class Program
     public static void RegisterScenes()
     {
         StandInEngine.RegisterScene(0, "Loading", BuildLoadingScene);
+        StandInEngine.RegisterScene(1, "Menus", BuildMenusScene);
     }
 
     // Scene 0: the objects that live through every scene.
@@ -48,5 +49,18 @@ public static class Program
         story.Initialize();
         Debug.Log("[host] scene 0: " + levels.getLevelNumber() + " levels, " + story.storys.Length + " stories, "
             + LuckyMananger.instance.getCount() + " lucky rewards, billing and SDK managers set up");
+        // The game's start (sets the menus' UIInterface) and the loading screen, which loads scene 1.
+        new GameObject("ProjectControl").AddComponent<ProjectControl>();
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/LoadingGameUI")).name = "LoadingGameUI";
+    }
+
+    // Scene 1: the menus' scene: its camera, the power gain popup and the PK's leaderboard users; the menus'
+    // panels come from UIManager, the preview scenes from Resources (PreviewScenes.Show).
+    public static void BuildMenusScene()
+    {
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/FightAddManger")).name = "FightAddManger";
+        new GameObject("UserInfoManager").AddComponent<UserInfoManager>();
+        Debug.Log("[host] scene 1: the menus' camera, power popup and leaderboard set up");
     }
 }

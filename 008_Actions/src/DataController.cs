@@ -33,11 +33,12 @@ public class DataController : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the saved data and the item table.
+    /// Reads the saved data, the item table and the skill table.
     /// </summary>
     public void initGameData()
     {
         GameDataManager.Initialize();
+        SkillManager.instance.Initialize();
         Debug.Log("DataController: " + ItemManager.instance.ItemCount + " items from " + ItemManager.c_fileName
             + ", stamina " + PhysicalSystem.instance.getPhysicalPoint() + "/" + PhysicalSystem.instance.getPhysicalLimit());
     }

@@ -21,6 +21,7 @@ public class SelectModelUI : MonoBehaviour
 
     public static void Show()
     {
+        HowinLog.Log(c_name);
         GameHelper.ShowPanelPoor(UIManager.instance, c_name, 0);
         s_instance.RefreshLegalToogle();
     }
