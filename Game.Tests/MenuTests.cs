@@ -193,6 +193,19 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void APaidVipScreenPurchaseMakesTheVipAndGivesTheDailyGift()
+    {
+        OpenCover();
+        UIVIP.Show(PayPosCustom.TYPE_GetRoleUI);
+        StoreKitBinding.testPurchaseSucceeds = true;
+        try { UIManager.instance.GetPanel("UIVIP").GetComponent<UIVIP>().OnClickButtonOne(); }
+        finally { StoreKitBinding.testPurchaseSucceeds = false; }
+        StandInEngine.RunSeconds(2f);
+        Assert.True(VIPManager.isVip()); // was bought as DealReason.VIP, which the VIP row refused
+        Assert.True(VIPManager.isTodayHasCollected(1));
+    }
+
+    [Fact]
     public void ClosingThePrivacyNoticeSavesItsFlagAndTicksTheCover()
     {
         OpenCover();

@@ -259,7 +259,7 @@ public class UIVIP : MonoBehaviour
         // Level 0 means not yet a VIP, so the button buys even at level 1.
         if (VIPManager.getVipLevel() < m_level || VIPManager.getVipLevel() == 0)
         {
-            GameHelper.dealPay(m_vipMessage, DealReason.VIP, m_payPos, (bool isOK) =>
+            GameHelper.dealPay(m_vipMessage, DealReason.BUY, m_payPos, (bool isOK) =>
             {
                 if (isOK)
                 {
