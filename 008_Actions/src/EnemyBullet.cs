@@ -83,14 +83,14 @@ public class EnemyBullet : UnityEngine.MonoBehaviour
 		}
 		if (num2 > 0f)
 		{
-			this.accelerate = -UnityEngine.Mathf.Sqrt(2f * num2 / (this.totalTime * this.totalTime));
+			this.accelerate = -(2f * num2 / (this.totalTime * this.totalTime));
 			// From v² = 2ad, forward speed reaches zero after covering the distance. With zero
 			// distance, speed and acceleration are both zero.
 			this.initVelocity = UnityEngine.Mathf.Sqrt(2f * -this.accelerate * num2);
 		}
 		else
 		{
-			this.accelerate = UnityEngine.Mathf.Sqrt(2f * -num2 / (this.totalTime * this.totalTime));
+			this.accelerate = 2f * -num2 / (this.totalTime * this.totalTime);
 			this.initVelocity = -UnityEngine.Mathf.Sqrt(2f * this.accelerate * -num2);
 		}
 	}
@@ -157,7 +157,8 @@ public class EnemyBullet : UnityEngine.MonoBehaviour
 			// The last step is clamped so motion never runs past totalTime.
 			float num = (this.curTime + UnityEngine.Time.deltaTime > this.totalTime) ? (this.totalTime - this.curTime) : UnityEngine.Time.deltaTime;
 			this.curTime += UnityEngine.Time.deltaTime;
-			base.transform.position += this.m_vec3Direction * (num * this.startSpeed + 0.5f * num * num * this.accelerate);
+			base.transform.position += this.m_vec3Direction * (num * this.m_FspeedCurrent + 0.5f * num * num * this.accelerate);
+			this.m_FspeedCurrent += this.accelerate * num;
 			if (UnityEngine.Mathf.Abs(this.trans.position.z - PlayerControl.Instance.trans.position.z) <= this.bombDis)
 			{
 				PlayerControl.Instance.OnHurt(base.transform, HurtType.普通受伤, this.damage);

@@ -525,7 +525,7 @@ public class ObstacleComponent : MonoBehaviour
                     if (animClip != null)
                     {
                         anim[animClip.name].speed = animClip.speed;
-                        anim[animClip.name].time = UnityEngine.Random.RandomRange(0, 1) * anim[animClip.name].length;
+                        anim[animClip.name].time = UnityEngine.Random.RandomRange(0f, 1f) * anim[animClip.name].length;
                         anim[animClip.name].wrapMode = WrapMode.Loop;
                         isCanbeTap = true;
                     }
@@ -595,7 +595,7 @@ public class ObstacleComponent : MonoBehaviour
                     animClip.name = idleAnimNames[UnityEngine.Random.Range(0, idleAnimNames.Length)];
                     if (!animClip.name.Equals(""))
                     {
-                        anim[animClip.name].time = UnityEngine.Random.RandomRange(0, 1) * anim[animClip.name].length;
+                        anim[animClip.name].time = UnityEngine.Random.RandomRange(0f, 1f) * anim[animClip.name].length;
                         anim[animClip.name].wrapMode = WrapMode.Loop;
                     }
                     break;
@@ -1383,7 +1383,7 @@ public class ObstacleComponent : MonoBehaviour
                 // Example: -0.02 + 0.5 leaves 0.48 until the next entry.
                 multiAnimTimeCurr += item.nextTime;
             }
-            if (item.isMove && item.isRot)
+            if (item.isMove || item.isRot)
             {
                 ObstacleMultAnimMoveVO vo = new ObstacleMultAnimMoveVO();
                 vo.SetTrans(item.animTarget.transform);
