@@ -19,6 +19,117 @@ public static class Program
     public static void RegisterScenes()
     {
         StandInEngine.RegisterScene(0, "Loading", BuildLoadingScene);
+        StandInEngine.RegisterScene(2, "Game", BuildGameScene);
+    }
+
+    // Scene 2, the level: GameControl with the managers it is wired to, the road anchor, the player (with its
+    // pet's place) and the pet, and the camera. Each root is built switched off, wired, then switched on, so
+    // every Awake sees its inspector values, as a loaded scene's would.
+    public static void BuildGameScene()
+    {
+        GameObject grounds = Root("Grounds");
+        Ground anchor = Child(grounds, "Ground").AddComponent<Ground>();
+        anchor.start = Child(anchor.gameObject, "start").transform;
+        anchor.end = Child(anchor.gameObject, "end").transform;
+
+        GameObject managers = Root("Managers");
+        GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
+        Child(ground.gameObject, "Level1").AddComponent<MapRandom>();
+        SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
+        spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
+        spawn.prefabNames = new[] { "Obstacle_1" };
+        spawn.trapNames = new[] { "Trap_1" };
+        spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };
+        spawn.CoinNum = 10;
+        foreach (string enemy in spawn.enemyNames)
+            PutInEnemyGraph(Resources.Load<GameObject>("Enemy/" + enemy));
+        AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
+        Child(managers, "EnemyManager").AddComponent<EnemyManager>();
+        Child(managers, "LostItemManager").AddComponent<LostItemManager>();
+        Child(managers, "SkillManage").AddComponent<SkillManage>();
+        Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
+        Child(managers, "TrainContainer").AddComponent<TrainContainer>();
+
+        GameObject control = Root("GameControl");
+        GameControl game = control.AddComponent<GameControl>();
+        game.tutorialManager = control.AddComponent<TutorialManager>();
+        LevelModelManager level = control.AddComponent<LevelModelManager>();
+        level.successTarget = Child(control, "successTarget").transform;
+        game.startCGCtrl = control.AddComponent<StartCGCtrl>();
+        game.startCGCtrl.isPlayCG = false;
+        game.groundManger = ground;
+        game.spawnManager = spawn;
+        game.assetManager = assets;
+
+        GameObject player = Root("Player");
+        player.AddComponent<CharacterController>();
+        player.AddComponent<PlayerAction>();
+        PlayerControl playerControl = player.AddComponent<PlayerControl>();
+        ShipsControl ships = player.AddComponent<ShipsControl>();
+        ships.healthy = player.AddComponent<Healthy>();
+        ships.PlayerContainer = Child(player, "PlayerContainer");
+        ships.PetContainer = Child(player, "PetContainer");
+        playerControl.shipsContrl = ships;
+        playerControl.endSkillCamera = Child(player, "endSkillCamera");
+        game.playerControl = playerControl;
+        game.shipsControl = ships;
+
+        GameObject pet = Root("Pet");
+        pet.AddComponent<PetAction>();
+        pet.AddComponent<PetControl>();
+
+        GameObject cameraBox = Root("CameraBox");
+        CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
+        cameraBox.AddComponent<SplineObstacleInterpolator>();
+        follow.target = player.transform;
+        follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+
+        foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
+            root.SetActive(true);
+        Debug.Log("[host] scene 2: the level's managers, road anchor, player, pet and camera set up");
+    }
+
+    // The enemy's behaviour graph is a PlayMaker asset; the start puts in the variables the game's Enemy reads.
+    static void PutInEnemyGraph(GameObject enemy)
+    {
+        HutongGames.PlayMaker.FsmVariables graph = enemy.GetComponent<HutongGames.PlayMaker.PlayMakerFSM>().FsmVariables;
+        if (graph.FindVariable("血量") != null) return;
+        foreach (string name in new[] { "当前上升高度", "受伤最大高度", "受伤重力加速度", "受伤后退距离", "受伤水平加速度", "受伤冻结时间", "左边界", "右边界", "上边界" })
+            graph.Add(new HutongGames.PlayMaker.FsmFloat(name));
+        foreach (string name in new[] { "血量", "攻击力", "出场ID", "耐力值", "最大耐力值" })
+            graph.Add(new HutongGames.PlayMaker.FsmInt(name));
+        foreach (string name in new[] { "是否吸怪", "是否滚动", "允许死亡", "是否在场内", "场是否已激活", "是否出场状态", "是否受伤状态" })
+            graph.Add(new HutongGames.PlayMaker.FsmBool(name));
+        graph.Add(new HutongGames.PlayMaker.FsmObject("移动路径"));
+    }
+
+    static GameObject Root(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    // Enters a level as the level map's start does (the level is chosen, then ModelLevelImpl enters it and
+    // loads scene 2) and runs frames until the level ends or maxSeconds of game time pass, printing the state.
+    public static void RunLevel(int levelId, float maxSeconds = 120f)
+    {
+        ModelLevelManager.instance.CurLevelID = levelId;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        GameState last = Master.GameState;
+        StandInEngine.RunUntil(() =>
+        {
+            if (Master.GameState != last)
+                Console.WriteLine("[host] level " + levelId + ": " + last + " -> " + (last = Master.GameState) + " at " + Time.time.ToString("0.00") + " s");
+            return last == GameState.Die || last == GameState.Pause && LevelModelManager.Instance != null && LevelModelManager.Instance.isLevelFinish;
+        }, (int)(maxSeconds / StandInEngine.FrameTime));
     }
 
     // Scene 0: the objects that live through every scene.
