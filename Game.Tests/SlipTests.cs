@@ -3,8 +3,14 @@
 using UnityEngine;
 using Xunit;
 
-public class SlipTests : EngineTest
+public class SlipTests : EngineTest, System.IDisposable
 {
+    void System.IDisposable.Dispose()
+    {
+        Master.SetState(GameState.None); // the run state is the game's own static
+        Dispose();
+    }
+
     // A running game with a player far away, so a bullet only flies.
     static void RunningGame()
     {
