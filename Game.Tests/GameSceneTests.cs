@@ -2,7 +2,7 @@
 using UnityEngine;
 using Xunit;
 
-public class GameSceneTests : EngineTest
+public abstract class GameSceneTest : EngineTest
 {
     protected static void EnterLevel()
     {
@@ -10,8 +10,13 @@ public class GameSceneTests : EngineTest
         StandInEngine.LoadScene(0);
         ModelLevelManager.instance.CurLevelID = 1;
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2); // the scene loads and its GameControl starts
         Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
     }
+}
+
+public class GameSceneLevelTests : GameSceneTest
+{
 
     [Fact]
     public void TheLevelBootsToRunning()
@@ -20,5 +25,55 @@ public class GameSceneTests : EngineTest
         Assert.Equal(1, LevelModelManager.Instance.levelID);
         Assert.NotNull(GroundManager.instance.curGround);
         Assert.NotNull(PlayerControl.Instance.characterModelCtrl);
+    }
+}
+
+public class GameScenePlayerTests : GameSceneTest
+{
+    static float Hold(KeyCode key, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Input.Press(key);
+            StandInEngine.RunFrame();
+        }
+        return PlayerControl.Instance.trans.position.z;
+    }
+
+    [Fact]
+    public void ThePlayerMovesLeftAndRightWithinTheFieldLimits()
+    {
+        EnterLevel();
+        Application.platform = RuntimePlatform.WindowsEditor; // the keys are read in the editor's debug controls
+        float start = PlayerControl.Instance.trans.position.z;
+        float right = Hold(KeyCode.D, 300);
+        Assert.True(right > start);
+        Assert.Equal(right, Hold(KeyCode.D, 20));
+        Assert.Equal(GroundManager.instance.curRightLimit - PlayerControl.Instance.sideOffset, right, 3);
+        float left = Hold(KeyCode.A, 500);
+        Assert.Equal(GroundManager.instance.curLeftLimit + PlayerControl.Instance.sideOffset, left, 3);
+    }
+
+    [Fact]
+    public void PauseHoldsThePlayersAnimatorAndResumeGivesItBack()
+    {
+        EnterLevel();
+        Animator animator = PlayerControl.Instance.characterModelCtrl.aniControl.animator;
+        GameControl.instance.Pause();
+        Assert.Equal(0f, animator.speed);
+        GameControl.instance.Resume();
+        Assert.Equal(1f, animator.speed);
+    }
+
+    [Fact]
+    public void ThePlayerDiesAndRevives()
+    {
+        EnterLevel();
+        PlayerControl.Instance.OnDead();
+        Assert.True(StandInEngine.RunUntil(() => UIManager.instance.GetPanel("PushUI") != null && Master.GameState == GameState.Pause, 200));
+        ItemManager.instance.AddItem(ItemID.DIAMOND, 100);
+        UIManager.instance.GetPanel("PushUI").GetComponent<PushUI>().OnClickRevive();
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(PlayerControl.Instance.shipsContrl.healthy.maxHP, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
     }
 }

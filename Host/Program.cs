@@ -34,7 +34,11 @@ public static class Program
 
         GameObject managers = Root("Managers");
         GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
-        Child(ground.gameObject, "Level1").AddComponent<MapRandom>();
+        // Level 1's run of roads (MapRandom/Level1) and its enemies' attributes, as set in the inspector.
+        GameObject level1 = Child(ground.gameObject, "Level1");
+        level1.AddComponent<MapRandom>();
+        level1.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
+            new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
         SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
         spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
         spawn.prefabNames = new[] { "Obstacle_1" };
@@ -55,6 +59,7 @@ public static class Program
         game.tutorialManager = control.AddComponent<TutorialManager>();
         LevelModelManager level = control.AddComponent<LevelModelManager>();
         level.successTarget = Child(control, "successTarget").transform;
+        level.successSplineData.duration = 1f;
         game.startCGCtrl = control.AddComponent<StartCGCtrl>();
         game.startCGCtrl.isPlayCG = false;
         game.groundManger = ground;
@@ -70,7 +75,11 @@ public static class Program
         ships.PlayerContainer = Child(player, "PlayerContainer");
         ships.PetContainer = Child(player, "PetContainer");
         playerControl.shipsContrl = ships;
+        playerControl.runSpeed = 8f;
         playerControl.endSkillCamera = Child(player, "endSkillCamera");
+        playerControl.deadLeftTarget = Child(player, "deadLeftTarget").transform;
+        playerControl.deadRightTarget = Child(player, "deadRightTarget").transform;
+        playerControl.deadSplineData.duration = 1f;
         game.playerControl = playerControl;
         game.shipsControl = ships;
 
