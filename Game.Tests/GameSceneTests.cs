@@ -30,6 +30,7 @@ public class GameSceneLevelTests : GameSceneTest
 
 public class GameScenePlayerTests : GameSceneTest
 {
+    // The keys are read by the editor's debug controls, so the frames run as in the editor.
     static float Hold(KeyCode key, int frames)
     {
         for (int i = 0; i < frames; i++)
@@ -37,6 +38,7 @@ public class GameScenePlayerTests : GameSceneTest
             Input.Press(key);
             StandInEngine.RunFrame();
         }
+        Application.platform = RuntimePlatform.LinuxPlayer;
         return PlayerControl.Instance.trans.position.z;
     }
 
@@ -44,7 +46,6 @@ public class GameScenePlayerTests : GameSceneTest
     public void ThePlayerMovesLeftAndRightWithinTheFieldLimits()
     {
         EnterLevel();
-        Application.platform = RuntimePlatform.WindowsEditor; // the keys are read in the editor's debug controls
         float start = PlayerControl.Instance.trans.position.z;
         float right = Hold(KeyCode.D, 300);
         Assert.True(right > start);
@@ -75,5 +76,16 @@ public class GameScenePlayerTests : GameSceneTest
         UIManager.instance.GetPanel("PushUI").GetComponent<PushUI>().OnClickRevive();
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.Equal(PlayerControl.Instance.shipsContrl.healthy.maxHP, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
+    }
+
+    [Fact]
+    public void ThePetFollowsThePlayer()
+    {
+        GameDataManager.setVal(G_DataType.LEVEL_PET, 0); // the player's chosen pet, pet 31
+        EnterLevel();
+        Assert.True(PlayerControl.Instance.shipsContrl.isHavePet);
+        float player = Hold(KeyCode.D, 150);
+        StandInEngine.RunFrames(100);
+        Assert.InRange(PetControl.instance.tr.position.z, player - 3f, player + 0.5f);
     }
 }
