@@ -33,6 +33,7 @@ public class GameScenePlayerTests : GameSceneTest
     // The keys are read by the editor's debug controls, so the frames run as in the editor.
     static float Hold(KeyCode key, int frames)
     {
+        Application.platform = RuntimePlatform.WindowsEditor;
         for (int i = 0; i < frames; i++)
         {
             Input.Press(key);
