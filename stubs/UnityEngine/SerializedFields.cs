@@ -166,6 +166,12 @@ namespace UnityEngine
                 if (m == null) continue;
                 any = true;
                 ParameterInfo[] ps = m.GetParameters();
+                // As Unity, a receiver whose parameter can't take the value is reported, not called.
+                if (ps.Length == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg))
+                {
+                    Debug.LogError("SendMessage " + name + ": " + c.GetType().Name + " takes " + ps[0].ParameterType.Name + ", not " + arg.GetType().Name);
+                    continue;
+                }
                 Run(m, c, ps.Length == 1 ? new[] { arg ?? DefaultOf(ps[0].ParameterType) } : null);
             }
             return any;

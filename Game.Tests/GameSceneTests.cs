@@ -1,0 +1,94 @@
+// The level (scene 2) built through the start's builder, entered as the level map enters it, and driven frame by frame.
+using UnityEngine;
+using Xunit;
+
+public abstract class GameSceneTest : EngineTest
+{
+    protected static void EnterLevel()
+    {
+        Program.RegisterScenes();
+        StandInEngine.LoadScene(0);
+        // The loading screen loads the menus first, as the player sees them before any level.
+        Assert.True(StandInEngine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 1, 300));
+        ModelLevelManager.instance.CurLevelID = 1;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2); // the scene loads and its GameControl starts
+        Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+    }
+}
+
+public class GameSceneLevelTests : GameSceneTest
+{
+
+    [Fact]
+    public void TheLevelBootsToRunning()
+    {
+        EnterLevel();
+        Assert.Equal(1, LevelModelManager.Instance.levelID);
+        Assert.NotNull(GroundManager.instance.curGround);
+        Assert.NotNull(PlayerControl.Instance.characterModelCtrl);
+    }
+}
+
+public class GameScenePlayerTests : GameSceneTest
+{
+    // The keys are read by the editor's debug controls, so the frames run as in the editor.
+    static float Hold(KeyCode key, int frames)
+    {
+        Application.platform = RuntimePlatform.WindowsEditor;
+        for (int i = 0; i < frames; i++)
+        {
+            Input.Press(key);
+            StandInEngine.RunFrame();
+        }
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        return PlayerControl.Instance.trans.position.z;
+    }
+
+    [Fact]
+    public void ThePlayerMovesLeftAndRightWithinTheFieldLimits()
+    {
+        EnterLevel();
+        float start = PlayerControl.Instance.trans.position.z;
+        float right = Hold(KeyCode.D, 300);
+        Assert.True(right > start);
+        Assert.Equal(right, Hold(KeyCode.D, 20));
+        Assert.Equal(GroundManager.instance.curRightLimit - PlayerControl.Instance.sideOffset, right, 3);
+        float left = Hold(KeyCode.A, 500);
+        Assert.Equal(GroundManager.instance.curLeftLimit + PlayerControl.Instance.sideOffset, left, 3);
+    }
+
+    [Fact]
+    public void PauseHoldsThePlayersAnimatorAndResumeGivesItBack()
+    {
+        EnterLevel();
+        Animator animator = PlayerControl.Instance.characterModelCtrl.aniControl.animator;
+        GameControl.instance.Pause();
+        Assert.Equal(0f, animator.speed);
+        GameControl.instance.Resume();
+        Assert.Equal(1f, animator.speed);
+    }
+
+    [Fact]
+    public void ThePlayerDiesAndRevives()
+    {
+        EnterLevel();
+        PlayerControl.Instance.OnDead();
+        Assert.True(StandInEngine.RunUntil(() => UIManager.instance.GetPanel("PushUI") != null && Master.GameState == GameState.Pause, 200));
+        ItemManager.instance.AddItem(ItemID.DIAMOND, 100);
+        UIManager.instance.GetPanel("PushUI").GetComponent<PushUI>().OnClickRevive();
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(PlayerControl.Instance.shipsContrl.healthy.maxHP, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
+    }
+
+    [Fact]
+    public void ThePetFollowsThePlayer()
+    {
+        GameDataManager.setVal(G_DataType.LEVEL_PET, 0); // the player's chosen pet, pet 31
+        EnterLevel();
+        Assert.True(PlayerControl.Instance.shipsContrl.isHavePet);
+        float player = Hold(KeyCode.D, 150);
+        StandInEngine.RunFrames(100);
+        Assert.InRange(PetControl.instance.tr.position.z, player - 3f, player + 0.5f);
+    }
+}
