@@ -6,7 +6,7 @@ public class StartTests : EngineTest
     [Fact]
     public void TheStartBuildsSceneZeroAndRunsItsFrames()
     {
-        Assert.Equal(0, Program.Main(new string[0]));
+        Program.Run(new[] { "wait 3" });
         Assert.Equal(150, Time.frameCount);
         Assert.NotNull(Object.FindObjectOfType<DortanorSoundManager>());
     }

@@ -1,8 +1,9 @@
 // The typed lines that stand for the player's taps and swipes (the engine's input), read by the start:
 //   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
-//   tap <object> <OnClickMethod>  that tap handler of the object's scripts is called
+//   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number)
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
-//   swipe left|right              a short hold of A or D, as the player's swipe moves the runner
+//   swipe left|right              the runner turns that way, as the in-run swipe asks the game (UIInterface)
+//   attack                        the runner attacks, as the in-run tap asks the game
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
 using System;
@@ -22,23 +23,31 @@ public static class InputLines
             string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             switch (words[0])
             {
-                case "tap": Tap(words[1], words.Length > 2 ? words[2] : null); StandInEngine.RunFrame(); break;
+                case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? (object)int.Parse(words[3]) : null); StandInEngine.RunFrame(); break;
                 case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
-                case "swipe": Hold(words[1] == "left" ? KeyCode.A : KeyCode.D, 0.3f); break;
+                case "swipe": Game(inf => { if (words[1] == "left") inf.roleMoveToleLeft(); else inf.roleMoveToRight(); }); break;
+                case "attack": Game(inf => inf.roleReleaseAttackSkill()); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
                 default: Console.WriteLine("[input] unknown line: " + line); break;
             }
         }
     }
 
-    static void Tap(string target, string handler)
+    static void Tap(string target, string handler, object value)
     {
         GameObject go = GameObject.Find(target);
         if (go == null) { Console.WriteLine("[input] nothing to tap: " + target + " is not on screen"); return; }
-        if (handler != null) { go.SendMessage(handler, SendMessageOptions.DontRequireReceiver); return; }
+        if (handler != null) { go.SendMessage(handler, value, SendMessageOptions.RequireReceiver); return; }
         Button button = go.GetComponent<Button>();
         if (button == null) { Console.WriteLine("[input] " + target + " is not a button"); return; }
         button.onClick.Invoke();
+    }
+
+    static void Game(Action<UIInterface> ask)
+    {
+        if (LTUIInterface.instance.mInf == null || PlayerControl.Instance == null) { Console.WriteLine("[input] no run is on"); return; }
+        ask(LTUIInterface.instance.mInf);
+        StandInEngine.RunFrame();
     }
 
     static void Hold(KeyCode key, float seconds)

@@ -1,19 +1,46 @@
 // The start: does Unity's part and no more. It registers a builder for each scene the code loads, builds
 // scene 0 and runs the frame loop until the run's work is done, printing the game's log as it goes.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        RegisterScenes();
-        StandInEngine.LoadScene(0);
-        int frames = (int)(3f / StandInEngine.FrameTime);
-        StandInEngine.RunFrames(frames);
-        Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; "
-            + UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Length + " behaviours live");
+        string[] lines = args.Length > 0 ? File.ReadAllLines(args[0]) : Console.IsInputRedirected ? Console.In.ReadToEnd().Split('\n') : new string[0];
+        Run(lines.Any(l => l.Trim().Length > 0) ? lines : DefaultPath);
         return 0;
+    }
+
+    /// <summary>The player's default path from the first screen: the loading screen, the cover, the main menu,
+    /// the level map, level 1's details and its start, then the run with the player's swipes and attacks.</summary>
+    public static readonly string[] DefaultPath =
+    {
+        "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
+        "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "swipe right", "attack", "wait 1", "swipe left", "attack", "wait 5",
+    };
+
+    /// <summary>Builds scene 0, then plays the input lines on the frame loop and prints the run's state.</summary>
+    public static void Run(IEnumerable<string> lines)
+    {
+        RegisterScenes();
+        ShowProgress("saved progress at the start");
+        StandInEngine.LoadScene(0);
+        InputLines.Run(lines);
+        Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
+            + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
+        ShowProgress("saved progress at the end");
+    }
+
+    /// <summary>What the player keeps between runs, read from the saved data.</summary>
+    public static void ShowProgress(string when)
+    {
+        Console.WriteLine("[host] " + when + ": gold " + ItemManager.instance.GetItem(ItemID.GOLD).Count + ", diamonds "
+            + ItemManager.instance.GetItem(ItemID.DIAMOND).Count + ", stamina " + ItemManager.instance.GetItem(ItemID.Physical).Count
+            + ", levels open " + ItemManager.instance.GetItem(ItemID.Open_Level).Count);
     }
 
     public static void RegisterScenes()
@@ -28,6 +55,8 @@ public static class Program
     // every Awake sees its inspector values, as a loaded scene's would.
     public static void BuildGameScene()
     {
+        // Chronos' time keeper with the attack effects' clocks.
+        new GameObject("Timekeeper").AddComponent<Chronos.Timekeeper>();
         GameObject grounds = Root("Grounds");
         Ground anchor = Child(grounds, "Ground").AddComponent<Ground>();
         anchor.start = Child(anchor.gameObject, "start").transform;
@@ -69,7 +98,8 @@ public static class Program
 
         GameObject player = Root("Player");
         player.AddComponent<CharacterController>();
-        player.AddComponent<PlayerAction>();
+        // The combo's attack groups, as set in the inspector: two hits of the first attack, then the second.
+        player.AddComponent<PlayerAction>().attackGroupId = new[] { 0, 0, 1 };
         PlayerControl playerControl = player.AddComponent<PlayerControl>();
         ShipsControl ships = player.AddComponent<ShipsControl>();
         ships.healthy = player.AddComponent<Healthy>();
