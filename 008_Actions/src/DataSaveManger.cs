@@ -39,4 +39,9 @@ public class DataSaveManger
     {
         PlayerPrefs.SetInt(prefsKey(type), value);
     }
+
+    public void SetValf(GameData_Type type, float value)
+    {
+        PlayerPrefs.SetFloat(prefsKey(type), value);
+    }
 }

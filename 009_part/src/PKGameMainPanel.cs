@@ -8,6 +8,13 @@ using UnityEngine.UI;
 public class PKGameMainPanel : MonoBehaviour
 {
     public const string c_name = "PKGameMainPanel";
+    // The PK fight's scene.
+    const int c_pkScene = 3;
+    // The opponent's base values: the player's own (Healthy's base blood, attack, crit chance and multiple).
+    const int c_baseBlood = 1000;
+    const int c_baseAttack = 10;
+    const float c_critRate = 0.1f;
+    const float c_critMultiple = 2f;
     public static PKGameMainPanel instance;
 
     public UIModelHelper m_model;
@@ -31,6 +38,31 @@ public class PKGameMainPanel : MonoBehaviour
         instance.m_textNickName.text = ChallengeManager.NickName;
         instance.m_textRank.text = ChallengeManager.UserRank.ToString();
         instance.m_model.init(RoleManager.instance.getRoleAttrsByItemIDByIndex(roleIndex + 1).Iitem);
+    }
+
+    /// <summary>
+    /// The fight's start: the opponent met (ChallengeManager.EnemyRank) takes the PK role chosen with its
+    /// first weapon and no wing, golden skin or pet (the fight gives it its rank's tuning); its values are
+    /// saved where the fight reads them (DataSaveManger), then the fight's scene loads.
+    /// </summary>
+    public void OnClickStart()
+    {
+        int roleIndex = ChallengeManager.SelectRoleIndex;
+        EquipmentConfig weapon = EquipmentManage.instance.getEquipmentByItemID(RoleManager.instance.getRoleAttr(roleIndex).weaponID);
+        DataSaveManger data = DataSaveManger.instance;
+        data.SetVal(GameData_Type.PKAIID, roleIndex);
+        data.SetVal(GameData_Type.PKAIWeaponID, 0);
+        data.SetVal(GameData_Type.PKAIHasWing, 0);
+        data.SetVal(GameData_Type.PKAIColour, 0);
+        data.SetVal(GameData_Type.PKAIEquipPetID, -1);
+        data.SetVal(GameData_Type.PKAIBlood, c_baseBlood);
+        data.SetVal(GameData_Type.PKAttack, c_baseAttack + weapon.getAttackDataByLevel(weapon.minLevel));
+        data.SetVal(GameData_Type.PKDefend, 0);
+        data.SetValf(GameData_Type.PKCritRate, c_critRate);
+        data.SetValf(GameData_Type.PKCritValue, c_critMultiple);
+        GameHelper.HidePanelPoor(UIManager.instance, c_name);
+        PKGameRunPanel.initBufferPool();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(c_pkScene);
     }
 
     public void OnClose()

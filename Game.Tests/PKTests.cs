@@ -1,0 +1,37 @@
+// The PK fight (scene 3), entered from the PK's main panel as the player starts it, and the rules it rests on.
+using UnityEngine;
+using Xunit;
+
+public class PKTests : EngineTest
+{
+    // The fight's start saves the opponent; the PK scene builds and the opponent takes those values. (Its
+    // set-up stops at its model: PKAIModelController.AutoFit needs a wing on the role's model.)
+    [Fact]
+    public void TheFightStartBuildsThePKSceneWithTheOpponentSaved()
+    {
+        Program.RegisterScenes();
+        StandInEngine.RegisterScene(PKScene.Index, "PK", PKScene.Build);
+        StandInEngine.LoadScene(0);
+        ChallengeManager.IsRegistered = true;
+        ChallengeManager.EnemyRank = new PKEnemyRank { rankEnum = RankEnum.荣耀黄金I };
+        PKGameMainPanel.Show(false, 0);
+        PKGameMainPanel.instance.OnClickStart();
+        StandInEngine.RunFrames(30);
+        Assert.True(GameControl.instance.isPKMode);
+        PKAIControl ai = PKAIControl.Instance;
+        Assert.Equal(1000, ai.maxHP);
+        Assert.Equal(1000, ai.curHP);
+        Assert.Equal(20f, ai.attack);   // the base 10 and the role's first weapon at its first level
+        Assert.Equal(0.1f, ai.critRate);
+        Assert.Equal(-1, GameControl.instance.PKAIPetID);
+        Assert.Equal(1, GameControl.instance.PKWeaponId);
+    }
+
+    [Fact]
+    public void TheOpponentsTuningIsItsRankGroups()
+    {
+        Assert.Equal(RankEnum.倔强青铜II, PKAIGroupManager.instance.GetPKAIConfig(RankEnum.倔强青铜I).pkGroup);
+        Assert.Equal(RankEnum.荣耀黄金II, PKAIGroupManager.instance.GetPKAIConfig(RankEnum.尊贵铂金I).pkGroup);
+        Assert.Equal(RankEnum.永恒钻石II, PKAIGroupManager.instance.GetPKAIConfig(RankEnum.永恒钻石I).pkGroup);
+    }
+}

@@ -1,0 +1,96 @@
+// Scene 3, the PK fight (loaded by PKGameMainPanel's start): what the fight's scene holds, built as scene 2's
+// start builds the level, with GameControl in the PK mode, the opponent (PKAIControl) and the UI camera. Each
+// root is built switched off, wired, then switched on, so every Awake sees its inspector values.
+using UnityEngine;
+
+public static class PKScene
+{
+    public const int Index = 3;
+
+    public static void Build()
+    {
+        GameObject grounds = Root("Grounds");
+        Ground anchor = Child(grounds, "Ground").AddComponent<Ground>();
+        anchor.start = Child(anchor.gameObject, "start").transform;
+        anchor.end = Child(anchor.gameObject, "end").transform;
+
+        GameObject managers = Root("Managers");
+        GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
+        // The arena: level 0's road (MapRandom/Level0), with no obstacles.
+        Child(ground.gameObject, "Level0").AddComponent<MapRandom>();
+        SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
+        AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
+        Child(managers, "EnemyManager").AddComponent<EnemyManager>();
+        Child(managers, "SkillManage").AddComponent<SkillManage>();
+        Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
+
+        // The clocks of the attack effects (Chronos).
+        Child(managers, "Timekeeper").AddComponent<Chronos.Timekeeper>();
+
+        GameObject control = Root("GameControl");
+        GameControl game = control.AddComponent<GameControl>();
+        game.isPKMode = true;
+        game.tutorialManager = control.AddComponent<TutorialManager>();
+        control.AddComponent<LevelModelManager>().successTarget = Child(control, "successTarget").transform;
+        game.groundManger = ground;
+        game.spawnManager = spawn;
+        game.assetManager = assets;
+        game.PKAudienceCameraTrans = Child(control, "AudienceCamera").transform;
+
+        GameObject player = Root("Player");
+        player.AddComponent<CharacterController>();
+        player.AddComponent<PlayerAction>().attackGroupId = new[] { 0 };
+        PlayerControl playerControl = player.AddComponent<PlayerControl>();
+        ShipsControl ships = player.AddComponent<ShipsControl>();
+        ships.healthy = player.AddComponent<Healthy>();
+        ships.PlayerContainer = Child(player, "PlayerContainer");
+        ships.PetContainer = Child(player, "PetContainer");
+        playerControl.shipsContrl = ships;
+        playerControl.endSkillCamera = Child(player, "endSkillCamera");
+        // The PK opening's camera, with its animation.
+        playerControl.pkStartCameraObj = Child(player, "PKStartCamera");
+        playerControl.pkStartCameraObj.AddComponent<Animation>().clip = new AnimationClip { name = "PKStart" };
+        playerControl.pkPetCtrl = Child(player, "PKPet").AddComponent<PetControl>();
+        game.playerControl = playerControl;
+        game.shipsControl = ships;
+
+        // The opponent: its body (modelCtrl) and its pet's place.
+        GameObject ai = Root("PKAI");
+        ai.AddComponent<BoxCollider>();
+        ai.AddComponent<PKAIAction>().attackGroupId = new[] { 0 };
+        PKAIControl aiControl = ai.AddComponent<PKAIControl>();
+        aiControl.modelCtrl = Child(ai, "ModelControl").AddComponent<ModelControl>();
+        aiControl.PetContainer = Child(ai, "PetContainer");
+        aiControl.pkPetCtrl = Child(ai, "PKPet").AddComponent<PetControl>();
+        ai.transform.position = new Vector3(0, 0, 4);
+
+        GameObject cameraBox = Root("CameraBox");
+        CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
+        cameraBox.AddComponent<SplineObstacleInterpolator>();
+        follow.target = player.transform;
+        follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+
+        GameObject audience = Root("Audience");
+        PKAudience watcher = audience.AddComponent<PKAudience>();
+        watcher.anim = audience.AddComponent<Animator>();
+        watcher.RoleID = -1;
+
+        foreach (GameObject root in new[] { grounds, managers, ai, cameraBox, control, player, audience })
+            root.SetActive(true);
+        Debug.Log("[host] scene 3: the PK fight's managers, player, opponent and camera set up");
+    }
+
+    static GameObject Root(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+}
