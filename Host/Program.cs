@@ -48,6 +48,7 @@ public static class Program
         StandInEngine.RegisterScene(0, "Loading", BuildLoadingScene);
         StandInEngine.RegisterScene(1, "Menus", BuildMenusScene);
         StandInEngine.RegisterScene(2, "Game", BuildGameScene);
+        StandInEngine.RegisterScene(PKScene.Index, "PK", PKScene.Build);
     }
 
     // Scene 2, the level: GameControl with the managers it is wired to, the road anchor, the player (with its

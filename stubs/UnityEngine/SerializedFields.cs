@@ -181,8 +181,6 @@ namespace UnityEngine
         {
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
-            // An argument of another type: Unity logs the failed call and goes on.
-            catch (ArgumentException e) { Debug.LogError("Failed to call function " + m.Name + ": " + e.Message); return null; }
         }
     }
 }
