@@ -2,6 +2,7 @@
 //   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
 //   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number)
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
+//   type <object> <text>         the text is typed into the InputField on that object
 //   swipe left|right              the runner turns that way, as the in-run swipe asks the game (UIInterface)
 //   attack                        the runner attacks, as the in-run tap asks the game
 //   wait <seconds>                the frames of that much game time run
@@ -15,8 +16,10 @@ public static class InputLines
 {
     public static void Run(IEnumerable<string> lines)
     {
+        string shown = "";
         foreach (string raw in lines)
         {
+            shown = ShowScreen(shown);
             string line = raw.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("[input] " + line);
@@ -26,11 +29,25 @@ public static class InputLines
                 case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? (object)int.Parse(words[3]) : null); StandInEngine.RunFrame(); break;
                 case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "swipe": Game(inf => { if (words[1] == "left") inf.roleMoveToleLeft(); else inf.roleMoveToRight(); }); break;
+                case "type": Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim()); break;
                 case "attack": Game(inf => inf.roleReleaseAttackSkill()); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
                 default: Console.WriteLine("[input] unknown line: " + line); break;
             }
         }
+        ShowScreen(shown);
+    }
+
+    // Prints the panels on screen when they change (UIManager holds them as its children).
+    static string ShowScreen(string before)
+    {
+        var names = new List<string>();
+        if (UIManager.instance != null)
+            foreach (Transform panel in UIManager.instance.transform)
+                if (panel.gameObject.activeSelf) names.Add(panel.name);
+        string now = string.Join(", ", names);
+        if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now));
+        return now;
     }
 
     static void Tap(string target, string handler, object value)
@@ -41,6 +58,13 @@ public static class InputLines
         Button button = go.GetComponent<Button>();
         if (button == null) { Console.WriteLine("[input] " + target + " is not a button"); return; }
         button.onClick.Invoke();
+    }
+
+    static void Type(string target, string text)
+    {
+        InputField field = GameObject.Find(target) == null ? null : GameObject.Find(target).GetComponent<InputField>();
+        if (field == null) { Console.WriteLine("[input] no text field: " + target); return; }
+        field.text = text;
     }
 
     static void Game(Action<UIInterface> ask)
