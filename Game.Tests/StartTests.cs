@@ -10,4 +10,14 @@ public class StartTests : EngineTest
         Assert.Equal(150, Time.frameCount);
         Assert.NotNull(Object.FindObjectOfType<DortanorSoundManager>());
     }
+
+    [Fact]
+    public void TheDefaultPathEntersLevelOneAndItsCostIsSaved()
+    {
+        Program.Run(Program.DefaultPath);
+        Assert.Equal("Game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        PlayerPrefs.Save();
+        Application.persistentDataPath = TempDir; // read back from the file, as a restarted program would
+        Assert.Equal(30 - 8, ItemManager.instance.GetItem(ItemID.Physical).Count);
+    }
 }
