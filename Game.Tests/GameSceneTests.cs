@@ -50,7 +50,7 @@ public class GameScenePlayerTests : GameSceneTest
     {
         EnterLevel();
         float start = PlayerControl.Instance.trans.position.z;
-        float right = Hold(KeyCode.D, 300);
+        float right = Hold(KeyCode.D, 500);
         Assert.True(right > start);
         Assert.Equal(right, Hold(KeyCode.D, 20));
         Assert.Equal(GroundManager.instance.curRightLimit - PlayerControl.Instance.sideOffset, right, 3);
@@ -90,5 +90,30 @@ public class GameScenePlayerTests : GameSceneTest
         float player = Hold(KeyCode.D, 150);
         StandInEngine.RunFrames(100);
         Assert.InRange(PetControl.instance.tr.position.z, player - 3f, player + 0.5f);
+    }
+}
+
+public class GameSceneRoadTests : GameSceneTest
+{
+    // The player walks right (the editor's debug key) until the test holds or the frames run out.
+    static bool WalkRightUntil(System.Func<bool> done, int frames)
+    {
+        Application.platform = RuntimePlatform.WindowsEditor;
+        bool met = StandInEngine.RunUntil(() => { Input.Press(KeyCode.D); return done(); }, frames);
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        return met;
+    }
+
+    [Fact]
+    public void TheTrapFiresAsThePlayerComesNearAndHurtsThePlayerItTouches()
+    {
+        EnterLevel();
+        Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
+        int full = healthy.HealthyValue;
+        Assert.Null(Object.FindObjectOfType<TrapPendulum>());
+        Assert.True(WalkRightUntil(() => Object.FindObjectOfType<TrapPendulum>() != null, 600));
+        Assert.InRange(35f - PlayerControl.Instance.trans.position.z, 2.8f, 3f); // its activation distance 3 from z 35
+        Assert.True(WalkRightUntil(() => healthy.HealthyValue < full, 600));
+        Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
     }
 }

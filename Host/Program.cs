@@ -97,6 +97,7 @@ public static class Program
         game.assetManager = assets;
 
         GameObject player = Root("Player");
+        player.tag = "Player";
         player.AddComponent<CharacterController>();
         // The combo's attack groups, as set in the inspector: two hits of the first attack, then the second.
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0, 0, 1 };

@@ -2,7 +2,8 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, and lists or arrays of them).
+// value (strings, numbers, booleans, enums, and lists or arrays of them; an engine component's property too), and a
+// line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,8 +20,8 @@ namespace UnityEngine
         /// <summary>Keeps a "set ..." line of the view being read for Apply; false for any other line.</summary>
         internal static bool Take(string line)
         {
-            if (!line.StartsWith("set ")) return false;
-            (settings ?? (settings = new List<string>())).Add(line.Substring(4));
+            if (!line.StartsWith("set ") && !line.StartsWith("tag ")) return false;
+            (settings ?? (settings = new List<string>())).Add(line);
             return true;
         }
 
@@ -90,13 +91,19 @@ namespace UnityEngine
 
         static void Set(GameObject root, string line)
         {
+            bool tag = line.StartsWith("tag ");
+            line = line.Substring(4);
             int colon = line.IndexOf(':'), equals = line.IndexOf('=');
             string path = line.Substring(0, colon).Trim();
-            string field = line.Substring(colon + 1, equals - colon - 1).Trim();
-            string[] values = line.Substring(equals + 1).Split('|');
             if (path.StartsWith(root.name + "/")) path = path.Substring(root.name.Length + 1);
             GameObject go = path == root.name ? root : root.transform.Find(path).gameObject;
+            if (tag) { go.tag = line.Substring(colon + 1).Trim(); return; }
+            string field = line.Substring(colon + 1, equals - colon - 1).Trim();
+            string[] values = line.Substring(equals + 1).Split('|');
             foreach (Component c in go.GetComponents<Component>())
+            {
+                PropertyInfo p = c.GetType().Assembly == typeof(Object).Assembly ? c.GetType().GetProperty(field) : null;
+                if (p != null && p.CanWrite) p.SetValue(c, Value(values[0].Trim(), p.PropertyType));
                 foreach (FieldInfo f in ScriptFields(c.GetType()))
                 {
                     if (f.Name != field) continue;
@@ -106,6 +113,7 @@ namespace UnityEngine
                     for (int i = 0; i < values.Length; i++) array.SetValue(Value(values[i].Trim(), element), i);
                     f.SetValue(c, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
                 }
+            }
         }
 
         static object Value(string text, Type type)
