@@ -4,19 +4,21 @@ using Xunit;
 
 public class PKTests : EngineTest
 {
-    // The fight's start saves the opponent; the PK scene builds and the opponent takes those values. (Its
-    // set-up stops at its model: PKAIModelController.AutoFit needs a wing on the role's model.)
+    // The fight's start saves the opponent; the PK scene builds and the opponent takes those values; the
+    // player's attacks drop its blood.
     [Fact]
-    public void TheFightStartBuildsThePKSceneWithTheOpponentSaved()
+    public void TheFightStartBuildsThePKSceneAndThePlayersAttacksDropTheOpponentsBlood()
     {
         Program.RegisterScenes();
         StandInEngine.RegisterScene(PKScene.Index, "PK", PKScene.Build);
         StandInEngine.LoadScene(0);
+        StandInEngine.RunSeconds(3);   // the loading screen opens the menus
         ChallengeManager.IsRegistered = true;
-        ChallengeManager.EnemyRank = new PKEnemyRank { rankEnum = RankEnum.荣耀黄金I };
+        ChallengeManager.EnemyRank = new PKEnemyRank { rankEnum = RankEnum.倔强青铜I };
         PKGameMainPanel.Show(false, 0);
         PKGameMainPanel.instance.OnClickStart();
         StandInEngine.RunFrames(30);
+        Random.InitState(1);
         Assert.True(GameControl.instance.isPKMode);
         PKAIControl ai = PKAIControl.Instance;
         Assert.Equal(1000, ai.maxHP);
@@ -25,6 +27,14 @@ public class PKTests : EngineTest
         Assert.Equal(0.1f, ai.critRate);
         Assert.Equal(-1, GameControl.instance.PKAIPetID);
         Assert.Equal(1, GameControl.instance.PKWeaponId);
+
+        // The player attacks (the run panel's attack) whenever the opponent is within reach.
+        UIInterface game = LTUIInterface.instance.mInf;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
+            return ai.curHP < 1000;
+        }, 1500));
     }
 
     [Fact]

@@ -35,7 +35,6 @@ public static class PKScene
         game.groundManger = ground;
         game.spawnManager = spawn;
         game.assetManager = assets;
-        game.PKAudienceCameraTrans = Child(control, "AudienceCamera").transform;
 
         GameObject player = Root("Player");
         player.AddComponent<CharacterController>();
@@ -46,6 +45,7 @@ public static class PKScene
         ships.PlayerContainer = Child(player, "PlayerContainer");
         ships.PetContainer = Child(player, "PetContainer");
         playerControl.shipsContrl = ships;
+        playerControl.runSpeed = 8f;
         playerControl.endSkillCamera = Child(player, "endSkillCamera");
         // The PK opening's camera, with its animation.
         playerControl.pkStartCameraObj = Child(player, "PKStartCamera");
@@ -59,23 +59,38 @@ public static class PKScene
         ai.AddComponent<BoxCollider>();
         ai.AddComponent<PKAIAction>().attackGroupId = new[] { 0 };
         PKAIControl aiControl = ai.AddComponent<PKAIControl>();
+        aiControl.runSpeed = 8f;
         aiControl.modelCtrl = Child(ai, "ModelControl").AddComponent<ModelControl>();
         aiControl.PetContainer = Child(ai, "PetContainer");
         aiControl.pkPetCtrl = Child(ai, "PKPet").AddComponent<PetControl>();
-        ai.transform.position = new Vector3(0, 0, 4);
+        // The fighters meet in the middle of the arena (level 0's road, 0..100, playable from 30 to 70).
+        player.transform.position = new Vector3(0, 0, 48);
+        ai.transform.position = new Vector3(0, 0, 52);
 
         GameObject cameraBox = Root("CameraBox");
         CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
         cameraBox.AddComponent<SplineObstacleInterpolator>();
-        follow.target = player.transform;
+        // The camera looks across the arena (along -x, so the screen's left to right is the arena's z), at a
+        // target of its own that the PK keeps between the two fighters.
+        cameraBox.transform.rotation = Quaternion.Euler(0, -90, 0);
+        follow.target = Root("CameraTarget").transform;
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        // The camera on the audience, and the end of the fight's flash: the screen cleared to these colours in turn.
+        follow.audienceCamera = Child(cameraBox, "AudienceCamera").AddComponent<Camera>();
+        game.PKAudienceCameraTrans = follow.audienceCamera.transform;
+        follow.PKEndCameraColor = new[] { Color.white, Color.black };
+        follow.PKEndCameraEffectTime = 1f;
+        follow.PKEndCameraEffectLoop = 2;
+        // The camera's flash and shake (the finisher and the skills stop them).
+        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
+        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
 
         GameObject audience = Root("Audience");
         PKAudience watcher = audience.AddComponent<PKAudience>();
         watcher.anim = audience.AddComponent<Animator>();
         watcher.RoleID = -1;
 
-        foreach (GameObject root in new[] { grounds, managers, ai, cameraBox, control, player, audience })
+        foreach (GameObject root in new[] { grounds, managers, ai, cameraBox, follow.target.gameObject, control, player, audience })
             root.SetActive(true);
         Debug.Log("[host] scene 3: the PK fight's managers, player, opponent and camera set up");
     }

@@ -24,6 +24,10 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        /// <summary>The states (with their tags) and the transitions that an int parameter starts (from, parameter,
+        /// value, to), as the controller asset sets them (read from a .controller file, see Resources).</summary>
+        internal readonly Dictionary<string, string> tags = new Dictionary<string, string>();
+        internal readonly List<(string from, string parameter, int value, string to)> transitions = new List<(string, string, int, string)>();
     }
 
     public sealed class AnimationState : TrackedReference
@@ -111,7 +115,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string name;
+        internal string name, tag;
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float speed { get; internal set; }
@@ -120,8 +124,8 @@ namespace UnityEngine
         public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
         public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
-        /// <summary>The states' tags are set in the controller asset, which is not here: no state has one.</summary>
-        public bool IsTag(string tag) { return false; }
+        /// <summary>The state's tag, from the animator's controller (none without one).</summary>
+        public bool IsTag(string tag) { return tag != null && tag == this.tag; }
     }
 
     // The Animator keeps the state played (by name; transitions are in the controller asset, which is not
@@ -129,7 +133,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        string state = "";
+        string state = "", ended = "";
         float stateStart, extra;
         float speedValue = 1f;
         /// <summary>A new speed counts from now on; the time already played stays.</summary>
@@ -155,6 +159,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             state = stateName ?? "";
+            ended = "";
             stateStart = Time.time;
             extra = normalizedTime * StateLength;
         }
@@ -164,10 +169,12 @@ namespace UnityEngine
             bool current = stateNameHash == StringToHash(state) || stateNameHash == StringToHash("Base Layer." + state);
             Play(current ? state : stateNameHash.ToString(), layer, normalizedTime);
         }
-        /// <summary>A state is one of the controller's clips (by name), or the state playing.</summary>
+        /// <summary>A state is one of the controller's states or clips (by name), or the state playing.</summary>
         public bool HasState(int layerIndex, int stateID)
         {
             if (stateID == StringToHash(state)) return true;
+            if (runtimeAnimatorController != null)
+                foreach (string name in runtimeAnimatorController.tags.Keys) if (StringToHash(name) == stateID) return true;
             if (runtimeAnimatorController != null)
                 foreach (AnimationClip c in runtimeAnimatorController.animationClips) if (c != null && StringToHash(c.name) == stateID) return true;
             return false;
@@ -184,19 +191,29 @@ namespace UnityEngine
             // A state ends a frame after its length (the transitions out of it are in the controller asset).
             if (state.Length > 0 && elapsed >= length + StandInEngine.FrameTime * speed && speed > 0f)
             {
-                state = ""; stateStart = Time.time; extra = 0f; elapsed = 0f;
+                ended = state; state = ""; stateStart = Time.time; extra = 0f; elapsed = 0f;
             }
-            return new AnimatorStateInfo { name = state, length = length, normalizedTime = length <= 0f ? 1f : elapsed / length, speed = speed };
+            string tag = null;
+            runtimeAnimatorController?.tags.TryGetValue(state, out tag);
+            return new AnimatorStateInfo { name = state, tag = tag, length = length, normalizedTime = length <= 0f ? 1f : elapsed / length, speed = speed };
         }
 
-        /// <summary>There are no transitions here, so there is never a next state.</summary>
+        /// <summary>Transitions here are immediate, so there is never a next state.</summary>
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        /// <summary>A transition of the controller from the state playing (or the one just ended) on this value starts its state.</summary>
+        public void SetInteger(string name, int value)
+        {
+            parameters[name] = value;
+            string from = GetCurrentAnimatorStateInfo(0).name.Length > 0 ? state : ended;
+            if (runtimeAnimatorController != null)
+                foreach (var t in runtimeAnimatorController.transitions)
+                    if (t.from == from && t.parameter == name && t.value == value) { Play(t.to); return; }
+        }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources: TextAssets from Resources/<path>.txt|.xml|.json|.bytes, GameObjects from
 // the stand-in's view files Resources/<path>.prefab (one line per object, "path/of/child: Component, Component",
-// the first line the root, # comments), and a blank placeholder, named after the asset, for everything else.
+// the first line the root, # comments), animator controllers' state tags from Resources/<path>.controller, and a
+// blank placeholder, named after the asset, for everything else.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,6 +72,23 @@ namespace UnityEngine
                 return go;
             }
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            if (type == typeof(RuntimeAnimatorController) && File.Exists(file + ".controller"))
+            {
+                // An animator controller: a state and its tag ("state: tag"), or a transition that an int parameter
+                // starts ("state -> next: parameter = value"); one a line, # comments.
+                var controller = new RuntimeAnimatorController { name = Path.GetFileName(path) };
+                foreach (string line in File.ReadAllLines(file + ".controller"))
+                {
+                    int colon = line.IndexOf(':');
+                    if (line.StartsWith("#") || colon < 0) continue;
+                    string head = line.Substring(0, colon).Trim(), rest = line.Substring(colon + 1).Trim();
+                    int arrow = head.IndexOf("->");
+                    if (arrow < 0) { controller.tags[head] = rest; continue; }
+                    string[] condition = rest.Split('=');
+                    controller.transitions.Add((head.Substring(0, arrow).Trim(), condition[0].Trim(), int.Parse(condition[1]), head.Substring(arrow + 2).Trim()));
+                }
+                return controller;
+            }
             Object placeholder = (Object)Activator.CreateInstance(type, true);
             placeholder.name = Path.GetFileName(path);
             return placeholder;
