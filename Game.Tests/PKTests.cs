@@ -10,15 +10,14 @@ public class PKTests : EngineTest
     public void TheFightStartBuildsThePKSceneAndThePlayersAttacksDropTheOpponentsBlood()
     {
         Program.RegisterScenes();
-        StandInEngine.RegisterScene(PKScene.Index, "PK", PKScene.Build);
         StandInEngine.LoadScene(0);
         StandInEngine.RunSeconds(3);   // the loading screen opens the menus
         ChallengeManager.IsRegistered = true;
         ChallengeManager.EnemyRank = new PKEnemyRank { rankEnum = RankEnum.倔强青铜I };
         PKGameMainPanel.Show(false, 0);
+        Random.InitState(1);   // the opponent's choices
         PKGameMainPanel.instance.OnClickStart();
         StandInEngine.RunFrames(30);
-        Random.InitState(1);
         Assert.True(GameControl.instance.isPKMode);
         PKAIControl ai = PKAIControl.Instance;
         Assert.Equal(1000, ai.maxHP);

@@ -30,6 +30,9 @@ public static class Program
         ShowProgress("saved progress at the start");
         StandInEngine.LoadScene(0);
         InputLines.Run(lines);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK" && GameObject.Find(PKResultPanel.Name) == null)
+            Console.WriteLine("[host] the PK fight has not reached its result: the opponent has " + PKAIControl.Instance.curHP + " of "
+                + PKAIControl.Instance.maxHP + " blood, the player " + (PlayerControl.Instance.shipsContrl.healthy.HPPercent() * 100).ToString("0") + "%");
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
