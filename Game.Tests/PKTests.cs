@@ -5,9 +5,9 @@ using Xunit;
 public class PKTests : EngineTest
 {
     // The fight's start saves the opponent; the PK scene builds and the opponent takes those values; the
-    // player's attacks drop its blood.
+    // player's attacks drop its blood; the opponent's skills hurt the player, and the fight reaches its result.
     [Fact]
-    public void TheFightStartBuildsThePKSceneAndThePlayersAttacksDropTheOpponentsBlood()
+    public void TheFightStartBuildsThePKSceneAndTheDuelReachesItsResult()
     {
         Program.RegisterScenes();
         StandInEngine.LoadScene(0);
@@ -34,6 +34,12 @@ public class PKTests : EngineTest
             if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
             return ai.curHP < 1000;
         }, 1500));
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
+            return GameObject.Find(PKResultPanel.Name) != null;
+        }, 30000));
+        Assert.False(PlayerControl.Instance.hasWin);   // with these choices the opponent's skills win it
     }
 
     [Fact]

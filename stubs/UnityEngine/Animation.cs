@@ -152,6 +152,8 @@ namespace UnityEngine
             }
         }
 
+        bool Holds { get { return runtimeAnimatorController != null && runtimeAnimatorController.tags.ContainsKey(state) && !runtimeAnimatorController.transitions.Exists(t => t.from == state); } }
+
         public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
@@ -188,8 +190,9 @@ namespace UnityEngine
         {
             float length = StateLength;
             float elapsed = (Time.time - stateStart) * speed + extra;
-            // A state ends a frame after its length (the transitions out of it are in the controller asset).
-            if (state.Length > 0 && elapsed >= length + StandInEngine.FrameTime * speed && speed > 0f)
+            // A state ends a frame after its length (the transitions out of it are in the controller asset); a
+            // state of a controller file with no transition out holds its last frame, as in Unity.
+            if (state.Length > 0 && elapsed >= length + StandInEngine.FrameTime * speed && speed > 0f && !Holds)
             {
                 ended = state; state = ""; stateStart = Time.time; extra = 0f; elapsed = 0f;
             }
