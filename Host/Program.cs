@@ -33,6 +33,9 @@ public static class Program
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK" && GameObject.Find(PKResultPanel.Name) == null)
             Console.WriteLine("[host] the PK fight has not reached its result: the opponent has " + PKAIControl.Instance.curHP + " of "
                 + PKAIControl.Instance.maxHP + " blood, the player " + (PlayerControl.Instance.shipsContrl.healthy.HPPercent() * 100).ToString("0") + "%");
+        else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK")
+            Console.WriteLine("[host] the PK fight's result: the player " + (PlayerControl.Instance.hasWin ? "won" : "lost") + ", the opponent has "
+                + PKAIControl.Instance.curHP + " of " + PKAIControl.Instance.maxHP + " blood");
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
