@@ -9,74 +9,74 @@ public static class PKScene
 
     public static void Build()
     {
-        GameObject grounds = Root("Grounds");
-        Ground anchor = Child(grounds, "Ground").AddComponent<Ground>();
-        anchor.start = Child(anchor.gameObject, "start").transform;
-        anchor.end = Child(anchor.gameObject, "end").transform;
+        GameObject grounds = Program.Root("Grounds");
+        Ground anchor = Program.Child(grounds, "Ground").AddComponent<Ground>();
+        anchor.start = Program.Child(anchor.gameObject, "start").transform;
+        anchor.end = Program.Child(anchor.gameObject, "end").transform;
 
-        GameObject managers = Root("Managers");
-        GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
+        GameObject managers = Program.Root("Managers");
+        GroundManager ground = Program.Child(managers, "GroundManager").AddComponent<GroundManager>();
         // The arena: level 0's road (MapRandom/Level0), with no obstacles.
-        Child(ground.gameObject, "Level0").AddComponent<MapRandom>();
-        SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
-        AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
-        Child(managers, "EnemyManager").AddComponent<EnemyManager>();
-        Child(managers, "SkillManage").AddComponent<SkillManage>();
-        Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
+        Program.Child(ground.gameObject, "Level0").AddComponent<MapRandom>();
+        SpawnManager spawn = Program.Child(managers, "SpawnManager").AddComponent<SpawnManager>();
+        AssetManager assets = Program.Child(managers, "AssetManager").AddComponent<AssetManager>();
+        Program.Child(managers, "EnemyManager").AddComponent<EnemyManager>();
+        Program.Child(managers, "SkillManage").AddComponent<SkillManage>();
+        Program.Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
 
         // The clocks of the attack effects (Chronos).
-        Child(managers, "Timekeeper").AddComponent<Chronos.Timekeeper>();
+        Program.Child(managers, "Timekeeper").AddComponent<Chronos.Timekeeper>();
 
-        GameObject control = Root("GameControl");
+        GameObject control = Program.Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
         game.isPKMode = true;
         game.tutorialManager = control.AddComponent<TutorialManager>();
-        control.AddComponent<LevelModelManager>().successTarget = Child(control, "successTarget").transform;
+        control.AddComponent<LevelModelManager>().successTarget = Program.Child(control, "successTarget").transform;
         game.groundManger = ground;
         game.spawnManager = spawn;
         game.assetManager = assets;
 
-        GameObject player = Root("Player");
+        GameObject player = Program.Root("Player");
         player.AddComponent<CharacterController>();
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0 };
         PlayerControl playerControl = player.AddComponent<PlayerControl>();
         ShipsControl ships = player.AddComponent<ShipsControl>();
         ships.healthy = player.AddComponent<Healthy>();
-        ships.PlayerContainer = Child(player, "PlayerContainer");
-        ships.PetContainer = Child(player, "PetContainer");
+        ships.PlayerContainer = Program.Child(player, "PlayerContainer");
+        ships.PetContainer = Program.Child(player, "PetContainer");
         playerControl.shipsContrl = ships;
         playerControl.runSpeed = 8f;
-        playerControl.endSkillCamera = Child(player, "endSkillCamera");
+        playerControl.endSkillCamera = Program.Child(player, "endSkillCamera");
         // The PK opening's camera, with its animation.
-        playerControl.pkStartCameraObj = Child(player, "PKStartCamera");
+        playerControl.pkStartCameraObj = Program.Child(player, "PKStartCamera");
         playerControl.pkStartCameraObj.AddComponent<Animation>().clip = new AnimationClip { name = "PKStart" };
-        playerControl.pkPetCtrl = Child(player, "PKPet").AddComponent<PetControl>();
+        playerControl.pkPetCtrl = Program.Child(player, "PKPet").AddComponent<PetControl>();
         game.playerControl = playerControl;
         game.shipsControl = ships;
 
         // The opponent: its body (modelCtrl) and its pet's place.
-        GameObject ai = Root("PKAI");
+        GameObject ai = Program.Root("PKAI");
         ai.AddComponent<BoxCollider>();
         ai.AddComponent<PKAIAction>().attackGroupId = new[] { 0 };
         PKAIControl aiControl = ai.AddComponent<PKAIControl>();
         aiControl.runSpeed = 8f;
-        aiControl.modelCtrl = Child(ai, "ModelControl").AddComponent<ModelControl>();
-        aiControl.PetContainer = Child(ai, "PetContainer");
-        aiControl.pkPetCtrl = Child(ai, "PKPet").AddComponent<PetControl>();
+        aiControl.modelCtrl = Program.Child(ai, "ModelControl").AddComponent<ModelControl>();
+        aiControl.PetContainer = Program.Child(ai, "PetContainer");
+        aiControl.pkPetCtrl = Program.Child(ai, "PKPet").AddComponent<PetControl>();
         // The fighters meet in the middle of the arena (level 0's road, 0..100, playable from 30 to 70).
         player.transform.position = new Vector3(0, 0, 48);
         ai.transform.position = new Vector3(0, 0, 52);
 
-        GameObject cameraBox = Root("CameraBox");
+        GameObject cameraBox = Program.Root("CameraBox");
         CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
         cameraBox.AddComponent<SplineObstacleInterpolator>();
         // The camera looks across the arena (along -x, so the screen's left to right is the arena's z), at a
         // target of its own that the PK keeps between the two fighters.
         cameraBox.transform.rotation = Quaternion.Euler(0, -90, 0);
-        follow.target = Root("CameraTarget").transform;
-        follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        follow.target = Program.Root("CameraTarget").transform;
+        follow.cam = new[] { Program.Child(cameraBox, "MainCamera").AddComponent<Camera>(), Program.Child(cameraBox, "UICamera").AddComponent<Camera>() };
         // The camera on the audience, and the end of the fight's flash: the screen cleared to these colours in turn.
-        follow.audienceCamera = Child(cameraBox, "AudienceCamera").AddComponent<Camera>();
+        follow.audienceCamera = Program.Child(cameraBox, "AudienceCamera").AddComponent<Camera>();
         game.PKAudienceCameraTrans = follow.audienceCamera.transform;
         follow.PKEndCameraColor = new[] { Color.white, Color.black };
         follow.PKEndCameraEffectTime = 1f;
@@ -85,7 +85,7 @@ public static class PKScene
         cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
         cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
 
-        GameObject audience = Root("Audience");
+        GameObject audience = Program.Root("Audience");
         PKAudience watcher = audience.AddComponent<PKAudience>();
         watcher.anim = audience.AddComponent<Animator>();
         watcher.RoleID = -1;
@@ -93,19 +93,5 @@ public static class PKScene
         foreach (GameObject root in new[] { grounds, managers, ai, cameraBox, follow.target.gameObject, control, player, audience })
             root.SetActive(true);
         Debug.Log("[host] scene 3: the PK fight's managers, player, opponent and camera set up");
-    }
-
-    static GameObject Root(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }

@@ -151,14 +151,14 @@ public static class Program
         graph.Add(new HutongGames.PlayMaker.FsmObject("移动路径"));
     }
 
-    static GameObject Root(string name)
+    internal static GameObject Root(string name)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
         return go;
     }
 
-    static GameObject Child(GameObject parent, string name)
+    internal static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
