@@ -5,7 +5,7 @@ using System;
 /// attack and defense grow linearly with the level from their first-level value to their max.
 /// </summary>
 [Serializable]
-public class GoldenSkinConfig : PayDataConfig, ICommonPay
+public class GoldenSkinConfig : EvolvingPayDataConfig
 {
     public int showIndex;
     public string SkinIcon = "";
@@ -15,10 +15,6 @@ public class GoldenSkinConfig : PayDataConfig, ICommonPay
     public int attackMax;
     public int defense;
     public int defenseMax;
-    public int evolutionMaxLevel;
-    public int superEvolutionMaxLevel;
-    public int evolutionPayConfigId;
-    public int superEvolutionPayConfigId;
 
     public int getBloodDataByLevel(int level)
     {
@@ -33,25 +29,5 @@ public class GoldenSkinConfig : PayDataConfig, ICommonPay
     public int getDefenseDataByLevel(int level)
     {
         return (int)valueByLevel(this.defense, this.defenseMax, level);
-    }
-
-    public int getEvolutionMaxLevel()
-    {
-        return this.evolutionMaxLevel;
-    }
-
-    public int getSuperEvolutionMaxLevel()
-    {
-        return this.superEvolutionMaxLevel;
-    }
-
-    public int getPayConfigIDEvolution()
-    {
-        return this.evolutionPayConfigId;
-    }
-
-    public int getPayConfigIDSuperEvolution()
-    {
-        return this.superEvolutionPayConfigId;
     }
 }

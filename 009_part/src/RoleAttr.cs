@@ -6,7 +6,7 @@ using System;
 /// the equipment table), wingID its wing and weaponModelID the weapon item shown on its own.
 /// </summary>
 [Serializable]
-public class RoleAttr : PayDataConfig, ICommonPay
+public class RoleAttr : EvolvingPayDataConfig
 {
     public int showIndex;
     public int weaponID;
@@ -14,10 +14,6 @@ public class RoleAttr : PayDataConfig, ICommonPay
     public int weaponModelID;
     public string gradeSpriteName = "";
     public int[] skillInfoIds;
-    public int evolutionMaxLevel;
-    public int superEvolutionMaxLevel;
-    public int evolutionPayConfigId;
-    public int superEvolutionPayConfigId;
 
     /// <summary>
     /// The highest of the role's three weapons the player owns; the first one when none is owned.
@@ -32,25 +28,5 @@ public class RoleAttr : PayDataConfig, ICommonPay
             }
         }
         return this.weaponID;
-    }
-
-    public int getEvolutionMaxLevel()
-    {
-        return this.evolutionMaxLevel;
-    }
-
-    public int getSuperEvolutionMaxLevel()
-    {
-        return this.superEvolutionMaxLevel;
-    }
-
-    public int getPayConfigIDEvolution()
-    {
-        return this.evolutionPayConfigId;
-    }
-
-    public int getPayConfigIDSuperEvolution()
-    {
-        return this.superEvolutionPayConfigId;
     }
 }

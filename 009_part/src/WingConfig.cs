@@ -6,7 +6,7 @@ using System;
 /// first-level value to their max.
 /// </summary>
 [Serializable]
-public class WingConfig : PayDataConfig, ICommonPay
+public class WingConfig : EvolvingPayDataConfig
 {
     public int showIndex;
     public string WingIcon = "";
@@ -17,10 +17,6 @@ public class WingConfig : PayDataConfig, ICommonPay
     public int attackMax;
     public int defense;
     public int defenseMax;
-    public int evolutionMaxLevel;
-    public int superEvolutionMaxLevel;
-    public int evolutionPayConfigId;
-    public int superEvolutionPayConfigId;
 
     public int getBloodDataByLevel(int level)
     {
@@ -35,25 +31,5 @@ public class WingConfig : PayDataConfig, ICommonPay
     public int getDefenseDataByLevel(int level)
     {
         return (int)valueByLevel(this.defense, this.defenseMax, level);
-    }
-
-    public int getEvolutionMaxLevel()
-    {
-        return this.evolutionMaxLevel;
-    }
-
-    public int getSuperEvolutionMaxLevel()
-    {
-        return this.superEvolutionMaxLevel;
-    }
-
-    public int getPayConfigIDEvolution()
-    {
-        return this.evolutionPayConfigId;
-    }
-
-    public int getPayConfigIDSuperEvolution()
-    {
-        return this.superEvolutionPayConfigId;
     }
 }
