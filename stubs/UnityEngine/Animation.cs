@@ -90,8 +90,6 @@ namespace UnityEngine
         }
         public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string animation, PlayMode mode) { return Play(animation); }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public AnimationState PlayQueued(string animation)
         {
             if (!isPlaying) Play(animation); else queued.Enqueue(animation);
@@ -181,7 +179,6 @@ namespace UnityEngine
                 foreach (AnimationClip c in runtimeAnimatorController.animationClips) if (c != null && StringToHash(c.name) == stateID) return true;
             return false;
         }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         /// <summary>Advances the state at once by deltaTime (scaled by speed).</summary>
         public void Update(float deltaTime) { extra += deltaTime * speed; }
         public void Rebind() { state = ""; extra = 0f; stateStart = Time.time; }

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [System.Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
     public class Collider : Component
     {
@@ -64,23 +62,9 @@ namespace UnityEngine
             isGrounded = motion.y <= 0f;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
     }
 
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.fixedDeltaTime; }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
-    }
+    public class Rigidbody : Component { }
 
     public struct RaycastHit
     {
@@ -109,20 +93,12 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         internal static Bounds WorldBounds(Transform t, Vector3 center, Vector3 size)
@@ -199,22 +175,6 @@ namespace UnityEngine
                 hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c, normal = -ray.direction };
             }
             return found;
-        }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            var hits = new List<RaycastHit>();
-            var ray = new Ray(origin, direction);
-            foreach (Collider c in Live())
-            {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out float d) || d > maxDistance) continue;
-                hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c, normal = -ray.direction });
-            }
-            return hits.ToArray();
-        }
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-        {
-            return Live().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.SqrDistance(position) <= radius * radius).ToArray();
         }
     }
 }
