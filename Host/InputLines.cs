@@ -3,7 +3,7 @@
 //   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number)
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
 //   type <object> <text>         the text is typed into the InputField on that object
-//   swipe left|right              the runner turns that way, as the in-run swipe asks the game (UIInterface)
+//   swipe left|right [seconds]    the runner runs that way (one frame if no time is given), as the in-run swipe asks the game (UIInterface)
 //   attack                        the runner attacks, as the in-run tap asks the game
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
@@ -28,7 +28,7 @@ public static class InputLines
             {
                 case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? (object)int.Parse(words[3]) : null); StandInEngine.RunFrame(); break;
                 case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
-                case "swipe": Game(inf => { if (words[1] == "left") inf.roleMoveToleLeft(); else inf.roleMoveToRight(); }); break;
+                case "swipe": Swipe(words[1] == "left", words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "type": Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim()); break;
                 case "attack": Game(inf => inf.roleReleaseAttackSkill()); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
@@ -72,6 +72,12 @@ public static class InputLines
         if (LTUIInterface.instance.mInf == null || PlayerControl.Instance == null) { Console.WriteLine("[input] no run is on"); return; }
         ask(LTUIInterface.instance.mInf);
         StandInEngine.RunFrame();
+    }
+
+    static void Swipe(bool left, float seconds)
+    {
+        int frames = Math.Max(1, Mathf.CeilToInt(seconds / StandInEngine.FrameTime));
+        for (int i = 0; i < frames; i++) Game(inf => { if (left) inf.roleMoveToleLeft(); else inf.roleMoveToRight(); });
     }
 
     static void Hold(KeyCode key, float seconds)

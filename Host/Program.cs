@@ -83,7 +83,7 @@ public static class Program
         spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };
         spawn.CoinNum = 10;
         foreach (string enemy in spawn.enemyNames)
-            PutInEnemyGraph(Resources.Load<GameObject>("Enemy/" + enemy));
+            EnemyGraph.PutIn(Resources.Load<GameObject>("Enemy/" + enemy));
         AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
         Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Child(managers, "LostItemManager").AddComponent<LostItemManager>();
@@ -135,20 +135,6 @@ public static class Program
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);
         Debug.Log("[host] scene 2: the level's managers, road anchor, player, pet and camera set up");
-    }
-
-    // The enemy's behaviour graph is a PlayMaker asset; the start puts in the variables the game's Enemy reads.
-    static void PutInEnemyGraph(GameObject enemy)
-    {
-        HutongGames.PlayMaker.FsmVariables graph = enemy.GetComponent<HutongGames.PlayMaker.PlayMakerFSM>().FsmVariables;
-        if (graph.FindVariable("血量") != null) return;
-        foreach (string name in new[] { "当前上升高度", "受伤最大高度", "受伤重力加速度", "受伤后退距离", "受伤水平加速度", "受伤冻结时间", "左边界", "右边界", "上边界" })
-            graph.Add(new HutongGames.PlayMaker.FsmFloat(name));
-        foreach (string name in new[] { "血量", "攻击力", "出场ID", "耐力值", "最大耐力值" })
-            graph.Add(new HutongGames.PlayMaker.FsmInt(name));
-        foreach (string name in new[] { "是否吸怪", "是否滚动", "允许死亡", "是否在场内", "场是否已激活", "是否出场状态", "是否受伤状态" })
-            graph.Add(new HutongGames.PlayMaker.FsmBool(name));
-        graph.Add(new HutongGames.PlayMaker.FsmObject("移动路径"));
     }
 
     internal static GameObject Root(string name)

@@ -99,6 +99,10 @@ public class LevelModelManager : MonoBehaviour {
 			// Disabling only stops Update; the fields below are still reset.
 			this.enabled = false;
 		}
+        // The level's goal, against which the result's stars are graded (ModelLevelMessage.getResultStarNums):
+        // the kills asked for, the time limit (the score is the time left), or the protected NPC's blood.
+        if (msg != null)
+            GameDataManager.setVal(G_DataType.LEVEL_TARGET, type == LevelType.Time ? msg.limitTime : msg.minNumber);
         // Level 1 gets the opening scene, every other level the enter-scene object; both start
         // hidden.
         if (levelID == 1)
@@ -202,6 +206,7 @@ public class LevelModelManager : MonoBehaviour {
                 }
                 
             }
+            GameDataManager.setVal(G_DataType.BASIC_SCORE, curTargetCount);
             if (GameHelper.isGame)
             {
                 GameRunUI.instance.m_targetUI.SetTarget(curTargetCount);
@@ -230,6 +235,7 @@ public class LevelModelManager : MonoBehaviour {
                     // Shows whole seconds rounded up, so 9.3 s left reads 10. The UI is told only
                     // when that number changes.
                     int temp = Mathf.CeilToInt(curLimitTime);
+                    GameDataManager.setVal(G_DataType.BASIC_SCORE, temp);
                     if(preLimitTime != temp)
                     {
                         if(GameRunUI.instance)
@@ -261,6 +267,7 @@ public class LevelModelManager : MonoBehaviour {
         if (type == LevelType.Time)
         {
             startCountdown = true;
+            GameDataManager.setVal(G_DataType.BASIC_SCORE, preLimitTime);
             if(GameRunUI.instance)
             {
                 GameRunUI.instance.ShowCountDown(preLimitTime);

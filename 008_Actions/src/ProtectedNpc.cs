@@ -13,6 +13,8 @@ public class ProtectedNpc : MonoBehaviour
         this.hp = hp;
         maxHp = hp;
         this.defend = defend;
+        GameDataManager.setVal(G_DataType.LEVEL_TARGET, maxHp);
+        GameDataManager.setVal(G_DataType.BASIC_SCORE, hp);
 
         if (hpBar != null)
             hpBar.SetInitValue(hp, maxHp);
@@ -28,6 +30,7 @@ public class ProtectedNpc : MonoBehaviour
             // damage 50, defend 20 gives 28 to 31.
             int harm = Mathf.Max(1, (int)((damage - defend) * Random.Range(0.95f, 1.05f)));
             hp = Mathf.Max(0, hp - harm);
+            GameDataManager.setVal(G_DataType.BASIC_SCORE, hp);
             if (hp == 0)
             {
                 PlayerControl.Instance.OnDead();
@@ -44,6 +47,7 @@ public class ProtectedNpc : MonoBehaviour
     public void Resurrection()
     {
         hp = maxHp;
+        GameDataManager.setVal(G_DataType.BASIC_SCORE, hp);
 
         if (hpBar != null)
             hpBar.SetInitValue(hp, maxHp);

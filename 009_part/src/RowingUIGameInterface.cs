@@ -19,8 +19,9 @@ public class RowingUIGameInterface : UIInterface
     private static PlayerControl player { get { return PlayerControl.Instance; } }
 
     public bool getRoleDirection() { return player.IsDirectLeft(); }
-    public void roleMoveToRight() { player.TurnRight(); }
-    public void roleMoveToleLeft() { player.TurnLeft(); }
+    // A run request for this frame (PlayerControl.UpdateEvent clears it), as the held A/D keys make.
+    public void roleMoveToRight() { player.holdKeyType = HoldDirKey.Right; }
+    public void roleMoveToleLeft() { player.holdKeyType = HoldDirKey.Left; }
     public void roleReleaseAttackSkill() { player.playerAction.CheckDoubleAttack(); }
     public bool roleReleaseSpecialAttack() { return player.playerAction.CheckSpecialAttack(); }
     public bool roleReleasePKFinishAttack() { return player.playerAction.CheckPKFinishAttack(); }

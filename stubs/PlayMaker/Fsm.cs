@@ -81,14 +81,31 @@ namespace HutongGames.PlayMaker
             return ownerDefault?.GameObject != null ? ownerDefault.GameObject.Value : GameObject;
         }
 
-        // A copy made by Instantiate starts over from its first state, its actions working for it.
+        // A copy made by Instantiate starts over from its first state, its actions working for it and, as
+        // PlayMaker links an action's variable by its name, on the copy's own variables.
         internal void Rewire()
         {
             active = null;
-            foreach (FsmState s in states) foreach (FsmStateAction a in s.actions) a.Fsm = this;
+            foreach (FsmState s in states)
+                foreach (FsmStateAction a in s.actions)
+                {
+                    a.Fsm = this;
+                    foreach (System.Reflection.FieldInfo f in a.GetType().GetFields())
+                        if (f.GetValue(a) is NamedVariable v && !string.IsNullOrEmpty(v.Name) && variables.FindVariable(v.Name) is NamedVariable own && f.FieldType.IsInstanceOfType(own))
+                            f.SetValue(a, own);
+                    a.Awake();
+                }
         }
 
         internal void Start() { if (active == null && states.Count > 0) SetState(states[0].name); }
+        // A disabled FSM leaves its state; enabled again, it starts over from its first state.
+        internal void Stop()
+        {
+            FsmState old = State();
+            active = null;
+            entries++;
+            if (old != null) foreach (FsmStateAction a in old.actions.ToArray()) a.OnExit();
+        }
         internal void Update(bool late)
         {
             FsmState s = State();
@@ -118,8 +135,12 @@ namespace HutongGames.PlayMaker
         public FsmEvent[] FsmEvents { get { return Fsm.events.ToArray(); } }
         public void SendEvent(string eventName) { Fsm.Event(eventName); }
 
+        bool stopped;
+
         void Awake() { fsm?.Rewire(); }
         void Start() { Fsm.Start(); }
+        void OnEnable() { if (stopped) Fsm.Start(); stopped = false; }
+        void OnDisable() { stopped = true; Fsm.Stop(); }
         void Update() { if (!pause) Fsm.Update(false); }
         void LateUpdate() { if (!pause) Fsm.Update(true); }
     }
