@@ -5,6 +5,7 @@
 //   type <object> <text>         the text is typed into the InputField on that object
 //   swipe left|right [seconds]    the runner runs that way (one frame if no time is given), as the in-run swipe asks the game (UIInterface)
 //   attack                        the runner attacks, as the in-run tap asks the game
+//   special | finisher            the special attack (a run) or the finisher (a PK fight), as the in-run panels ask the game
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
 using System;
@@ -31,6 +32,8 @@ public static class InputLines
                 case "swipe": Swipe(words[1] == "left", words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "type": Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim()); break;
                 case "attack": Game(inf => inf.roleReleaseAttackSkill()); break;
+                case "special": Game(inf => Console.WriteLine("[input] special attack " + (inf.roleReleaseSpecialAttack() ? "released" : "refused"))); break;
+                case "finisher": Game(inf => Console.WriteLine("[input] finisher " + (inf.roleReleasePKFinishAttack() ? "released" : "refused"))); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
                 default: Console.WriteLine("[input] unknown line: " + line); break;
             }

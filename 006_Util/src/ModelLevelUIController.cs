@@ -110,6 +110,7 @@ public static class ModelLevelUIController
             switch (ModelLevelManager.instance.CheckCanGame(true))
             {
                 case EnterGameResult.Success:
+                    GameDataManager.setVal(G_DataType.LEVEL_WEAPON, EquipmentManage.instance.getCurWeaponNumber());
                     UnityEngine.SceneManagement.SceneManager.LoadScene(c_levelScene);
                     break;
                 case EnterGameResult.Lock_Physical:

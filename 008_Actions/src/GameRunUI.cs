@@ -197,6 +197,15 @@ public class GameRunUI : MonoBehaviour
     }
 
     /// <summary>
+    /// A prop button's tap: the skill of that id is used and released, as the game answers the
+    /// buttons (UIInterface.UseRoleSkill); only a skill the player owns is cast.
+    /// </summary>
+    public void OnClickSkill(int skillID)
+    {
+        LTUIInterface.instance.mInf.UseRoleSkill(skillID, true);
+    }
+
+    /// <summary>
     /// The screen goes black for m_blackTime; the callback runs behind it, then the screen clears.
     /// </summary>
     public void ShowBlackViewAni(CallBack_Void callBack)

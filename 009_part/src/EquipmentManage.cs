@@ -50,4 +50,13 @@ public class EquipmentManage
     {
         return RoleManager.instance.getRoleAttrsByItemID(RoleManager.instance.getCurRoleItemID()).getCurWeaponItemID();
     }
+
+    /// <summary>
+    /// The current weapon's number among its role's three (1..3), as the run keeps it (LEVEL_WEAPON):
+    /// the player model shows Weapon1..3 and plays SpecialAttack1..3 by it.
+    /// </summary>
+    public int getCurWeaponNumber()
+    {
+        return getCurEquipmentItemID() - RoleManager.instance.getRoleAttrsByItemID(RoleManager.instance.getCurRoleItemID()).weaponID + 1;
+    }
 }

@@ -60,6 +60,7 @@ public class PKGameMainPanel : MonoBehaviour
         data.SetVal(GameData_Type.PKDefend, 0);
         data.SetValf(GameData_Type.PKCritRate, c_critRate);
         data.SetValf(GameData_Type.PKCritValue, c_critMultiple);
+        GameDataManager.setVal(G_DataType.LEVEL_WEAPON, EquipmentManage.instance.getCurWeaponNumber());
         GameHelper.HidePanelPoor(UIManager.instance, c_name);
         PKGameRunPanel.initBufferPool();
         UnityEngine.SceneManagement.SceneManager.LoadScene(c_pkScene);
