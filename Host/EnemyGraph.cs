@@ -34,7 +34,7 @@ public static class EnemyGraph
         graph.AddState("出场", new PlayAnimation { gameObject = model, animName = "出场" });
         graph.AddState("出场结束", new SetBoolValue { boolVariable = Bool(vars, "是否出场状态"), boolValue = false });
         graph.AddState("待机", Hit(hurt), new EnemyMove { gameObject = new FsmOwnerDefault(), movePath = (FsmObject)vars.FindVariable("移动路径") },
-            new EnemyDistanceCheck { checkType = EnemyDistanceCheckType.距离检测, minDistance = 0f, maxDistance = 2f, isInField = Bool(vars, "是否在场内"), finishEvent = new FsmEvent("攻击"), everyFrame = true });
+            new EnemyDistanceCheck { checkType = EnemyDistanceCheckType.距离检测, minDistance = 0f, maxDistance = 3f, isInField = Bool(vars, "是否在场内"), finishEvent = new FsmEvent("攻击"), everyFrame = true });
         graph.AddState("攻击", Hit(hurt), new PlayAnimation { gameObject = model, animName = "攻击", finishEvent = new FsmEvent("FINISHED") });
         graph.AddState("攻击命中", new CallMethod { behaviour = script, methodName = "AttackPlayer", parameters = new object[] { HurtType.普通受伤 } });
         graph.AddState("攻击间隔", Hit(hurt), new Wait { time = 1.5f, finishEvent = new FsmEvent("FINISHED") });

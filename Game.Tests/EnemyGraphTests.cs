@@ -1,0 +1,43 @@
+// Level 1's enemies acting through their behaviour graph (Host/EnemyGraph.cs), played with the start's input lines.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EnemyGraphTests : GameSceneTest
+{
+    static Enemy EnemyNo(int id) { return Object.FindObjectsOfType<Enemy>().First(e => e.name.StartsWith("Enemy_" + id)); }
+
+    [Fact]
+    public void AnEnemyHitUntilDeadDiesDropsItsPickupsAndCountsTowardTheLevelsGoal()
+    {
+        EnterLevel();
+        InputLines.Run(new[] { "swipe right 2.2" });
+        Enemy enemy = EnemyNo(1);
+        for (int i = 0; i < 15 && enemy.skillCurHP.Value > 0; i++) InputLines.Run(new[] { "attack", "wait 0.4" });
+        Assert.Equal(0, enemy.skillCurHP.Value);
+        Assert.True(StandInEngine.RunUntil(() => Object.FindObjectsOfType<PickupSpawn>().Length > 0, 300));
+        Assert.True(StandInEngine.RunUntil(() => !enemy.gameObject.activeSelf, 300));
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.BASIC_SCORE));
+    }
+
+    [Fact]
+    public void AnEnemyThePlayerComesNearAttacksHim()
+    {
+        EnterLevel();
+        InputLines.Run(new[] { "swipe right 2.2" });
+        float blood = PlayerControl.Instance.shipsContrl.healthy.HPPercent();
+        InputLines.Run(new[] { "wait 2" });
+        Assert.True(PlayerControl.Instance.shipsContrl.healthy.HPPercent() < blood);
+    }
+
+    [Fact]
+    public void AnEnemyBeforeItsFieldIsActiveIgnoresHits()
+    {
+        EnterLevel();
+        Assert.True(StandInEngine.RunUntil(() => Object.FindObjectsOfType<Enemy>().Length > 0, 300));
+        Enemy enemy = EnemyNo(1);
+        Assert.Contains(enemy.IFsm.Fsm.ActiveStateName, new[] { "等待激活", "出场" });
+        Assert.False(enemy.OnHurt(new PlayerAttackData { damageMultiple = 1f }, false, 0));
+        Assert.Equal(60, enemy.skillCurHP.Value);
+    }
+}
