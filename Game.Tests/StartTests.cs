@@ -20,4 +20,12 @@ public class StartTests : EngineTest
         Application.persistentDataPath = TempDir; // read back from the file, as a restarted program would
         Assert.Equal(30 - 8, ItemManager.instance.GetItem(ItemID.Physical).Count);
     }
+
+    [Fact]
+    public void ATapLineRefusesAnEditorCommand()
+    {
+        Program.Run(new[] { "wait 3", "tap ModelLevelManager Test" });
+        ModelLevelManager.instance.CurLevelID = 3;
+        Assert.Equal(EnterGameResult.Last_Level_Not_Complete, ModelLevelManager.instance.CheckCanGame(false));
+    }
 }

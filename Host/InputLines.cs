@@ -1,6 +1,7 @@
 // The typed lines that stand for the player's taps and swipes (the engine's input), read by the start:
 //   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
-//   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number)
+//   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number);
+//                                 an editor command ([ContextMenu]) is no tap and is refused
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
 //   type <object> <text>         the text is typed into the InputField on that object
 //   swipe left|right              the runner turns that way, as the in-run swipe asks the game (UIInterface)
@@ -9,6 +10,7 @@
 //   # ...                         a comment
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,6 +56,8 @@ public static class InputLines
     {
         GameObject go = GameObject.Find(target);
         if (go == null) { Console.WriteLine("[input] nothing to tap: " + target + " is not on screen"); return; }
+        if (handler != null && go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethods().Any(m => m.Name == handler && m.IsDefined(typeof(ContextMenu), true))))
+        { Console.WriteLine("[input] " + handler + " of " + target + " is an editor command, not a tap"); return; }
         if (handler != null) { go.SendMessage(handler, value, SendMessageOptions.RequireReceiver); return; }
         Button button = go.GetComponent<Button>();
         if (button == null) { Console.WriteLine("[input] " + target + " is not a button"); return; }
