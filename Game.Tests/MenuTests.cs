@@ -70,6 +70,20 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void AnEntryRefusedForTooLittleStaminaShowsTheMapAgain()
+    {
+        OpenCover();
+        ItemManager.instance.UseItem(ItemID.Physical, 25);
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        StandInEngine.RunSeconds(1f);
+        ModelLevelMapShowPanel.instance.callback_startGame();
+        Assert.Equal("体力不足!", UIManager.instance.lastAlertTip);
+        Assert.True(LevelMapUI.instance.gameObject.activeSelf);
+        Assert.False(ModelLevelMapShowPanel.instance.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TheShowcaseShowsARoleAWeaponAndAPet()
     {
         OpenCover();

@@ -103,7 +103,8 @@ public static class ModelLevelUIController
 
         /// <summary>
         /// Enters the level chosen on the map (ModelLevelManager.CurLevelID): it must be open and
-        /// its stamina is spent, then the level scene loads; else a tip says why not.
+        /// its stamina is spent, then the level scene loads; else a tip says why not and the map (hidden by the
+        /// level's details as they start) shows again.
         /// </summary>
         public void EnterModelLevel()
         {
@@ -114,9 +115,11 @@ public static class ModelLevelUIController
                     break;
                 case EnterGameResult.Lock_Physical:
                     UIManager.instance.showAlertTip("体力不足!");
+                    LevelMapUI.Show();
                     break;
                 default:
                     UIManager.instance.showAlertTip("该关卡尚未开启!");
+                    LevelMapUI.Show();
                     break;
             }
         }
