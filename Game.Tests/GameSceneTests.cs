@@ -28,6 +28,31 @@ public class GameSceneLevelTests : GameSceneTest
         Assert.NotNull(GroundManager.instance.curGround);
         Assert.NotNull(PlayerControl.Instance.characterModelCtrl);
     }
+
+    // The level's end as its last obstacle group calls it: the two chests fall in front of the player, open at
+    // the player's hits (one ahead, one behind), the gold one's offer is turned down, and the level completes.
+    [Fact]
+    public void AtTheLevelsEndTheChestsOpenAtThePlayersHitsAndTheLevelCompletes()
+    {
+        EnterLevel();
+        LevelModelManager.Instance.LevelComplete();
+        GameLevelReward gold = SpawnManager.Instance.goldRewardBox.GetComponent<GameLevelReward>();
+        GameLevelReward cuprum = SpawnManager.Instance.cuprumRewardBox.GetComponent<GameLevelReward>();
+        for (int i = 0; i < 8; i++)
+        {
+            if (i == 4) LTUIInterface.instance.mInf.roleMoveToleLeft();
+            LTUIInterface.instance.mInf.roleReleaseAttackSkill();
+            StandInEngine.RunSeconds(1f);
+        }
+        Assert.False(gold.IsNontOpenBox());
+        Assert.False(cuprum.IsNontOpenBox());
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (GameRunUI.instance.m_objectLevelEndPush.activeSelf) GameRunUI.instance.OnClickLevelEndPush(false);
+            return Master.GameState == GameState.LevelComplete;
+        }, 1000));
+        Assert.False(SpawnManager.Instance.goldRewardBox.activeSelf);
+    }
 }
 
 public class GameScenePlayerTests : GameSceneTest
