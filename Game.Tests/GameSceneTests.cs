@@ -11,6 +11,7 @@ public abstract class GameSceneTest : EngineTest
         // The loading screen loads the menus first, as the player sees them before any level.
         Assert.True(StandInEngine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 1, 300));
         ModelLevelManager.instance.CurLevelID = 1;
+        StoryManager.instance.LastStoryBeginLevel = 1; // level 1's story was said on an earlier entry
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
         StandInEngine.RunFrames(2); // the scene loads and its GameControl starts
         Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));

@@ -16,11 +16,13 @@ public static class Program
     }
 
     /// <summary>The player's default path from the first screen: the loading screen, the cover, the main menu,
-    /// the level map, level 1's details and its start, then the run with the player's swipes and attacks.</summary>
+    /// the level map, level 1's details and its start, the opening and the level's story (three lines, said on the
+    /// first entry only), then the run with the player's swipes and attacks.</summary>
     public static readonly string[] DefaultPath =
     {
         "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
-        "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "swipe right", "attack", "wait 1", "swipe left", "attack", "wait 5",
+        "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "wait 2", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext",
+        "tap UISpeak OnClickNext", "swipe right", "attack", "wait 1", "swipe left", "attack", "wait 5",
     };
 
     /// <summary>Builds scene 0, then plays the input lines on the frame loop and prints the run's state.</summary>
@@ -98,7 +100,6 @@ public static class Program
         level.successTarget = Child(control, "successTarget").transform;
         level.successSplineData.duration = 1f;
         game.startCGCtrl = control.AddComponent<StartCGCtrl>();
-        game.startCGCtrl.isPlayCG = false;
         game.groundManger = ground;
         game.spawnManager = spawn;
         game.assetManager = assets;

@@ -36,7 +36,7 @@ public class UISpeak : MonoBehaviour
     }
 
     /// <summary>
-    /// Says the level's opening story.
+    /// Says the level's opening story, the first time the level is entered.
     /// </summary>
     public static void ShowStory(int levelID, CallBack_Void_B callBack, Transform target)
     {
@@ -65,7 +65,8 @@ public class UISpeak : MonoBehaviour
 
     static void Speak(int levelID, int position, CallBack_Void_B callBack, Transform target, int depth)
     {
-        StoryClass story = StoryManager.instance.GetStory(levelID, position);
+        // A level's opening story is said once (StoryManager keeps the last level whose story was said).
+        StoryClass story = position == c_storyBegin && !StoryManager.instance.IsShowStoryPanelBegin() ? null : StoryManager.instance.GetStory(levelID, position);
         if (story == null || story.contentArry == null)
         {
             if (callBack != null)
