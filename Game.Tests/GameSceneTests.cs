@@ -11,6 +11,7 @@ public abstract class GameSceneTest : EngineTest
         // The loading screen loads the menus first, as the player sees them before any level.
         Assert.True(StandInEngine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 1, 300));
         ModelLevelManager.instance.CurLevelID = 1;
+        StoryManager.instance.LastStoryBeginLevel = 1; // level 1's story was said on an earlier entry
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
         StandInEngine.RunFrames(2); // the scene loads and its GameControl starts
         Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
@@ -27,6 +28,31 @@ public class GameSceneLevelTests : GameSceneTest
         Assert.Equal(1, LevelModelManager.Instance.levelID);
         Assert.NotNull(GroundManager.instance.curGround);
         Assert.NotNull(PlayerControl.Instance.characterModelCtrl);
+    }
+
+    // The level's end as its last obstacle group calls it: the two chests fall in front of the player, open at
+    // the player's hits (one ahead, one behind), the gold one's offer is turned down, and the level completes.
+    [Fact]
+    public void AtTheLevelsEndTheChestsOpenAtThePlayersHitsAndTheLevelCompletes()
+    {
+        EnterLevel();
+        LevelModelManager.Instance.LevelComplete();
+        GameLevelReward gold = SpawnManager.Instance.goldRewardBox.GetComponent<GameLevelReward>();
+        GameLevelReward cuprum = SpawnManager.Instance.cuprumRewardBox.GetComponent<GameLevelReward>();
+        for (int i = 0; i < 8; i++)
+        {
+            if (i == 4) LTUIInterface.instance.mInf.roleMoveToleLeft();
+            LTUIInterface.instance.mInf.roleReleaseAttackSkill();
+            StandInEngine.RunSeconds(1f);
+        }
+        Assert.False(gold.IsNontOpenBox());
+        Assert.False(cuprum.IsNontOpenBox());
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (GameRunUI.instance.m_objectLevelEndPush.activeSelf) GameRunUI.instance.OnClickLevelEndPush(false);
+            return Master.GameState == GameState.LevelComplete;
+        }, 1000));
+        Assert.False(SpawnManager.Instance.goldRewardBox.activeSelf);
     }
 }
 
