@@ -117,3 +117,25 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
     }
 }
+
+public class GameSceneSkillTests : GameSceneTest
+{
+    // Each skill kind the skill table names, cast in the run as the skill button casts it (SkillManage.UseSkill),
+    // runs to its end without an exception, and the next cast is taken after it.
+    [Fact]
+    public void EachSkillOfTheTableCastsInTheRunAndTheNextCastIsTakenAfterIt()
+    {
+        EnterLevel();
+        for (int id = 1; id <= 15; id++)
+        {
+            SkillConfig skill = SkillManager.instance.getSkillAttrsBySkillID(id);
+            if (!System.Enum.IsDefined(typeof(SkillManage.TypeSkill), skill.skillType)) continue;   // skill 11's type 11 is no kind
+            var type = (SkillManage.TypeSkill)skill.skillType;
+            Debug.lines.Clear();
+            Assert.True(SkillManage.instance.UseSkill(type, false, skill), type.ToString());
+            Assert.False(SkillManage.instance.UseSkill(type, false, skill));
+            Assert.True(StandInEngine.RunUntil(() => !SkillManage.isSkill(), 1000), type.ToString());
+            Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception: "));
+        }
+    }
+}

@@ -21,7 +21,7 @@ public static class PKScene
         SpawnManager spawn = Program.Child(managers, "SpawnManager").AddComponent<SpawnManager>();
         AssetManager assets = Program.Child(managers, "AssetManager").AddComponent<AssetManager>();
         Program.Child(managers, "EnemyManager").AddComponent<EnemyManager>();
-        Program.Child(managers, "SkillManage").AddComponent<SkillManage>();
+        Program.AddSkillEnemyData(Program.Child(managers, "SkillManage").AddComponent<SkillManage>().gameObject);
         Program.Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
 
         // The clocks of the attack effects (Chronos).
@@ -37,6 +37,8 @@ public static class PKScene
         game.assetManager = assets;
 
         GameObject player = Program.Root("Player");
+        // On the Player layer, where the opponent's skill effects look for it (SkillCollider).
+        player.layer = LayerMask.NameToLayer("Player");
         player.AddComponent<CharacterController>();
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0 };
         PlayerControl playerControl = player.AddComponent<PlayerControl>();

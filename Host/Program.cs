@@ -87,7 +87,7 @@ public static class Program
         AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
         Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Child(managers, "LostItemManager").AddComponent<LostItemManager>();
-        Child(managers, "SkillManage").AddComponent<SkillManage>();
+        AddSkillEnemyData(Child(managers, "SkillManage").AddComponent<SkillManage>().gameObject);
         Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
         Child(managers, "TrainContainer").AddComponent<TrainContainer>();
 
@@ -131,6 +131,9 @@ public static class Program
         cameraBox.AddComponent<SplineObstacleInterpolator>();
         follow.target = player.transform;
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
+        foreach (Camera camera in follow.cam)
+            camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
 
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);
@@ -149,6 +152,33 @@ public static class Program
         foreach (string name in new[] { "是否吸怪", "是否滚动", "允许死亡", "是否在场内", "场是否已激活", "是否出场状态", "是否受伤状态" })
             graph.Add(new HutongGames.PlayMaker.FsmBool(name));
         graph.Add(new HutongGames.PlayMaker.FsmObject("移动路径"));
+    }
+
+    // What a skill's hit does to the one it hits, one component per skill kind on SkillManage (looked up by its
+    // TypeSkillName), with its inspector values: 2 s long; a throw 1 high and 1 far (the code's) falling at the
+    // player's hurt gravity, 25; the tornados' circling and fall, the shake of 雷霆万钧.
+    internal static void AddSkillEnemyData(GameObject skillManage)
+    {
+        foreach (SkillManage.TypeSkillName kind in Enum.GetValues(typeof(SkillManage.TypeSkillName)))
+        {
+            if (kind == SkillManage.TypeSkillName.None) continue;
+            var data = (SkillEnemyData)skillManage.AddComponent(typeof(SkillEnemyData).Assembly.GetType(kind.ToString()));
+            data.m_duration = 2f;
+            if (data is SkillEnemyDataFSM fsm) fsm.m_gravity = 25f;
+            if (data is SkillEnemyDataHLJ hlj)
+            {
+                hlj.m_moveSpeed = 5f; hlj.m_animationName = "受伤"; hlj.m_animationSpeed = 1f; hlj.m_rotateSpeed = 360f;
+                hlj.m_rotateUpSpeed = 2f; hlj.m_rotateHeight = 3f; hlj.m_dropSpeedYAdd = 25f; hlj.m_dropSpeedZ = 2f; hlj.m_range = 2f;
+            }
+            if (data is SkillEnemyDataJF jf)
+            {
+                jf.m_centerHeight = 2f; jf.m_radiusY = 1f; jf.m_rotateSpeed = 360f; jf.m_moveZ = 5f; jf.m_dropSpeedAdd = 25f;
+            }
+            if (data is SkillEnemyDataLTWJ ltwj)
+            {
+                ltwj.m_shakeY = 0.1f; ltwj.m_shakeZ = 0.1f; ltwj.m_shakeEnemyDela = 0.1f; ltwj.m_shakeDropSpeedAdd = 25f; ltwj.m_maxHeight = 1f;
+            }
+        }
     }
 
     internal static GameObject Root(string name)

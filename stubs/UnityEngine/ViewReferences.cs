@@ -2,8 +2,8 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, and lists or arrays of them; an engine component's property too), and a
-// line "tag path: Tag" gives that object its tag.
+// value (strings, numbers, booleans, enums, vectors "x, y, z", and lists or arrays of them; an engine component's
+// property too), and a line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,6 +120,11 @@ namespace UnityEngine
         {
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text);
+            if (type == typeof(Vector3))
+            {
+                float[] v = Array.ConvertAll(text.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
+                return new Vector3(v[0], v[1], v[2]);
+            }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
     }
