@@ -1,6 +1,6 @@
 // The typed lines that stand for the player's taps and swipes (the engine's input), read by the start:
 //   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
-//   tap <object> <OnClickMethod> [number]  that tap handler of the object's scripts is called (with the number);
+//   tap <object> <OnClickMethod> [number|true|false]  that tap handler of the object's scripts is called (with the value);
 //                                 an editor command ([ContextMenu]) is no tap and is refused
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
 //   type <object> <text>         the text is typed into the InputField on that object
@@ -29,7 +29,7 @@ public static class InputLines
             string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             switch (words[0])
             {
-                case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? (object)int.Parse(words[3]) : null); StandInEngine.RunFrame(); break;
+                case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, words.Length > 3 ? (words[3] == "true" || words[3] == "false" ? (object)bool.Parse(words[3]) : int.Parse(words[3])) : null); StandInEngine.RunFrame(); break;
                 case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "swipe": Swipe(words[1] == "left", words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "type": Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim()); break;
