@@ -132,6 +132,8 @@ public static class Program
         cameraBox.AddComponent<SplineObstacleInterpolator>();
         follow.target = player.transform;
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
+        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
         // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
         foreach (Camera camera in follow.cam)
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
