@@ -115,6 +115,25 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void TheSkillPanelOpensFromTheLevelDetailsAndPreviewsTheChosenSkill()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickSkill();
+        StandInEngine.RunSeconds(0.5f);
+        Assert.Equal("激光炮", SkillUI.instance.m_textName.text);
+        PreviewScenes preview = PreviewScenes.instance;
+        Assert.True(preview.gameObject.activeSelf);
+        Assert.Single(preview.m_transformContainerRole.GetComponentsInChildren<PlayerModelController>());
+        Assert.Contains(Object.FindObjectsOfType<SkillBase>(), skill => skill.name.StartsWith("Skill_激光炮"));
+        SkillUI.instance.m_listButton[1].GetComponent<SkillButton>().OnClick();
+        StandInEngine.RunSeconds(0.5f);
+        Assert.Equal("暴风雪", SkillUI.instance.m_textName.text);
+        Assert.Contains(Object.FindObjectsOfType<SkillBase>(), skill => skill.name.StartsWith("Skill_暴风雪"));
+    }
+
+    [Fact]
     public void AGiftPackClosesUnboughtAndTheVideoPopupGrantsNothingWithoutAVideo()
     {
         OpenCover();

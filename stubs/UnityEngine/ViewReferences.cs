@@ -2,7 +2,8 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, and lists or arrays of them; an engine component's property too), and a
+// value (strings, numbers, booleans, enums, vectors "x, y, z", and lists or arrays of them; an engine component's
+// property too; "field.member = value | value" makes a list of [Serializable] records with that member set), and a
 // line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
@@ -98,29 +99,41 @@ namespace UnityEngine
             if (path.StartsWith(root.name + "/")) path = path.Substring(root.name.Length + 1);
             GameObject go = path == root.name ? root : root.transform.Find(path).gameObject;
             if (tag) { go.tag = line.Substring(colon + 1).Trim(); return; }
-            string field = line.Substring(colon + 1, equals - colon - 1).Trim();
+            string[] field = line.Substring(colon + 1, equals - colon - 1).Trim().Split('.');
             string[] values = line.Substring(equals + 1).Split('|');
             foreach (Component c in go.GetComponents<Component>())
             {
-                PropertyInfo p = c.GetType().Assembly == typeof(Object).Assembly ? c.GetType().GetProperty(field) : null;
+                PropertyInfo p = c.GetType().Assembly == typeof(Object).Assembly ? c.GetType().GetProperty(field[0]) : null;
                 if (p != null && p.CanWrite) p.SetValue(c, Value(values[0].Trim(), p.PropertyType));
                 foreach (FieldInfo f in ScriptFields(c.GetType()))
                 {
-                    if (f.Name != field) continue;
+                    if (f.Name != field[0]) continue;
                     Type element = ElementOf(f.FieldType);
                     if (element == null) { f.SetValue(c, Value(values[0].Trim(), f.FieldType)); continue; }
                     Array array = Array.CreateInstance(element, values.Length);
-                    for (int i = 0; i < values.Length; i++) array.SetValue(Value(values[i].Trim(), element), i);
+                    for (int i = 0; i < values.Length; i++) array.SetValue(field.Length > 1 ? Record(element, field[1], values[i].Trim()) : Value(values[i].Trim(), element), i);
                     f.SetValue(c, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
                 }
             }
         }
 
+        // An element of a list of [Serializable] records, with one field given.
+        static object Record(Type type, string field, string text)
+        {
+            object record = Activator.CreateInstance(type);
+            FieldInfo f = type.GetField(field);
+            f.SetValue(record, Value(text, f.FieldType));
+            return record;
+        }
+
         static object Value(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            if (type == typeof(Vector3)) { string[] xyz = text.Split(','); return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2])); }
             if (type.IsEnum) return Enum.Parse(type, text);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
+
+        static float Number(string text) => float.Parse(text.Trim(), CultureInfo.InvariantCulture);
     }
 }
