@@ -134,6 +134,23 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void AnUnaffordableUpgradeOpensTheShortageDialogWhoseMoneyOfferGoesUnpaid()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickWeapon();
+        UIManager.instance.GetPanel(CustomPassUI.c_name).GetComponent<CustomPassUI>().OnClickPay();
+        UIUniversalView view = UIManager.instance.GetPanel("UIUniversalView").GetComponent<UIUniversalView>();
+        Assert.True(view.gameObject.activeSelf);
+        Assert.Equal("金币不足，是否花费6$购买\n600金币", view.m_textContent.text);
+        view.OnClickOk();
+        Assert.False(view.gameObject.activeSelf);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(1, GameHelper.getLevel(EquipmentManage.instance.getEquipmentByItemID(200)));
+    }
+
+    [Fact]
     public void AGiftPackClosesUnboughtAndTheVideoPopupGrantsNothingWithoutAVideo()
     {
         OpenCover();

@@ -129,6 +129,7 @@ public class PayTests : EngineTest
         RoleAttr role = RoleManager.instance.getRoleAttrsByItemID(100);
         var results = new List<bool>();
         GameHelper.dealPay(role, DealReason.Upgrade, PayPosCustom.TYPE_GetRoleUI, ok => results.Add(ok));
+        UIManager.instance.GetPanel("UIUniversalView").GetComponent<UIUniversalView>().OnClickClose(); // too few coins: the shortage dialog, closed
         ItemManager.instance.AddItem(ItemID.Coin, 600);
         GameHelper.dealPay(role, DealReason.UPGRADE, PayPosCustom.TYPE_GetRoleUI, ok => results.Add(ok));
         Assert.Equal(2, GameHelper.getLevel(role));
@@ -143,6 +144,21 @@ public class PayTests : EngineTest
         GameHelper.dealPay(locked, DealReason.Unlock, PayPosCustom.TYPE_GetRoleUI, -1, 1, ok => results.Add(ok));
         Assert.False(locked.isGet());
         Assert.Equal(new[] { false, true, true, false, false }, results);
+    }
+
+    [Fact]
+    public void AShortfallPaidThroughTheShortageDialogBuysThePackThenTakesThePrice()
+    {
+        RoleAttr role = RoleManager.instance.getRoleAttrsByItemID(100);
+        ItemManager.instance.AddItem(ItemID.Coin, 100);
+        bool paid = false;
+        GameHelper.dealPay(role, DealReason.Upgrade, PayPosCustom.TYPE_GetRoleUI, ok => paid = ok);
+        StoreKitBinding.testPurchaseSucceeds = true;
+        try { UIManager.instance.GetPanel("UIUniversalView").GetComponent<UIUniversalView>().OnClickOk(); }
+        finally { StoreKitBinding.testPurchaseSucceeds = false; }
+        Assert.True(paid);
+        Assert.Equal(2, GameHelper.getLevel(role));
+        Assert.Equal(200, ItemManager.instance.GetItem(ItemID.Coin).Count); // 100 + the 600 pack - 500
     }
 
     [Fact]

@@ -247,13 +247,39 @@ public static class GameHelper
         else if (isFragmentEnough(config))
             done(ItemManager.instance.UseItemWithoutLog(config.buyInFragmentId, config.priceInFragment));
         else if (config.priceInCoin > 0)
-            done(ItemManager.instance.UseItem(ItemID.Coin, config.priceInCoin));
+            payOrOfferShop(ItemID.Coin, config.priceInCoin, done);
         else if (config.priceInDiamond > 0)
-            done(ItemManager.instance.UseItem(ItemID.DIAMOND, config.priceInDiamond));
+            payOrOfferShop(ItemID.DIAMOND, config.priceInDiamond, done);
         else if (config.priceInMoney > 0)
             PaymentManager.instance.StartBuyItem(payConfigId, data.Iitem.itemId, 0, (isOK, itemId, count) => done(isOK));
         else
             done(!isOnlyFragment(config));
+    }
+
+    /// <summary>
+    /// Takes price of currency; with too few, the shortage dialog (CostCurrencyListener) offers the shop's pack
+    /// that covers the shortfall for money (PaymentManager), and once it is paid the price is taken.
+    /// </summary>
+    static void payOrOfferShop(ItemID currency, int price, CallBack_Void_B done)
+    {
+        if (ItemManager.instance.UseItem(currency, price))
+        {
+            done(true);
+            return;
+        }
+        Item item = ItemManager.instance.GetItem(currency);
+        StoreItemModel offer = StoreManager.instance.getStoreItemCovering((int)currency, price - item.Count);
+        new CostCurrencyListener().OnCost(0, currency, offer.count, item.name + "不足", buy =>
+        {
+            if (!buy)
+            {
+                done(false);
+                return;
+            }
+            UIUniversalView.Hide();
+            PaymentManager.instance.StartBuyItem(PayCodes.PAY_SHOP, (int)currency, offer.count,
+                (isOK, itemId, count) => done(isOK && ItemManager.instance.UseItem(currency, price)));
+        });
     }
 
     public static void ShowPanelPoor(UIManager manager, string name, int z = 0)

@@ -33,4 +33,12 @@ public class StoreManager
     {
         return m_listItem.Find(item => item.itemId == itemId && item.count == count);
     }
+
+    /// <summary>
+    /// The first offer of itemId (the shop lists them smallest first) that gives at least count, else the last.
+    /// </summary>
+    public StoreItemModel getStoreItemCovering(int itemId, int count)
+    {
+        return m_listItem.Find(item => item.itemId == itemId && item.count >= count) ?? m_listItem.FindLast(item => item.itemId == itemId);
+    }
 }
