@@ -134,6 +134,27 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void ThePayButtonsShowTheirPricesInCoinsAndMoney()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickSkill();
+        ButtonPayConfig button = SkillUI.instance.m_buttonPay;
+        Assert.Equal("解锁", button.m_labelButton.text);
+        Assert.True(button.m_objectPay.activeSelf);
+        Assert.Equal("X2000", button.m_labelPay.text);
+        Assert.Equal("icon_gold", button.m_spritePay.sprite.name);
+        Assert.False(button.m_objectRMB.activeSelf);
+        SkillUI.instance.OnClose();
+        ModelLevelMapShowPanel.instance.OnClickPet(); // a pet the player has not got: bought with money
+        button = UIManager.instance.GetPanel(CustomPassUI.c_name).GetComponent<CustomPassUI>().m_buttonPay;
+        Assert.False(button.m_objectPay.activeSelf);
+        Assert.True(button.m_objectRMB.activeSelf);
+        Assert.Equal("12$", button.m_labelRMB.text);
+    }
+
+    [Fact]
     public void AnUnaffordableUpgradeOpensTheShortageDialogWhoseMoneyOfferGoesUnpaid()
     {
         OpenCover();

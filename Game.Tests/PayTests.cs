@@ -36,7 +36,7 @@ public class PayTests : EngineTest
         Assert.Equal("升级", button.m_labelButton.text);
 
         button.init(1001, () => canBuy, "购买");
-        Assert.Equal("十二$", button.m_labelRMB.text);
+        Assert.Equal("12$", button.m_labelRMB.text);
         Assert.True(button.isBuy());
 
         canBuy = false;
@@ -115,6 +115,7 @@ public class PayTests : EngineTest
     [Fact]
     public void APriceOfMoreThanTwoDigitsKeepsItsDigits()
     {
+        PriceManager.Instance.IsChinesePrice = true;
         Assert.Equal("128", PriceManager.GetChinesePrice("128"));
         Assert.Equal("0.5", PriceManager.GetChinesePrice("0.5"));
         Assert.Equal("十二", PriceManager.GetChinesePrice("12元"));

@@ -38,16 +38,26 @@ public static class InputLines
         ShowScreen(shown);
     }
 
-    // Prints the panels on screen when they change (UIManager holds them as its children).
+    // Prints the panels on screen, with their pay buttons' prices, when they change (UIManager holds them as its children).
     static string ShowScreen(string before)
     {
         var names = new List<string>();
         if (UIManager.instance != null)
             foreach (Transform panel in UIManager.instance.transform)
-                if (panel.gameObject.activeSelf) names.Add(panel.name);
+                if (panel.gameObject.activeSelf) names.Add(panel.name + Prices(panel));
         string now = string.Join(", ", names);
         if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now));
         return now;
+    }
+
+    // What the panel's shown pay buttons (ButtonPayConfig) read: caption, price in coins or diamonds, money price.
+    static string Prices(Transform panel)
+    {
+        var shown = new List<string>();
+        foreach (ButtonPayConfig b in panel.GetComponentsInChildren<ButtonPayConfig>())
+            shown.Add(b.m_labelButton.text + (b.m_objectPay != null && b.m_objectPay.activeSelf ? " " + b.m_labelPay.text : "")
+                + (b.m_objectRMB != null && b.m_objectRMB.activeSelf ? " " + b.m_labelRMB.text : ""));
+        return shown.Count == 0 ? "" : " [" + string.Join("; ", shown) + "]";
     }
 
     static void Tap(string target, string handler, object value)

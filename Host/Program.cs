@@ -196,6 +196,9 @@ public static class Program
         new GameObject("IOSSDKManager", typeof(IOSSDK), typeof(IOSLogSDK), typeof(IOSSDKManager));
         new GameObject("StoreKitManager", typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
         new GameObject("PaymentManager").AddComponent<PaymentManager>();
+        // The pay buttons' money prices in digits (IsChinesePrice off), and the GMG platform SDK's start.
+        UnityEngine.Object.DontDestroyOnLoad(new GameObject("PriceManager").AddComponent<PriceManager>().gameObject);
+        new GameObject("GPManager").AddComponent<GPManager>();
         new GameObject("UIManager").AddComponent<UIManager>();
         new GameObject("MusicManager").AddComponent<MusicManager>();
         // The level and story tables, loaded once for the whole game.
