@@ -117,3 +117,19 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
     }
 }
+
+public class GameSceneShowcaseTests : GameSceneTest
+{
+    [Fact]
+    public void TheShowcaseCameraShowsTheWingAndTheNewWeaponThenHandsTheRunBack()
+    {
+        EnterLevel();
+        PlayerControl.Instance.pushCamera.ShowWingPushCamera(false);
+        Assert.True(PlayerControl.Instance.pushCamera.cam.gameObject.activeSelf);
+        Assert.True(StandInEngine.RunUntil(() => !PlayerControl.Instance.isPush, 1000));
+        PlayerControl.Instance.pushCamera.ShowWeaponPushCamera(2);
+        Assert.True(StandInEngine.RunUntil(() => !PlayerControl.Instance.isPush, 1000));
+        Assert.False(PlayerControl.Instance.pushCamera.cam.gameObject.activeSelf);
+        Assert.True(CameraFollow.Instance.cam[0].enabled);
+    }
+}

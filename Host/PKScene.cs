@@ -23,6 +23,9 @@ public static class PKScene
         Program.Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Program.Child(managers, "SkillManage").AddComponent<SkillManage>();
         Program.Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
+        // The attacks' animation speed curves (curve id n reads curve n - 1): normal speed.
+        Program.Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
+        Program.UIShake();
 
         // The clocks of the attack effects (Chronos).
         Program.Child(managers, "Timekeeper").AddComponent<Chronos.Timekeeper>();

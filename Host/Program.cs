@@ -90,6 +90,8 @@ public static class Program
         Child(managers, "SkillManage").AddComponent<SkillManage>();
         Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
         Child(managers, "TrainContainer").AddComponent<TrainContainer>();
+        // The attacks' animation speed curves (an attack's animationSpeedCurveId n reads curve n - 1): normal speed.
+        Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
 
         GameObject control = Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
@@ -119,6 +121,11 @@ public static class Program
         playerControl.deadLeftTarget = Child(player, "deadLeftTarget").transform;
         playerControl.deadRightTarget = Child(player, "deadRightTarget").transform;
         playerControl.deadSplineData.duration = 1f;
+        // The showcase camera (a wing's, weapon's or pet's pickup), off until it is shown; no camera animation.
+        playerControl.pushCamera = Child(player, "PushCamera").AddComponent<PushCamera>();
+        playerControl.pushCamera.cam = Child(playerControl.pushCamera.gameObject, "Camera").AddComponent<Camera>();
+        playerControl.pushCamera.cam.gameObject.AddComponent<Animation>();
+        playerControl.pushCamera.cam.gameObject.SetActive(false);
         game.playerControl = playerControl;
         game.shipsControl = ships;
 
@@ -131,6 +138,8 @@ public static class Program
         cameraBox.AddComponent<SplineObstacleInterpolator>();
         follow.target = player.transform;
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        // The main camera's sideways pull while the player bounces off a pad.
+        cameraBox.AddComponent<BounceCameraEffect>().target = follow.cam[0].transform;
 
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);
@@ -215,6 +224,15 @@ public static class Program
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/LoadingGameUI")).name = "LoadingGameUI";
     }
 
+    // The UI's shake at a wing's level-up (the menus' models, the PK's opponent): the panels' root, UIManager, shakes.
+    internal static void UIShake()
+    {
+        UIShakeManger shake = new GameObject("UIShakeManger").AddComponent<UIShakeManger>();
+        shake.m_obj = UIManager.instance.gameObject;
+        shake.m_duration = 0.5f;
+        shake.m_strength = new Vector3(20, 20, 0);
+    }
+
     // Scene 1: the menus' scene: its camera, the power gain popup and the PK's leaderboard users; the menus'
     // panels come from UIManager, the preview scenes from Resources (PreviewScenes.Show).
     public static void BuildMenusScene()
@@ -222,6 +240,7 @@ public static class Program
         new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/FightAddManger")).name = "FightAddManger";
         new GameObject("UserInfoManager").AddComponent<UserInfoManager>();
+        UIShake();
         Debug.Log("[host] scene 1: the menus' camera, power popup and leaderboard set up");
     }
 }
