@@ -165,3 +165,19 @@ public class GameSceneSkillTests : GameSceneTest
         }
     }
 }
+
+public class GameSceneShowcaseTests : GameSceneTest
+{
+    [Fact]
+    public void TheShowcaseCameraShowsTheWingAndTheNewWeaponThenHandsTheRunBack()
+    {
+        EnterLevel();
+        PlayerControl.Instance.pushCamera.ShowWingPushCamera(false);
+        Assert.True(PlayerControl.Instance.pushCamera.cam.gameObject.activeSelf);
+        Assert.True(StandInEngine.RunUntil(() => !PlayerControl.Instance.isPush, 1000));
+        PlayerControl.Instance.pushCamera.ShowWeaponPushCamera(2);
+        Assert.True(StandInEngine.RunUntil(() => !PlayerControl.Instance.isPush, 1000));
+        Assert.False(PlayerControl.Instance.pushCamera.cam.gameObject.activeSelf);
+        Assert.True(CameraFollow.Instance.cam[0].enabled);
+    }
+}

@@ -129,6 +129,63 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void TheSkillPanelOpensFromTheLevelDetailsAndPreviewsTheChosenSkill()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickSkill();
+        StandInEngine.RunSeconds(0.5f);
+        Assert.Equal("激光炮", SkillUI.instance.m_textName.text);
+        PreviewScenes preview = PreviewScenes.instance;
+        Assert.True(preview.gameObject.activeSelf);
+        Assert.Single(preview.m_transformContainerRole.GetComponentsInChildren<PlayerModelController>());
+        Assert.Contains(Object.FindObjectsOfType<SkillBase>(), skill => skill.name.StartsWith("Skill_激光炮"));
+        SkillUI.instance.m_listButton[1].GetComponent<SkillButton>().OnClick();
+        StandInEngine.RunSeconds(0.5f);
+        Assert.Equal("暴风雪", SkillUI.instance.m_textName.text);
+        Assert.Contains(Object.FindObjectsOfType<SkillBase>(), skill => skill.name.StartsWith("Skill_暴风雪"));
+    }
+
+    [Fact]
+    public void ThePayButtonsShowTheirPricesInCoinsAndMoney()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickSkill();
+        ButtonPayConfig button = SkillUI.instance.m_buttonPay;
+        Assert.Equal("解锁", button.m_labelButton.text);
+        Assert.True(button.m_objectPay.activeSelf);
+        Assert.Equal("X2000", button.m_labelPay.text);
+        Assert.Equal("icon_gold", button.m_spritePay.sprite.name);
+        Assert.False(button.m_objectRMB.activeSelf);
+        SkillUI.instance.OnClose();
+        ModelLevelMapShowPanel.instance.OnClickPet(); // a pet the player has not got: bought with money
+        button = UIManager.instance.GetPanel(CustomPassUI.c_name).GetComponent<CustomPassUI>().m_buttonPay;
+        Assert.False(button.m_objectPay.activeSelf);
+        Assert.True(button.m_objectRMB.activeSelf);
+        Assert.Equal("12$", button.m_labelRMB.text);
+    }
+
+    [Fact]
+    public void AnUnaffordableUpgradeOpensTheShortageDialogWhoseMoneyOfferGoesUnpaid()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickWeapon();
+        UIManager.instance.GetPanel(CustomPassUI.c_name).GetComponent<CustomPassUI>().OnClickPay();
+        UIUniversalView view = UIManager.instance.GetPanel("UIUniversalView").GetComponent<UIUniversalView>();
+        Assert.True(view.gameObject.activeSelf);
+        Assert.Equal("金币不足，是否花费6$购买\n600金币", view.m_textContent.text);
+        view.OnClickOk();
+        Assert.False(view.gameObject.activeSelf);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(1, GameHelper.getLevel(EquipmentManage.instance.getEquipmentByItemID(200)));
+    }
+
+    [Fact]
     public void AGiftPackClosesUnboughtAndTheVideoPopupGrantsNothingWithoutAVideo()
     {
         OpenCover();

@@ -92,6 +92,8 @@ public static class Program
         AddSkillEnemyData(Child(managers, "SkillManage").AddComponent<SkillManage>().gameObject);
         Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
         Child(managers, "TrainContainer").AddComponent<TrainContainer>();
+        // The attacks' animation speed curves (an attack's animationSpeedCurveId n reads curve n - 1): normal speed.
+        Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
 
         GameObject control = Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
@@ -120,6 +122,11 @@ public static class Program
         playerControl.deadLeftTarget = Child(player, "deadLeftTarget").transform;
         playerControl.deadRightTarget = Child(player, "deadRightTarget").transform;
         playerControl.deadSplineData.duration = 1f;
+        // The showcase camera (a wing's, weapon's or pet's pickup), off until it is shown; no camera animation.
+        playerControl.pushCamera = Child(player, "PushCamera").AddComponent<PushCamera>();
+        playerControl.pushCamera.cam = Child(playerControl.pushCamera.gameObject, "Camera").AddComponent<Camera>();
+        playerControl.pushCamera.cam.gameObject.AddComponent<Animation>();
+        playerControl.pushCamera.cam.gameObject.SetActive(false);
         game.playerControl = playerControl;
         game.shipsControl = ships;
 
@@ -137,6 +144,8 @@ public static class Program
         // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
         foreach (Camera camera in follow.cam)
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
+        // The main camera's sideways pull while the player bounces off a pad.
+        cameraBox.AddComponent<BounceCameraEffect>().target = follow.cam[0].transform;
 
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);
@@ -215,6 +224,9 @@ public static class Program
         new GameObject("IOSSDKManager", typeof(IOSSDK), typeof(IOSLogSDK), typeof(IOSSDKManager));
         new GameObject("StoreKitManager", typeof(StoreKitManager), typeof(StoreKitBinding), typeof(IOSPaymentManager));
         new GameObject("PaymentManager").AddComponent<PaymentManager>();
+        // The pay buttons' money prices in digits (IsChinesePrice off), and the GMG platform SDK's start.
+        UnityEngine.Object.DontDestroyOnLoad(new GameObject("PriceManager").AddComponent<PriceManager>().gameObject);
+        new GameObject("GPManager").AddComponent<GPManager>();
         new GameObject("UIManager").AddComponent<UIManager>();
         new GameObject("MusicManager").AddComponent<MusicManager>();
         // The level and story tables, loaded once for the whole game.
@@ -231,6 +243,15 @@ public static class Program
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/LoadingGameUI")).name = "LoadingGameUI";
     }
 
+    // The UI's shake at a wing's level-up (the menus' models, the PK's opponent): the panels' root, UIManager, shakes.
+    internal static void UIShake()
+    {
+        UIShakeManger shake = new GameObject("UIShakeManger").AddComponent<UIShakeManger>();
+        shake.m_obj = UIManager.instance.gameObject;
+        shake.m_duration = 0.5f;
+        shake.m_strength = new Vector3(20, 20, 0);
+    }
+
     // Scene 1: the menus' scene: its camera, the power gain popup and the PK's leaderboard users; the menus'
     // panels come from UIManager, the preview scenes from Resources (PreviewScenes.Show).
     public static void BuildMenusScene()
@@ -238,6 +259,7 @@ public static class Program
         new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/FightAddManger")).name = "FightAddManger";
         new GameObject("UserInfoManager").AddComponent<UserInfoManager>();
+        UIShake();
         Debug.Log("[host] scene 1: the menus' camera, power popup and leaderboard set up");
     }
 }
