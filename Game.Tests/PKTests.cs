@@ -39,7 +39,70 @@ public class PKTests : EngineTest
             if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
             return GameObject.Find(PKResultPanel.Name) != null;
         }, 30000));
-        Assert.False(PlayerControl.Instance.hasWin);   // with these choices the opponent's skills win it
+        // With these choices the opponent wins it: attacks whenever it is within reach lose, as the combo's
+        // chained step launches the opponent out of reach.
+        Assert.False(PlayerControl.Instance.hasWin);
+    }
+
+    // The fight entered from the PK main panel's start, the player having these PK points.
+    static PKAIControl StartFight(int points, int highPoint)
+    {
+        Program.RegisterScenes();
+        StandInEngine.LoadScene(0);
+        StandInEngine.RunSeconds(3);
+        ChallengeManager.IsRegistered = true;
+        ChallengeManager.PlayerPoint = points;
+        ChallengeManager.HighPoint = highPoint;
+        ChallengeManager.UserRank = RankLogic.instance.GetRankByScore(points);
+        ChallengeManager.UserHighestRank = RankLogic.instance.GetRankByScore(highPoint);
+        PKGameMainPanel.Show(false, 0);
+        Random.InitState(1);
+        PKGameMainPanel.instance.OnClickStart();
+        StandInEngine.RunFrames(30);
+        return PKAIControl.Instance;
+    }
+
+    // A win gives its points once (the winner's pose shows the result again every 4 s), raises the rank,
+    // and the PK main panel shows both on return.
+    [Fact]
+    public void AWinRaisesThePointsAndTheRankShownOnThePKMainPanel()
+    {
+        PKAIControl ai = StartFight(60, 60);
+        ai.curHP = 1;
+        UIInterface game = LTUIInterface.instance.mInf;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            // the attack button goes with the run panel at the fight's end
+            if (!GameControl.instance.PKEND && Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f)
+                game.roleReleaseAttackSkill();
+            return GameObject.Find(PKResultPanel.Name) != null;
+        }, 30000));
+        Assert.True(PlayerControl.Instance.hasWin);
+        StandInEngine.RunSeconds(10);
+        Assert.Equal(160, ChallengeManager.PlayerPoint);
+        Assert.Equal(160, ChallengeManager.HighPoint);
+        Assert.Equal(RankEnum.倔强青铜I, ChallengeManager.UserRank);
+        Assert.Equal(RankEnum.倔强青铜I, ChallengeManager.UserHighestRank);
+
+        GameObject.Find(PKResultPanel.Name).GetComponent<PKResultPanel>().OnClickBack();
+        StandInEngine.RunFrame();
+        UIMain.instance.OnClickPK();
+        Assert.Equal("160", PKGameMainPanel.instance.m_textPoint.text);
+        Assert.Equal("倔强青铜I", PKGameMainPanel.instance.m_textRank.text);
+    }
+
+    // A loss takes points, never below 0; the highest points and rank stay.
+    [Fact]
+    public void ALossLowersThePointsNotBelowZero()
+    {
+        StartFight(30, 250);
+        PlayerControl.Instance.shipsContrl.healthy.HealthyValue = 1;
+        Assert.True(StandInEngine.RunUntil(() => GameObject.Find(PKResultPanel.Name) != null, 30000));
+        Assert.True(PKAIControl.Instance.hasWin);
+        Assert.Equal(0, ChallengeManager.PlayerPoint);
+        Assert.Equal(250, ChallengeManager.HighPoint);
+        Assert.Equal(RankEnum.倔强青铜II, ChallengeManager.UserRank);
+        Assert.Equal(RankEnum.秩序白银II, ChallengeManager.UserHighestRank);
     }
 
     [Fact]

@@ -37,6 +37,8 @@ public static class PKScene
         game.assetManager = assets;
 
         GameObject player = Program.Root("Player");
+        // On its layer, where the opponent's skill effects look for it (SkillCollider).
+        player.layer = LayerMask.NameToLayer("Player");
         player.AddComponent<CharacterController>();
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0 };
         PlayerControl playerControl = player.AddComponent<PlayerControl>();

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The PK fight's result (view Resources/UI/PKResultPanel.prefab, through UIManager): won or lost, with
-/// the player's PK points and rank; its button leaves for the menu.
+/// the player's PK points and rank, which the result changes (ChallengeManager.AddResult); its button
+/// leaves for the menu.
 /// </summary>
 public class PKResultPanel : MonoBehaviour
 {
@@ -16,8 +17,13 @@ public class PKResultPanel : MonoBehaviour
 
     public static void Show()
     {
+        // The winner's pose shows the panel again every 4 s: the result counts when it first shows.
+        GameObject shown = UIManager.instance.GetPanel(Name);
+        bool counted = shown != null && shown.activeSelf;
         PKResultPanel panel = UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 500).GetComponent<PKResultPanel>();
         bool win = PlayerControl.Instance.hasWin;
+        if (!counted)
+            ChallengeManager.AddResult(win);
         panel.m_objectWin.SetActive(win);
         panel.m_objectLose.SetActive(!win);
         panel.m_textPoint.text = ChallengeManager.PlayerPoint.ToString();

@@ -79,6 +79,20 @@ public static class ChallengeManager
         set { setInt("UserHighestRank", (int)value); }
     }
 
+    // A PK result's points, which the code gives nowhere: chosen here, a win gives 100 (a rank step at
+    // first), a loss takes 50; the points never go below 0.
+    const int c_winPoint = 100;
+    const int c_losePoint = 50;
+
+    /// <summary>A PK result: the points won or lost, HighPoint the highest, both ranks by their points.</summary>
+    public static void AddResult(bool win)
+    {
+        PlayerPoint = Mathf.Max(0, PlayerPoint + (win ? c_winPoint : -c_losePoint));
+        HighPoint = Mathf.Max(HighPoint, PlayerPoint);
+        UserRank = RankLogic.instance.GetRankByScore(PlayerPoint);
+        UserHighestRank = RankLogic.instance.GetRankByScore(HighPoint);
+    }
+
     /// <summary>The PK opponent met; of the player's own rank until a match sets another.</summary>
     public static PKEnemyRank EnemyRank
     {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The PK's main panel: the player's PK name and rank and the role chosen for the PK
+/// The PK's main panel: the player's PK name, rank and points and the role chosen for the PK
 /// (ChallengeManager). While it leads, the menus are in the PK mode. Its back goes to the main menu.
 /// </summary>
 public class PKGameMainPanel : MonoBehaviour
@@ -20,6 +20,7 @@ public class PKGameMainPanel : MonoBehaviour
     public UIModelHelper m_model;
     public Text m_textNickName;
     public Text m_textRank;
+    public Text m_textPoint;
 
     void Awake()
     {
@@ -37,6 +38,7 @@ public class PKGameMainPanel : MonoBehaviour
             MusicManager.instance.PlayMenuBGM();
         instance.m_textNickName.text = ChallengeManager.NickName;
         instance.m_textRank.text = ChallengeManager.UserRank.ToString();
+        instance.m_textPoint.text = ChallengeManager.PlayerPoint.ToString();
         instance.m_model.init(RoleManager.instance.getRoleAttrsByItemIDByIndex(roleIndex + 1).Iitem);
     }
 
