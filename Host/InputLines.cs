@@ -4,7 +4,8 @@
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
 //   type <object> <text>         the text is typed into the InputField on that object
 //   swipe left|right [seconds]    the runner runs that way (one frame if no time is given), as the in-run swipe asks the game (UIInterface)
-//   attack                        the runner attacks, as the in-run tap asks the game
+//   attack [seconds every]        the runner attacks, as the in-run tap asks the game (every that many seconds
+//                                 for that long, or until the PK fight is over)
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
 using System;
@@ -30,7 +31,7 @@ public static class InputLines
                 case "key": Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "swipe": Swipe(words[1] == "left", words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "type": Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim()); break;
-                case "attack": Game(inf => inf.roleReleaseAttackSkill()); break;
+                case "attack": Attack(words.Length > 2 ? float.Parse(words[1]) : 0f, words.Length > 2 ? float.Parse(words[2]) : 1f); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
                 default: Console.WriteLine("[input] unknown line: " + line); break;
             }
@@ -67,11 +68,20 @@ public static class InputLines
         field.text = text;
     }
 
-    static void Game(Action<UIInterface> ask)
+    // false when no run is on, or the PK fight is over (its run panel, with the buttons, is gone)
+    static bool Game(Action<UIInterface> ask)
     {
-        if (LTUIInterface.instance.mInf == null || PlayerControl.Instance == null) { Console.WriteLine("[input] no run is on"); return; }
+        if (LTUIInterface.instance.mInf == null || PlayerControl.Instance == null) { Console.WriteLine("[input] no run is on"); return false; }
+        if (GameControl.instance != null && GameControl.instance.PKEND) { Console.WriteLine("[input] the PK fight is over"); return false; }
         ask(LTUIInterface.instance.mInf);
         StandInEngine.RunFrame();
+        return true;
+    }
+
+    static void Attack(float seconds, float every)
+    {
+        for (float t = every; Game(inf => inf.roleReleaseAttackSkill()) && t < seconds; t += every)
+            StandInEngine.RunSeconds(every - StandInEngine.FrameTime);
     }
 
     static void Swipe(bool left, float seconds)

@@ -36,6 +36,9 @@ public static class Program
         else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK")
             Console.WriteLine("[host] the PK fight's result: the player " + (PlayerControl.Instance.hasWin ? "won" : "lost") + ", the opponent has "
                 + PKAIControl.Instance.curHP + " of " + PKAIControl.Instance.maxHP + " blood");
+        else if (GameObject.Find(PKGameMainPanel.c_name) != null)
+            Console.WriteLine("[host] the PK main panel shows: " + PKGameMainPanel.instance.m_textNickName.text + ", rank "
+                + PKGameMainPanel.instance.m_textRank.text + ", points " + PKGameMainPanel.instance.m_textPoint.text);
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
@@ -46,7 +49,8 @@ public static class Program
     {
         Console.WriteLine("[host] " + when + ": gold " + ItemManager.instance.GetItem(ItemID.GOLD).Count + ", diamonds "
             + ItemManager.instance.GetItem(ItemID.DIAMOND).Count + ", stamina " + ItemManager.instance.GetItem(ItemID.Physical).Count
-            + ", levels open " + ItemManager.instance.GetItem(ItemID.Open_Level).Count);
+            + ", levels open " + ItemManager.instance.GetItem(ItemID.Open_Level).Count + ", PK points " + ChallengeManager.PlayerPoint
+            + " (highest " + ChallengeManager.HighPoint + "), rank " + ChallengeManager.UserRank);
     }
 
     public static void RegisterScenes()
