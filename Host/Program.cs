@@ -36,6 +36,9 @@ public static class Program
         else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK")
             Console.WriteLine("[host] the PK fight's result: the player " + (PlayerControl.Instance.hasWin ? "won" : "lost") + ", the opponent has "
                 + PKAIControl.Instance.curHP + " of " + PKAIControl.Instance.maxHP + " blood");
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance.shipsContrl.isHavePet)
+            Console.WriteLine("[host] the pet " + PlayerControl.Instance.shipsContrl.petId + " is at z " + PetControl.instance.tr.position.z.ToString("0.0") + " by the player at z "
+                + PlayerControl.Instance.trans.position.z.ToString("0.0") + "; the level's goal " + GameDataManager.getVali(G_DataType.BASIC_SCORE) + " of " + GameDataManager.getVali(G_DataType.LEVEL_TARGET));
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");

@@ -793,6 +793,9 @@ public class ModelLevelMapShowPanel : IptvPanel
         // The level number is set before EnterModelLevel. The level id is set after it, then
         // s_CallBack runs.
         GameDataManager.setVal(G_DataType.MODEL_LEVEL_NUMBER, 1);
+        // The pet shown beside the role (m_modelPet) goes into the run.
+        if (!GameHelper.isEmptyCurrent(PetManger.instance))
+            PetManger.instance.setDataCurrent(GameHelper.getDataCurrent(PetManger.instance) as PetAnimalConfigs);
         HowinLog.Error("setGameDataToGame0");
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
         HowinLog.Error("setGameDataToGame1");

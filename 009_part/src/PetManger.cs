@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The pet table (Resources/petConfig.json). The pet in use is GameDataManager's LEVEL_PET: a
-/// 0-based pet index, -1 for none.
+/// 0-based pet index, -1 for none chosen, when the first pet owned (if any) is the one the menus show.
 /// </summary>
 public class PetManger : IPayDataManager
 {
@@ -52,7 +52,17 @@ public class PetManger : IPayDataManager
     public IPayData getDataCurrent()
     {
         int petIndex = GameDataManager.getVali(G_DataType.LEVEL_PET, false);
-        return petIndex < 0 ? null : getPetAttrsByItemID(petIndex + Constant.PET_ID_FIX);
+        return petIndex < 0 ? m_listPet.Find(pet => pet.isGet()) : getPetAttrsByItemID(petIndex + Constant.PET_ID_FIX);
+    }
+
+    /// <summary>
+    /// Makes pet the pet in use, with its attack and attack rate at its level as the run reads them.
+    /// </summary>
+    public void setDataCurrent(PetAnimalConfigs pet)
+    {
+        GameDataManager.setVal(G_DataType.LEVEL_PET, pet.itemID - Constant.PET_ID_FIX);
+        DataSaveManger.instance.SetVal(GameData_Type.宠物攻击力, pet.getAttackDataByLevel(pet.Iitem.Level));
+        DataSaveManger.instance.SetValf(GameData_Type.宠物攻击频率, pet.getAttackSpeedShowByLevel(pet.Iitem.Level));
     }
 
     public List<IPayData> getListData()
