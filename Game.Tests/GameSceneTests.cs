@@ -6,6 +6,7 @@ public abstract class GameSceneTest : EngineTest
 {
     protected static void EnterLevel()
     {
+        PlayerPrefs.SetInt("IsTutorial", 0); // a player past level 1's tutorial
         Program.RegisterScenes();
         StandInEngine.LoadScene(0);
         // The loading screen loads the menus first, as the player sees them before any level.

@@ -8,6 +8,7 @@ public class PetTests : EngineTest
     public void TheOwnedPetGoesIntoTheRunAndItsBulletKillsAnEnemy()
     {
         ItemManager.instance.AddItem(31, 1); // pet 31 owned (the game sells it for money only)
+        PlayerPrefs.SetInt("IsTutorial", 0); // a player past level 1's tutorial
         Program.Run(new[] { "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
             "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "swipe right 2.2", "wait 20" });
         Assert.Equal(0, PlayerControl.Instance.shipsContrl.petId);

@@ -22,7 +22,7 @@ public static class EnemyGraph
             vars.Add(new FsmFloat(name));
         foreach (string name in new[] { "血量", "攻击力", "出场ID", "耐力值", "最大耐力值" })
             vars.Add(new FsmInt(name));
-        foreach (string name in new[] { "是否受伤", "是否吸怪", "是否滚动", "允许死亡", "是否在场内", "场是否已激活", "是否出场状态", "是否受伤状态" })
+        foreach (string name in new[] { "是否受伤", "是否吸怪", "是否滚动", "允许死亡", "是否在场内", "场是否已激活", "是否出场状态", "是否受伤状态", "是否教学" })
             vars.Add(new FsmBool(name));
         vars.Add(new FsmObject("移动路径"));
 

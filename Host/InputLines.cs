@@ -38,13 +38,16 @@ public static class InputLines
         ShowScreen(shown);
     }
 
-    // Prints the panels on screen when they change (UIManager holds them as its children).
+    // Prints the panels on screen when they change (UIManager holds them as its children) and the run's tutorial prompt.
     static string ShowScreen(string before)
     {
         var names = new List<string>();
         if (UIManager.instance != null)
             foreach (Transform panel in UIManager.instance.transform)
                 if (panel.gameObject.activeSelf) names.Add(panel.name);
+        if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy)
+            foreach (GameRunTeaching step in GameRunUI.instance.m_teachUI.m_listTeaching)
+                if (step.gameObject.activeSelf) names.Add("the tutorial's " + step.type + " prompt");
         string now = string.Join(", ", names);
         if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now));
         return now;

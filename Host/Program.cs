@@ -97,6 +97,13 @@ public static class Program
         GameObject control = Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
         game.tutorialManager = control.AddComponent<TutorialManager>();
+        // The tutorial runs, as shipped, for a new player's level 1: its fight step's two enemies ahead of the
+        // player, its skill step's three around him.
+        game.tutorialManager.isSkip = false;
+        game.tutorialManager.attackEnemyData = new[] { new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 2f), isDirLeft = true },
+            new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 3f), isDirLeft = true } };
+        game.tutorialManager.skillEnemyData = new[] { new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 3f), isDirLeft = true },
+            new TutorialEnemyData { enemyID = 2, offset = new Vector3(0, 0, 5f), isDirLeft = true }, new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, -3f) } };
         LevelModelManager level = control.AddComponent<LevelModelManager>();
         level.successTarget = Child(control, "successTarget").transform;
         level.successSplineData.duration = 1f;

@@ -7,7 +7,8 @@ using UnityEngine;
 public class GameRunTeachingUI : MonoBehaviour
 {
     /// <summary>
-    /// The kinds of tutorial step. 基础 (the basic fight) is the Attacks step under the name Enemy reads.
+    /// The kinds of tutorial step. 基础 (the basic fight) and 进阶第一击 (the first combo) are the Attacks
+    /// step under the names Enemy and PlayerAction read.
     /// </summary>
     public enum TypeTeaching
     {
@@ -22,7 +23,7 @@ public class GameRunTeachingUI : MonoBehaviour
         Roll,
         Skill,
         战斗加血,
-        进阶第一击,
+        进阶第一击 = Attacks,
     }
 
     public GameRunTeaching[] m_listTeaching;
