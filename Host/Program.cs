@@ -45,6 +45,9 @@ public static class Program
         else if (GameObject.Find(PKGameMainPanel.c_name) != null)
             Console.WriteLine("[host] the PK main panel shows: " + PKGameMainPanel.instance.m_textNickName.text + ", rank "
                 + PKGameMainPanel.instance.m_textRank.text + ", points " + PKGameMainPanel.instance.m_textPoint.text);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance.shipsContrl.isHavePet)
+            Console.WriteLine("[host] the pet " + PlayerControl.Instance.shipsContrl.petId + " is at z " + PetControl.instance.tr.position.z.ToString("0.0") + " by the player at z "
+                + PlayerControl.Instance.trans.position.z.ToString("0.0") + "; the level's goal " + GameDataManager.getVali(G_DataType.BASIC_SCORE) + " of " + GameDataManager.getVali(G_DataType.LEVEL_TARGET));
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
@@ -106,6 +109,13 @@ public static class Program
         GameObject control = Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
         game.tutorialManager = control.AddComponent<TutorialManager>();
+        // The tutorial runs, as shipped, for a new player's level 1: its fight step's two enemies ahead of the
+        // player, its skill step's three around him.
+        game.tutorialManager.isSkip = false;
+        game.tutorialManager.attackEnemyData = new[] { new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 2f), isDirLeft = true },
+            new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 3f), isDirLeft = true } };
+        game.tutorialManager.skillEnemyData = new[] { new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, 3f), isDirLeft = true },
+            new TutorialEnemyData { enemyID = 2, offset = new Vector3(0, 0, 5f), isDirLeft = true }, new TutorialEnemyData { enemyID = 1, offset = new Vector3(0, 0, -3f) } };
         LevelModelManager level = control.AddComponent<LevelModelManager>();
         level.successTarget = Child(control, "successTarget").transform;
         level.successSplineData.duration = 1f;
