@@ -16,15 +16,15 @@ public static class Program
     }
 
     /// <summary>The player's default path from the first screen: the loading screen, the cover, the main menu,
-    /// the level map, level 1's details and its start, the opening and the level's story (three lines, said on the
-    /// first entry only), the run to its end (the player runs up to each enemy and attacks it until the field is
+    /// the level map, level 1's details and its start, the opening, the tutorial a new player meets (a tap, the
+    /// combo, a swipe), the level's story (three lines, said on the first entry only), the run to its end (the player runs up to each enemy and attacks it until the field is
     /// cleared, then hits the two chests ahead and behind and turns down the chest's offer), the result with its
     /// stars and rewards, and back to the map.</summary>
     public static readonly string[] DefaultPath =
     {
         "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
-        "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "wait 2", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext",
-        "tap UISpeak OnClickNext", "swipe right 2.2", "attack 2.4 0.4", "wait 1.5", "swipe right 1", "attack 3.2 0.4", "wait 2",
+        "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "attack", "wait 1", "attack 1.6 0.4", "wait 2", "swipe right 0.5",
+        "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "swipe right 2.2", "attack 2.4 0.4", "wait 1.5", "swipe right 1", "attack 3.2 0.4", "wait 2",
         "swipe right 0.5", "attack 2.4 0.4", "wait 5", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
         "tap GameRunUI OnClickLevelEndPush false", "wait 12", "tap UIGameResult OnClickMap", "wait 2",
     };
