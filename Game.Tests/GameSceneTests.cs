@@ -1,4 +1,5 @@
 // The level (scene 2) built through the start's builder, entered as the level map enters it, and driven frame by frame.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -115,5 +116,31 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(35f - PlayerControl.Instance.trans.position.z, 2.8f, 3f); // its activation distance 3 from z 35
         Assert.True(WalkRightUntil(() => healthy.HealthyValue < full, 600));
         Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
+    }
+}
+
+public class GameSceneLevelTableTests : GameSceneTest
+{
+    // Every level of the level table, entered as the map enters it (a special level, 501..503, as the ship's
+    // start enters it, with no level check), builds its road and runs.
+    [Fact]
+    public void EachLevelOfTheTableLoadsItsRoadAndRuns()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 3);
+        foreach (int level in ModelLevelManager.instance.getModelLevelMessageDic().Keys.Where(l => l != 3).ToArray())
+        {
+            ItemManager.instance.AddItem(ItemID.Physical, 8);
+            ModelLevelManager.instance.CurLevelID = level;
+            if (level < 500) ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+            else ModelLevelUIController.ModelLevelImpl.EndEndless();
+            StandInEngine.RunFrames(2);
+            Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+            StandInEngine.RunSeconds(2f);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Equal(level, LevelModelManager.Instance.levelID);
+            Assert.StartsWith("Road_1_", GroundManager.instance.curGround.name);
+            Assert.Equal(level == 2, LevelModelManager.Instance.IsProtectedNpcExist());
+        }
     }
 }

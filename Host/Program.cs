@@ -71,11 +71,14 @@ public static class Program
 
         GameObject managers = Root("Managers");
         GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
-        // Level 1's run of roads (MapRandom/Level1) and its enemies' attributes, as set in the inspector.
-        GameObject level1 = Child(ground.gameObject, "Level1");
-        level1.AddComponent<MapRandom>();
-        level1.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
-            new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
+        // Each level's run of roads (MapRandom/Level<id>) and its enemies' attributes, as set in the inspector.
+        foreach (int id in new[] { 1, 2, 3, 4, 501, 502, 503 })
+        {
+            GameObject roads = Child(ground.gameObject, "Level" + id);
+            roads.AddComponent<MapRandom>();
+            roads.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
+                new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
+        }
         SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
         spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
         spawn.prefabNames = new[] { "Obstacle_1" };
