@@ -128,7 +128,7 @@ public class GameSceneLevelTableTests : GameSceneTest
     {
         EnterLevel();
         ItemManager.instance.AddItem(ItemID.Open_Level, 3);
-        foreach (int level in ModelLevelManager.instance.getModelLevelMessageDic().Keys.Where(l => l != 3).ToArray())
+        foreach (int level in ModelLevelManager.instance.getModelLevelMessageDic().Keys.ToArray())
         {
             ItemManager.instance.AddItem(ItemID.Physical, 8);
             ModelLevelManager.instance.CurLevelID = level;
@@ -142,5 +142,28 @@ public class GameSceneLevelTableTests : GameSceneTest
             Assert.StartsWith("Road_1_", GroundManager.instance.curGround.name);
             Assert.Equal(level == 2, LevelModelManager.Instance.IsProtectedNpcExist());
         }
+    }
+}
+
+public class GameSceneBossTests : GameSceneTest
+{
+    // Level 3: the player walks into the boss's cut scene, the Nian boss comes, fights, falls weak and dies to the
+    // player's attacks, and the level's field is cleared.
+    [Fact]
+    public void TheBossFightEndsInTheBosssDeath()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 2);
+        ModelLevelManager.instance.CurLevelID = 3;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+        UIInterface run = LTUIInterface.instance.mInf;
+        for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<NianBoss>() == null; i++) { run.roleMoveToRight(); StandInEngine.RunFrame(); }
+        NianBoss boss = UnityEngine.Object.FindObjectOfType<NianBoss>();
+        Assert.NotNull(boss);
+        Assert.True(StandInEngine.RunUntil(() => { run.roleReleaseAttackSkill(); return boss.CheckDead(); }, 3000));
+        Assert.True(StandInEngine.RunUntil(() => LevelModelManager.Instance.isLevelFinish, 300));
+        Assert.Empty(EnemyManager.instance.enemyList);
     }
 }

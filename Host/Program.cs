@@ -36,6 +36,9 @@ public static class Program
         else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PK")
             Console.WriteLine("[host] the PK fight's result: the player " + (PlayerControl.Instance.hasWin ? "won" : "lost") + ", the opponent has "
                 + PKAIControl.Instance.curHP + " of " + PKAIControl.Instance.maxHP + " blood");
+        else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && LevelModelManager.Instance != null)
+            Console.WriteLine("[host] level " + LevelModelManager.Instance.levelID + (LevelModelManager.Instance.isLevelFinish ? ": its fields are cleared"
+                : ": enemies left: " + string.Join(", ", EnemyManager.instance.enemyList.Select(e => e.name + " (" + (e.LastBloodRate() * 100).ToString("0") + "% blood)"))));
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
@@ -87,6 +90,9 @@ public static class Program
         spawn.CoinNum = 10;
         foreach (string enemy in spawn.enemyNames)
             EnemyGraph.PutIn(Resources.Load<GameObject>("Enemy/" + enemy));
+        // The boss (boss 1 of the level data) with its fireball.
+        spawn.bossPrefabs = new[] { Resources.Load<GameObject>("Enemy/NianBoss") };
+        spawn.bossPrefabs[0].GetComponent<NianBoss>().fireBallPrefab = Resources.Load<GameObject>("Enemy/BossFireBall");
         AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
         Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Child(managers, "LostItemManager").AddComponent<LostItemManager>();
@@ -108,6 +114,7 @@ public static class Program
 
         GameObject player = Root("Player");
         player.tag = "Player";
+        player.layer = LayerMask.NameToLayer("Player");
         player.AddComponent<CharacterController>();
         // The combo's attack groups, as set in the inspector: two hits of the first attack, then the second.
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0, 0, 1 };
@@ -134,6 +141,9 @@ public static class Program
         cameraBox.AddComponent<SplineObstacleInterpolator>();
         follow.target = player.transform;
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        // The main camera's shake and colour flash (a skill's end calls them off).
+        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
+        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
 
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);
