@@ -148,11 +148,12 @@ public class GameSceneLevelTableTests : GameSceneTest
 public class GameSceneBossTests : GameSceneTest
 {
     // Level 3: the player walks into the boss's cut scene, the Nian boss comes, fights, falls weak and dies to the
-    // player's attacks, and the level's field is cleared.
+    // player's attacks, and the level's field is cleared; its box gives the first slot's reward (bossReward.txt).
     [Fact]
-    public void TheBossFightEndsInTheBosssDeath()
+    public void TheBossFightEndsInTheBosssDeathAndItsReward()
     {
         EnterLevel();
+        GameRunBossUI.s_bossIndex = 0;
         ItemManager.instance.AddItem(ItemID.Open_Level, 2);
         ModelLevelManager.instance.CurLevelID = 3;
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
@@ -165,5 +166,10 @@ public class GameSceneBossTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => { run.roleReleaseAttackSkill(); return boss.CheckDead(); }, 3000));
         Assert.True(StandInEngine.RunUntil(() => LevelModelManager.Instance.isLevelFinish, 300));
         Assert.Empty(EnemyManager.instance.enemyList);
+        int gold = ItemManager.instance.GetItem(ItemID.GOLD).Count, diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count;
+        StandInEngine.RunSeconds(2f);
+        Assert.Equal(gold + 500, ItemManager.instance.GetItem(ItemID.GOLD).Count);
+        Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(ItemID.DIAMOND).Count);
+        Assert.Equal(1, GameRunBossUI.s_bossIndex);
     }
 }

@@ -928,6 +928,7 @@ public class NianBoss : EnemyBase
 			EnemyManager.instance.enemyList.Remove(this);
 			GroundManager.instance.curEnemyField.BossDead();
 			CameraFollow.Instance.cam[0].gameObject.SetActive(true);
+			GameRunUI.instance.m_tipsUI.PlayBossBoxAnimation();
 
 			SpawnManager.Instance.PutbackSpawnObject(gameObject);
 		}
