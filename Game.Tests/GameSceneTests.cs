@@ -1,4 +1,5 @@
 // The level (scene 2) built through the start's builder, entered as the level map enters it, and driven frame by frame.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -167,6 +168,32 @@ public class GameSceneSkillTests : GameSceneTest
     }
 }
 
+public class GameSceneLevelTableTests : GameSceneTest
+{
+    // Every level of the level table, entered as the map enters it (a special level, 501..503, as the ship's
+    // start enters it, with no level check), builds its road and runs.
+    [Fact]
+    public void EachLevelOfTheTableLoadsItsRoadAndRuns()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 3);
+        foreach (int level in ModelLevelManager.instance.getModelLevelMessageDic().Keys.ToArray())
+        {
+            ItemManager.instance.AddItem(ItemID.Physical, 8);
+            ModelLevelManager.instance.CurLevelID = level;
+            if (level < 500) ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+            else ModelLevelUIController.ModelLevelImpl.EndEndless();
+            StandInEngine.RunFrames(2);
+            Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+            StandInEngine.RunSeconds(2f);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Equal(level, LevelModelManager.Instance.levelID);
+            Assert.StartsWith("Road_1_", GroundManager.instance.curGround.name);
+            Assert.Equal(level == 2, LevelModelManager.Instance.IsProtectedNpcExist());
+        }
+    }
+}
+
 public class GameSceneShowcaseTests : GameSceneTest
 {
     [Fact]
@@ -180,5 +207,34 @@ public class GameSceneShowcaseTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => !PlayerControl.Instance.isPush, 1000));
         Assert.False(PlayerControl.Instance.pushCamera.cam.gameObject.activeSelf);
         Assert.True(CameraFollow.Instance.cam[0].enabled);
+    }
+}
+
+public class GameSceneBossTests : GameSceneTest
+{
+    // Level 3: the player walks into the boss's cut scene, the Nian boss comes, fights, falls weak and dies to the
+    // player's attacks, and the level's field is cleared; its box gives the first slot's reward (bossReward.txt).
+    [Fact]
+    public void TheBossFightEndsInTheBosssDeathAndItsReward()
+    {
+        EnterLevel();
+        GameRunBossUI.s_bossIndex = 0;
+        ItemManager.instance.AddItem(ItemID.Open_Level, 2);
+        ModelLevelManager.instance.CurLevelID = 3;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+        UIInterface run = LTUIInterface.instance.mInf;
+        for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<NianBoss>() == null; i++) { run.roleMoveToRight(); StandInEngine.RunFrame(); }
+        NianBoss boss = UnityEngine.Object.FindObjectOfType<NianBoss>();
+        Assert.NotNull(boss);
+        Assert.True(StandInEngine.RunUntil(() => { run.roleReleaseAttackSkill(); return boss.CheckDead(); }, 3000));
+        Assert.True(StandInEngine.RunUntil(() => LevelModelManager.Instance.isLevelFinish, 300));
+        Assert.Empty(EnemyManager.instance.enemyList);
+        int gold = ItemManager.instance.GetItem(ItemID.GOLD).Count, diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count;
+        StandInEngine.RunSeconds(2f);
+        Assert.Equal(gold + 500, ItemManager.instance.GetItem(ItemID.GOLD).Count);
+        Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(ItemID.DIAMOND).Count);
+        Assert.Equal(1, GameRunBossUI.s_bossIndex);
     }
 }

@@ -48,6 +48,9 @@ public static class Program
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance.shipsContrl.isHavePet)
             Console.WriteLine("[host] the pet " + PlayerControl.Instance.shipsContrl.petId + " is at z " + PetControl.instance.tr.position.z.ToString("0.0") + " by the player at z "
                 + PlayerControl.Instance.trans.position.z.ToString("0.0") + "; the level's goal " + GameDataManager.getVali(G_DataType.BASIC_SCORE) + " of " + GameDataManager.getVali(G_DataType.LEVEL_TARGET));
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && LevelModelManager.Instance != null)
+            Console.WriteLine("[host] level " + LevelModelManager.Instance.levelID + (LevelModelManager.Instance.isLevelFinish ? ": its fields are cleared"
+                : ": enemies left: " + string.Join(", ", EnemyManager.instance.enemyList.Select(e => e.name + " (" + (e.LastBloodRate() * 100).ToString("0") + "% blood)"))));
         Console.WriteLine("[host] ran " + Time.frameCount + " frames, " + Time.time.ToString("0.00") + " s of game time; scene "
             + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ", state " + Master.GameState);
         ShowProgress("saved progress at the end");
@@ -84,11 +87,14 @@ public static class Program
 
         GameObject managers = Root("Managers");
         GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
-        // Level 1's run of roads (MapRandom/Level1) and its enemies' attributes, as set in the inspector.
-        GameObject level1 = Child(ground.gameObject, "Level1");
-        level1.AddComponent<MapRandom>();
-        level1.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
-            new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
+        // Each level's run of roads (MapRandom/Level<id>) and its enemies' attributes, as set in the inspector.
+        foreach (int id in new[] { 1, 2, 3, 4, 501, 502, 503 })
+        {
+            GameObject roads = Child(ground.gameObject, "Level" + id);
+            roads.AddComponent<MapRandom>();
+            roads.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
+                new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
+        }
         SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
         spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
         spawn.prefabNames = new[] { "Obstacle_1" };
@@ -97,6 +103,9 @@ public static class Program
         spawn.CoinNum = 10;
         foreach (string enemy in spawn.enemyNames)
             EnemyGraph.PutIn(Resources.Load<GameObject>("Enemy/" + enemy));
+        // The boss (boss 1 of the level data) with its fireball.
+        spawn.bossPrefabs = new[] { Resources.Load<GameObject>("Enemy/NianBoss") };
+        spawn.bossPrefabs[0].GetComponent<NianBoss>().fireBallPrefab = Resources.Load<GameObject>("Enemy/BossFireBall");
         AssetManager assets = Child(managers, "AssetManager").AddComponent<AssetManager>();
         Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Child(managers, "LostItemManager").AddComponent<LostItemManager>();
@@ -126,6 +135,7 @@ public static class Program
 
         GameObject player = Root("Player");
         player.tag = "Player";
+        player.layer = LayerMask.NameToLayer("Player");
         player.AddComponent<CharacterController>();
         // The combo's attack groups, as set in the inspector: two hits of the first attack, then the second.
         player.AddComponent<PlayerAction>().attackGroupId = new[] { 0, 0, 1 };
