@@ -104,10 +104,21 @@ public class GameSceneRoadTests : GameSceneTest
         return met;
     }
 
+    // The road's other traps are taken away, so only the one under test hurts the player.
+    static TrapControl KeepOnlyTrap(int trapId)
+    {
+        TrapControl kept = null;
+        foreach (TrapControl control in Object.FindObjectsOfType<TrapControl>())
+            if (control.trapId == trapId) kept = control;
+            else Object.DestroyImmediate(control.gameObject);
+        return kept;
+    }
+
     [Fact]
     public void TheTrapFiresAsThePlayerComesNearAndHurtsThePlayerItTouches()
     {
         EnterLevel();
+        KeepOnlyTrap(1);
         Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
         int full = healthy.HealthyValue;
         Assert.Null(Object.FindObjectOfType<TrapPendulum>());
@@ -115,5 +126,23 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(35f - PlayerControl.Instance.trans.position.z, 2.8f, 3f); // its activation distance 3 from z 35
         Assert.True(WalkRightUntil(() => healthy.HealthyValue < full, 600));
         Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
+    }
+
+    // The spinner beside the pendulum, the bomb plane whose bombs land on z 42..32 and the shooter whose bullets
+    // land on z 45: the player walks to where they land and is hurt by that trap (attack 10).
+    [Theory]
+    [InlineData(2, typeof(TrapRotateRound), 34f)]
+    [InlineData(3, typeof(TrapPlaneDropBomb), 38f)]
+    [InlineData(4, typeof(TrapStaticShoot), 45f)]
+    public void EachTrapKindFiresAsThePlayerComesNearAndHurtsThePlayer(int trapId, System.Type kind, float spot)
+    {
+        EnterLevel();
+        TrapControl control = KeepOnlyTrap(trapId);
+        Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
+        int full = healthy.HealthyValue;
+        WalkRightUntil(() => PlayerControl.Instance.trans.position.z >= spot || healthy.HealthyValue < full, 600);
+        Assert.True(StandInEngine.RunUntil(() => healthy.HealthyValue < full, 300));
+        Assert.IsType(kind, control.GetComponentInChildren<TrapBase>());
+        Assert.InRange(full - healthy.HealthyValue, 1, 11);
     }
 }

@@ -2,7 +2,8 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, and lists or arrays of them; an engine component's property too), and a
+// value (strings, numbers, booleans, enums, and lists or arrays of them; an engine component's property too; an object
+// field takes the asset at a Resources path, as a prefab's reference to another prefab), and a
 // line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
@@ -120,6 +121,7 @@ namespace UnityEngine
         {
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text);
+            if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(text, type);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
     }
