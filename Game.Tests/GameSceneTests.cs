@@ -145,4 +145,17 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.IsType(kind, control.GetComponentInChildren<TrapBase>());
         Assert.InRange(full - healthy.HealthyValue, 1, 11);
     }
+
+    [Fact]
+    public void TheRoadsObstacleContainerIsBuiltAndMovesOnceThePlayerIsNear()
+    {
+        EnterLevel();
+        ObstacleContainer container = Object.FindObjectOfType<ObstacleContainer>();
+        Assert.Equal((1, 1, 50f), (container.containerId, container.enemyFieldId, container.transform.position.z));
+        StandInEngine.RunFrames(50);
+        Assert.Equal(50f, container.transform.position.z); // the player starts more than 10 units away
+        Assert.True(WalkRightUntil(() => container.transform.position.z < 49f, 600));
+        Assert.InRange(container.transform.position.z, 46f, 49f); // on its way to z 46
+        Assert.True(PlayerControl.Instance.trans.position.z > 40f);
+    }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One obstacle plan of a segment: the enemy fields laid along it, its obstacles and its traps, and the
+/// One obstacle plan of a segment: the enemy fields laid along it, its obstacles, obstacle containers and traps, and the
 /// cameras, cut scenes, stories, train-mode triggers and road cameras set along it.
 /// </summary>
 public class ObstacleGroupData : IDataSerializable
@@ -11,6 +11,9 @@ public class ObstacleGroupData : IDataSerializable
 
 	[DataSerializable]
 	public ObstacleComponentFieldInfoData[] obstacleInfoList;
+
+	[DataSerializable]
+	public ObstacleContainerFieldInfoData[] obstacleContainerList;
 
 	[DataSerializable]
 	public TrapControlData[] trapControls;
@@ -34,6 +37,7 @@ public class ObstacleGroupData : IDataSerializable
 	{
 		dataSerializer.Serialize("enemyFields", ref enemyFields, DefaultDataSerializableFactory<EnemyFieldData>.Instance);
 		dataSerializer.Serialize("obstacleInfoList", ref obstacleInfoList, DefaultDataSerializableFactory<ObstacleComponentFieldInfoData>.Instance);
+		dataSerializer.Serialize("obstacleContainerList", ref obstacleContainerList, DefaultDataSerializableFactory<ObstacleContainerFieldInfoData>.Instance);
 		dataSerializer.Serialize("trapControls", ref trapControls, DefaultDataSerializableFactory<TrapControlData>.Instance);
 		dataSerializer.Serialize("obstacleCameras", ref obstacleCameras, DefaultDataSerializableFactory<ObstacleCameraData>.Instance);
 		dataSerializer.Serialize("obstacleCGs", ref obstacleCGs, DefaultDataSerializableFactory<ObstacleCGData>.Instance);

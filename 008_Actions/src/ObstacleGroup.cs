@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// One obstacle plan of a road, built from its level data (CreateObstacleGroup): the enemy fields, traps,
+/// One obstacle plan of a road, built from its level data (CreateObstacleGroup): the enemy fields, obstacle containers, traps,
 /// cameras, cut scenes, stories, train-mode triggers and road cameras as objects under it, and the list of
 /// obstacles each field takes from the pool when it opens. While the plan is shown it runs its fields one
 /// after another (ObstacleGroupBase).
@@ -34,8 +34,17 @@ public class ObstacleGroup : ObstacleGroupBase
             obstacleInfoList[i].localRotation = infos[i].localRotation;
             obstacleInfoList[i].localScale = infos[i].localScale;
         }
-        obstacleContainerList = new ObstacleContainerFieldInfo[0];
-        obstacleContainers = new ObstacleContainer[0];
+        obstacleContainers = Create<ObstacleContainer, ObstacleContainerFieldInfoData>(data.obstacleContainerList, "ObstacleContainer", (c, d) =>
+        {
+            c.gameObject.AddComponent<BoxCollider>();
+            c.containerId = d.containerId;
+            c.enemyFieldId = d.enemyFieldId;
+            c.enemyContainerId = d.enemyContainerId;
+            c.Deserialize(new ObstacleContainerFieldInfo { localPosition = d.localPosition, localRotation = d.localRotation, localScale = d.localScale,
+                center = d.center, size = d.size, activeType = d.activeType, activeDistance = d.activeDistance, openDistanceMode = d.openDistanceMode,
+                moveSpeed = d.moveSpeed, PointB = d.PointB, rotationSmooth = d.rotationSmooth, isLoop = d.isLoop, isRestart = d.isRestart });
+        });
+        obstacleContainerList = Array.ConvertAll(obstacleContainers, c => c.Serialized());
         AllocateObstacles();
     }
 
