@@ -158,4 +158,20 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(container.transform.position.z, 46f, 49f); // on its way to z 46
         Assert.True(PlayerControl.Instance.trans.position.z > 40f);
     }
+
+    // The road shown with decoration 1 (as GroundManager shows a road with its MapConfig's decorationID) places the
+    // plan's house from the pool; leaving the road gives it back.
+    [Fact]
+    public void ARoadShownWithItsDecorationIdShowsItsBuildings()
+    {
+        EnterLevel();
+        Obstacles road = GroundManager.instance.curGround.GetComponent<Obstacles>();
+        road.SetObstacleID(1, 1);
+        GameObject house = road.build[0].GetComponent<BuildGroup>().builds[0];
+        Assert.True(house.activeInHierarchy);
+        Assert.Equal(("House_1", new Vector3(5, 0, 40)), (house.name, house.transform.position));
+        road.OnDisableObstacle();
+        Assert.False(house.activeSelf);
+        Assert.Equal(SpawnManager.Instance.transform, house.transform.parent);
+    }
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The obstacle plans and decoration plans of a road (made by RoadModelConfig): one of each is shown
-/// while the road is in use, by its 1-based id (0 shows none).
+/// while the road is in use, by its 1-based id (0 shows none); the shown decoration plan places its
+/// buildings from SpawnManager's pool and gives them back when the road is left.
 /// </summary>
 public class Obstacles : MonoBehaviour
 {
@@ -13,13 +14,21 @@ public class Obstacles : MonoBehaviour
     {
         Show(obstacle, obstacleID);
         Show(build, buildId);
+        if (buildId > 0 && buildId <= build.Length)
+        {
+            BuildGroup group = build[buildId - 1].GetComponent<BuildGroup>();
+            group.Init();
+            group.ShowBuild();
+        }
     }
 
     /// <summary>
-    /// The road is left: its plans are hidden and the road goes back to the pool.
+    /// The road is left: its plans are hidden (the buildings back to the pool) and the road goes back to the pool.
     /// </summary>
     public void OnDisableObstacle()
     {
+        foreach (GameObject plan in build)
+            if (plan.activeSelf) plan.GetComponent<BuildGroup>().DestroyBuild();
         Show(obstacle, 0);
         Show(build, 0);
         AssetManager.instance.addObject(gameObject, true);
