@@ -132,10 +132,21 @@ public class GameSceneRoadTests : GameSceneTest
         return met;
     }
 
+    // The road's other traps are taken away, so only the one under test hurts the player.
+    static TrapControl KeepOnlyTrap(int trapId)
+    {
+        TrapControl kept = null;
+        foreach (TrapControl control in Object.FindObjectsOfType<TrapControl>())
+            if (control.trapId == trapId) kept = control;
+            else Object.DestroyImmediate(control.gameObject);
+        return kept;
+    }
+
     [Fact]
     public void TheTrapFiresAsThePlayerComesNearAndHurtsThePlayerItTouches()
     {
         EnterLevel();
+        KeepOnlyTrap(1);
         Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
         int full = healthy.HealthyValue;
         Assert.Null(Object.FindObjectOfType<TrapPendulum>());
@@ -143,6 +154,53 @@ public class GameSceneRoadTests : GameSceneTest
         Assert.InRange(35f - PlayerControl.Instance.trans.position.z, 2.8f, 3f); // its activation distance 3 from z 35
         Assert.True(WalkRightUntil(() => healthy.HealthyValue < full, 600));
         Assert.InRange(full - healthy.HealthyValue, 1, 21); // the trap's attack 20, less the player's defence
+    }
+
+    // The spinner beside the pendulum, the bomb plane whose bombs land on z 42..32 and the shooter whose bullets
+    // land on z 45: the player walks to where they land and is hurt by that trap (attack 10).
+    [Theory]
+    [InlineData(2, typeof(TrapRotateRound), 34f)]
+    [InlineData(3, typeof(TrapPlaneDropBomb), 38f)]
+    [InlineData(4, typeof(TrapStaticShoot), 45f)]
+    public void EachTrapKindFiresAsThePlayerComesNearAndHurtsThePlayer(int trapId, System.Type kind, float spot)
+    {
+        EnterLevel();
+        TrapControl control = KeepOnlyTrap(trapId);
+        Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
+        int full = healthy.HealthyValue;
+        WalkRightUntil(() => PlayerControl.Instance.trans.position.z >= spot || healthy.HealthyValue < full, 600);
+        Assert.True(StandInEngine.RunUntil(() => healthy.HealthyValue < full, 300));
+        Assert.IsType(kind, control.GetComponentInChildren<TrapBase>());
+        Assert.InRange(full - healthy.HealthyValue, 1, 11);
+    }
+
+    [Fact]
+    public void TheRoadsObstacleContainerIsBuiltAndMovesOnceThePlayerIsNear()
+    {
+        EnterLevel();
+        ObstacleContainer container = Object.FindObjectOfType<ObstacleContainer>();
+        Assert.Equal((1, 1, 50f), (container.containerId, container.enemyFieldId, container.transform.position.z));
+        StandInEngine.RunFrames(50);
+        Assert.Equal(50f, container.transform.position.z); // the player starts more than 10 units away
+        Assert.True(WalkRightUntil(() => container.transform.position.z < 49f, 600));
+        Assert.InRange(container.transform.position.z, 46f, 49f); // on its way to z 46
+        Assert.True(PlayerControl.Instance.trans.position.z > 40f);
+    }
+
+    // The road shown with decoration 1 (as GroundManager shows a road with its MapConfig's decorationID) places the
+    // plan's house from the pool; leaving the road gives it back.
+    [Fact]
+    public void ARoadShownWithItsDecorationIdShowsItsBuildings()
+    {
+        EnterLevel();
+        Obstacles road = GroundManager.instance.curGround.GetComponent<Obstacles>();
+        road.SetObstacleID(1, 1);
+        GameObject house = road.build[0].GetComponent<BuildGroup>().builds[0];
+        Assert.True(house.activeInHierarchy);
+        Assert.Equal(("House_1", new Vector3(5, 0, 40)), (house.name, house.transform.position));
+        road.OnDisableObstacle();
+        Assert.False(house.activeSelf);
+        Assert.Equal(SpawnManager.Instance.transform, house.transform.parent);
     }
 }
 

@@ -2,9 +2,10 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, vectors "x, y, z", an asset by its Resources path, and lists or arrays
-// of them; an engine component's property too; "field.member = value | value" makes a list of [Serializable] records
-// with that member set), and a line "tag path: Tag" gives that object its tag.
+// value (strings, numbers, booleans, enums, vectors "x, y, z", an asset by its Resources path, as a prefab's
+// reference to another prefab, and lists or arrays of them; an engine component's property too; "field.member = value
+// | value" makes a list of [Serializable] records with that member set), and a line "tag path: Tag" gives that object
+// its tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
