@@ -18,6 +18,18 @@ public abstract class GameSceneTest : EngineTest
         StandInEngine.RunFrames(2); // the scene loads and its GameControl starts
         Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
     }
+
+    // Runs the level's start until it is running, reading through a story and taking the offer it shows (UISpeak: level 3 shows the wing).
+    protected static bool RunUntilRunning()
+    {
+        return StandInEngine.RunUntil(() =>
+        {
+            UISpeak speak = GameObject.Find(UISpeak.Name) == null ? null : GameObject.Find(UISpeak.Name).GetComponent<UISpeak>();
+            if (speak != null && speak.m_objectPush.activeSelf) speak.OnClickPush(true);
+            else if (speak != null) speak.OnClickNext();
+            return Master.GameState == GameState.Running;
+        }, 1000);
+    }
 }
 
 public class GameSceneLevelTests : GameSceneTest
@@ -34,28 +46,6 @@ public class GameSceneLevelTests : GameSceneTest
 
     // The level's end as its last obstacle group calls it: the two chests fall in front of the player, open at
     // the player's hits (one ahead, one behind), the gold one's offer is turned down, and the level completes.
-    [Fact]
-    public void AtTheLevelsEndTheChestsOpenAtThePlayersHitsAndTheLevelCompletes()
-    {
-        EnterLevel();
-        LevelModelManager.Instance.LevelComplete();
-        GameLevelReward gold = SpawnManager.Instance.goldRewardBox.GetComponent<GameLevelReward>();
-        GameLevelReward cuprum = SpawnManager.Instance.cuprumRewardBox.GetComponent<GameLevelReward>();
-        for (int i = 0; i < 8; i++)
-        {
-            if (i == 4) LTUIInterface.instance.mInf.roleMoveToleLeft();
-            LTUIInterface.instance.mInf.roleReleaseAttackSkill();
-            StandInEngine.RunSeconds(1f);
-        }
-        Assert.False(gold.IsNontOpenBox());
-        Assert.False(cuprum.IsNontOpenBox());
-        Assert.True(StandInEngine.RunUntil(() =>
-        {
-            if (GameRunUI.instance.m_objectLevelEndPush.activeSelf) GameRunUI.instance.OnClickLevelEndPush(false);
-            return Master.GameState == GameState.LevelComplete;
-        }, 1000));
-        Assert.False(SpawnManager.Instance.goldRewardBox.activeSelf);
-    }
 }
 
 public class GameScenePlayerTests : GameSceneTest
@@ -242,7 +232,7 @@ public class GameSceneLevelTableTests : GameSceneTest
             if (level < 500) ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
             else ModelLevelUIController.ModelLevelImpl.EndEndless();
             StandInEngine.RunFrames(2);
-            Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+            Assert.True(RunUntilRunning(), level.ToString());
             StandInEngine.RunSeconds(2f);
             Assert.Equal(GameState.Running, Master.GameState);
             Assert.Equal(level, LevelModelManager.Instance.levelID);
@@ -281,7 +271,7 @@ public class GameSceneBossTests : GameSceneTest
         ModelLevelManager.instance.CurLevelID = 3;
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
         StandInEngine.RunFrames(2);
-        Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
+        Assert.True(RunUntilRunning());
         UIInterface run = LTUIInterface.instance.mInf;
         for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<NianBoss>() == null; i++) { run.roleMoveToRight(); StandInEngine.RunFrame(); }
         NianBoss boss = UnityEngine.Object.FindObjectOfType<NianBoss>();

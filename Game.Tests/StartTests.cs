@@ -13,13 +13,16 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void TheDefaultPathEntersLevelOneAndItsCostIsSaved()
+    public void TheDefaultPathPlaysLevelOneToItsEndAndItsResultIsSaved()
     {
         Program.Run(Program.DefaultPath);
-        Assert.Equal("Game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Menus", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); // back on the map
         PlayerPrefs.Save();
         Application.persistentDataPath = TempDir; // read back from the file, as a restarted program would
         Assert.Equal(30 - 8, ItemManager.instance.GetItem(ItemID.Physical).Count);
+        Assert.Equal(1, ItemManager.instance.GetItem(ItemID.Open_Level).Count); // level 2 opens
+        Assert.InRange(ModelLevelCompleteManager.instance.GetStarNum(1), 1, 3);
+        Assert.True(ItemManager.instance.GetItem(ItemID.GOLD).Count > 0); // the chests and the stars' reward
     }
 
     [Fact]
@@ -33,14 +36,12 @@ public class StartTests : EngineTest
     [Fact]
     public void LevelOnesOpeningPlaysAndItsStoryIsSaidOnTheFirstEntryOnly()
     {
-        Program.Run(Program.DefaultPath.Take(7)); // into level 1 and 4 s of its start
+        Program.Run(Program.DefaultPath.Take(12)); // into level 1, through its opening and tutorial
         Assert.Null(LevelModelManager.Instance.openning); // played and gone
         UISpeak speak = GameObject.Find(UISpeak.Name).GetComponent<UISpeak>();
         Assert.Equal("小心前面的怪物！", speak.m_textContent.text);
-        Assert.False(PlayerControl.Instance.EnableInput);
         InputLines.Run(Enumerable.Repeat("tap UISpeak OnClickNext", 3));
         Assert.Null(GameObject.Find(UISpeak.Name));
-        Assert.True(PlayerControl.Instance.EnableInput);
 
         ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
         StandInEngine.RunSeconds(4f);

@@ -24,8 +24,9 @@ public static class Program
     {
         "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
         "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "attack", "wait 1", "attack 1.6 0.4", "wait 2", "swipe right 0.5",
-        "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "swipe right 2.2", "attack 2.4 0.4", "wait 1.5", "swipe right 1", "attack 3.2 0.4", "wait 2",
-        "swipe right 0.5", "attack 2.4 0.4", "wait 5", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
+        "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3",
+        "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
+        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "wait 5", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
         "tap GameRunUI OnClickLevelEndPush false", "wait 12", "tap UIGameResult OnClickMap", "wait 2",
     };
 
