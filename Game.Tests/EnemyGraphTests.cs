@@ -41,3 +41,34 @@ public class EnemyGraphTests : GameSceneTest
         Assert.Equal(60, enemy.skillCurHP.Value);
     }
 }
+
+// The player's skills and special attack in level 1's run, reaching the enemies through their graph.
+public class RunSkillTests : GameSceneTest
+{
+    static Enemy EnemyNo(int id) { return Object.FindObjectsOfType<Enemy>().First(e => e.name.StartsWith("Enemy_" + id)); }
+
+    [Fact]
+    public void APropButtonCastsOnlyAnOwnedSkillWhichHurtsTheEnemiesItReaches()
+    {
+        EnterLevel();
+        InputLines.Run(new[] { "swipe right 0.5", "wait 1", "tap GameRunUI OnClickSkill 1" });
+        Assert.False(SkillManage.isSkill()); // 激光炮 is not owned yet
+        ItemManager.instance.AddItem(301, 1);
+        InputLines.Run(new[] { "tap GameRunUI OnClickSkill 1" });
+        Assert.True(SkillManage.isType(SkillManage.TypeSkill.激光炮));
+        InputLines.Run(new[] { "wait 3" });
+        Assert.True(EnemyNo(1).skillCurHP.Value < 60);
+    }
+
+    [Fact]
+    public void TheSpecialAttackPlaysTheWeaponsOwnAndHitsTheEnemy()
+    {
+        EnterLevel();
+        InputLines.Run(new[] { "wait 2", "swipe right 1", "wait 1.5", "swipe right 0.4" });
+        // released as soon as the player may (not while hurt by the traps and bombs around)
+        Assert.True(StandInEngine.RunUntil(() => LTUIInterface.instance.mInf.roleReleaseSpecialAttack(), 200));
+        InputLines.Run(new[] { "wait 1" });
+        Assert.Equal(1, PlayerControl.Instance.shipsContrl.weaponId); // the role's first weapon, set on the way in
+        Assert.True(EnemyNo(1).skillCurHP.Value < 60);
+    }
+}

@@ -20,10 +20,11 @@ public static class InputLines
 {
     public static void Run(IEnumerable<string> lines)
     {
-        string shown = "";
+        string shown = "", fighters = "";
         foreach (string raw in lines)
         {
             shown = ShowScreen(shown);
+            fighters = ShowEnemies(fighters);
             string line = raw.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("[input] " + line);
@@ -42,6 +43,19 @@ public static class InputLines
             }
         }
         ShowScreen(shown);
+        ShowEnemies(fighters);
+    }
+
+    // Prints the level's enemies and their blood when it changes (EnemyManager holds those in the run).
+    static string ShowEnemies(string before)
+    {
+        var names = new List<string>();
+        if (EnemyManager.instance != null && Master.GameState == GameState.Running)
+            foreach (EnemyBase enemy in EnemyManager.instance.enemyList)
+                names.Add(enemy.name + " " + (enemy.LastBloodRate() * 100).ToString("0") + "%");
+        string now = string.Join(", ", names);
+        if (now != before) Console.WriteLine("[enemies] " + (now.Length == 0 ? "none" : now + " blood"));
+        return now;
     }
 
     // Prints the panels on screen, with their pay buttons' prices, when they change (UIManager holds them as its
