@@ -46,15 +46,15 @@ public static class InputLines
         ShowEnemies(fighters);
     }
 
-    // Prints the level's enemies and their blood when it changes (EnemyManager holds those in the run).
+    // Prints the player's and the level's enemies' blood when it changes (EnemyManager holds the enemies in the run).
     static string ShowEnemies(string before)
     {
-        var names = new List<string>();
-        if (EnemyManager.instance != null && Master.GameState == GameState.Running)
-            foreach (EnemyBase enemy in EnemyManager.instance.enemyList)
-                names.Add(enemy.name + " " + (enemy.LastBloodRate() * 100).ToString("0") + "%");
+        if (EnemyManager.instance == null || Master.GameState != GameState.Running || PlayerControl.Instance == null) return before;
+        var names = new List<string> { "player " + (PlayerControl.Instance.shipsContrl.healthy.HPPercent() * 100).ToString("0") + "%" };
+        foreach (EnemyBase enemy in EnemyManager.instance.enemyList)
+            names.Add(enemy.name + " " + (enemy.LastBloodRate() * 100).ToString("0") + "%");
         string now = string.Join(", ", names);
-        if (now != before) Console.WriteLine("[enemies] " + (now.Length == 0 ? "none" : now + " blood"));
+        if (now != before) Console.WriteLine("[blood] " + now);
         return now;
     }
 
