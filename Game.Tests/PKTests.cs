@@ -62,6 +62,19 @@ public class PKTests : EngineTest
         return PKAIControl.Instance;
     }
 
+    // The opponent casts its skill (its rank group's odds, after the opening cooldown) facing the player, and
+    // the skill's effect hurts the player (SkillCollider on the Player layer, PlayerControl.OnHurtSkill).
+    [Fact]
+    public void ASkillOfTheOpponentHurtsThePlayer()
+    {
+        PKAIControl ai = StartFight(0, 0);
+        Healthy blood = PlayerControl.Instance.shipsContrl.healthy;
+        Assert.True(StandInEngine.RunUntil(() => ai.IsPKSkilling(), 30000));
+        int before = blood.HealthyValue;
+        Assert.True(StandInEngine.RunUntil(() => blood.HealthyValue < before || !ai.IsPKSkilling(), 3000));
+        Assert.True(blood.HealthyValue < before);
+    }
+
     // A win gives its points once (the winner's pose shows the result again every 4 s), raises the rank,
     // and the PK main panel shows both on return.
     [Fact]

@@ -71,6 +71,8 @@ public static class PKScene
         // The fighters meet in the middle of the arena (level 0's road, 0..100, playable from 30 to 70).
         player.transform.position = new Vector3(0, 0, 48);
         ai.transform.position = new Vector3(0, 0, 52);
+        // The opponent's view is built facing left (PKAIControl.Init sets turnDir Left; a turn flips scale z).
+        ai.transform.localScale = new Vector3(1, 1, -1);
 
         GameObject cameraBox = Program.Root("CameraBox");
         CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
