@@ -1,4 +1,6 @@
 // The PK fight (scene 3), entered from the PK's main panel as the player starts it, and the rules it rests on.
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +11,7 @@ public class PKTests : EngineTest
     [Fact]
     public void TheFightStartBuildsThePKSceneAndTheDuelReachesItsResult()
     {
+        PlayerPrefs.SetInt("IsPKTutorial", 0); // a player past the PK tutorial
         Program.RegisterScenes();
         StandInEngine.LoadScene(0);
         StandInEngine.RunSeconds(3);   // the loading screen opens the menus
@@ -36,17 +39,19 @@ public class PKTests : EngineTest
         }, 1500));
         Assert.True(StandInEngine.RunUntil(() =>
         {
-            if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
+            // the attack button goes with the run panel at the fight's end
+            if (!GameControl.instance.PKEND && Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
             return GameObject.Find(PKResultPanel.Name) != null;
         }, 30000));
-        // With these choices the opponent wins it: attacks whenever it is within reach lose, as the combo's
-        // chained step launches the opponent out of reach.
-        Assert.False(PlayerControl.Instance.hasWin);
+        // With these choices the player wins it: attacks whenever it is within reach keep the opponent flinching
+        // (the PK combo's hits leave it on the ground).
+        Assert.True(PlayerControl.Instance.hasWin);
     }
 
     // The fight entered from the PK main panel's start, the player having these PK points.
     static PKAIControl StartFight(int points, int highPoint)
     {
+        PlayerPrefs.SetInt("IsPKTutorial", 0);
         Program.RegisterScenes();
         StandInEngine.LoadScene(0);
         StandInEngine.RunSeconds(3);
@@ -116,6 +121,23 @@ public class PKTests : EngineTest
         Assert.Equal(250, ChallengeManager.HighPoint);
         Assert.Equal(RankEnum.倔强青铜II, ChallengeManager.UserRank);
         Assert.Equal(RankEnum.秩序白银II, ChallengeManager.UserHighestRank);
+    }
+
+    // A new player's first PK fight runs its tutorial (roll, attack, defend, end) through the path's input to its
+    // end, where the opponent is let go; the next fight shows none (the saved IsPKTutorial).
+    [Fact]
+    public void ThePKTutorialRunsToItsEndAndIsNotShownAgain()
+    {
+        string[] path = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "../../../../Host/pk-path.txt"));
+        Program.Run(path.TakeWhile(line => !line.StartsWith("attack 300")));
+        Assert.False(TutorialManager.instance.isTutorial);
+        Assert.False(PKAIControl.Instance.stopAttack);
+        Assert.Equal(0, PlayerPrefs.GetInt("IsPKTutorial", 1));
+
+        Program.Run(new[] { "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickPK", "tap PKGameMainPanel OnClickStart", "wait 7" });
+        Assert.True(PlayerControl.Instance.isPKStartGame);
+        Assert.False(TutorialManager.instance.isTutorial);
+        Assert.DoesNotContain(PKGameRunPanel.instance.m_teachUI.m_listTeaching, step => step.activeSelf);
     }
 
     [Fact]

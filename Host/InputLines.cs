@@ -7,7 +7,7 @@
 //   swipe left|right [seconds]    the runner runs that way (one frame if no time is given), as the in-run swipe asks the game (UIInterface)
 //   attack [seconds every]        the runner attacks, as the in-run tap asks the game (every that many seconds
 //                                 for that long, or until the PK fight is over)
-//   special | finisher            the special attack (a run) or the finisher (a PK fight), as the in-run panels ask the game
+//   special | finisher | roll     the special attack (a run), the finisher or the roll (a PK fight), as the in-run panels ask the game
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
 using System;
@@ -37,6 +37,7 @@ public static class InputLines
                 case "attack": Attack(words.Length > 2 ? float.Parse(words[1]) : 0f, words.Length > 2 ? float.Parse(words[2]) : 1f); break;
                 case "special": Game(inf => Console.WriteLine("[input] special attack " + (inf.roleReleaseSpecialAttack() ? "released" : "refused"))); break;
                 case "finisher": Game(inf => Console.WriteLine("[input] finisher " + (inf.roleReleasePKFinishAttack() ? "released" : "refused"))); break;
+                case "roll": Game(inf => Console.WriteLine("[input] roll " + (inf.roleReleasePKRoll() ? "released" : "refused"))); break;
                 case "wait": StandInEngine.RunSeconds(float.Parse(words[1])); break;
                 default: Console.WriteLine("[input] unknown line: " + line); break;
             }
@@ -45,7 +46,7 @@ public static class InputLines
     }
 
     // Prints the panels on screen, with their pay buttons' prices, when they change (UIManager holds them as its
-    // children) and the run's tutorial prompt.
+    // children) and the run's or the PK's tutorial prompt.
     static string ShowScreen(string before)
     {
         var names = new List<string>();
@@ -55,6 +56,9 @@ public static class InputLines
         if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy)
             foreach (GameRunTeaching step in GameRunUI.instance.m_teachUI.m_listTeaching)
                 if (step.gameObject.activeSelf) names.Add("the tutorial's " + step.type + " prompt");
+        if (PKGameRunPanel.instance != null && PKGameRunPanel.instance.gameObject.activeInHierarchy)
+            foreach (GameObject step in PKGameRunPanel.instance.m_teachUI.m_listTeaching)
+                if (step.activeSelf) names.Add("the PK tutorial's " + step.transform.parent.name + " prompt");
         string now = string.Join(", ", names);
         if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now));
         return now;

@@ -34,6 +34,8 @@ public static class PKScene
         GameControl game = control.AddComponent<GameControl>();
         game.isPKMode = true;
         game.tutorialManager = control.AddComponent<TutorialManager>();
+        // As shipped: a new player's first PK fight runs its tutorial (TutorialManager.IsTutorial, saved IsPKTutorial).
+        game.tutorialManager.isSkip = false;
         control.AddComponent<LevelModelManager>().successTarget = Program.Child(control, "successTarget").transform;
         game.groundManger = ground;
         game.spawnManager = spawn;
