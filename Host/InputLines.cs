@@ -47,11 +47,13 @@ public static class InputLines
         ShowEnemies(fighters);
     }
 
-    // Prints the player's and the level's enemies' blood when it changes (EnemyManager holds the enemies in the run).
+    // Prints the player's and the level's enemies' (or the PK opponent's) blood when it changes (EnemyManager holds the enemies in the run).
     static string ShowEnemies(string before)
     {
-        if (EnemyManager.instance == null || Master.GameState != GameState.Running || PlayerControl.Instance == null) return before;
+        if (EnemyManager.instance == null || Master.GameState != GameState.Running || PlayerControl.Instance == null
+            || float.IsNaN(PlayerControl.Instance.shipsContrl.healthy.HPPercent())) return before;
         var names = new List<string> { "player " + (PlayerControl.Instance.shipsContrl.healthy.HPPercent() * 100).ToString("0") + "%" };
+        if (GameControl.instance.isPKMode) names.Add("opponent " + (100f * PKAIControl.Instance.curHP / PKAIControl.Instance.maxHP).ToString("0") + "%");
         foreach (EnemyBase enemy in EnemyManager.instance.enemyList)
             names.Add(enemy.name + " " + (enemy.LastBloodRate() * 100).ToString("0") + "%");
         string now = string.Join(", ", names);
