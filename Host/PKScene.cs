@@ -61,9 +61,10 @@ public static class PKScene
         game.playerControl = playerControl;
         game.shipsControl = ships;
 
-        // The opponent: its body (modelCtrl) and its pet's place.
+        // The opponent: its body (modelCtrl) and its pet's place; its box and rigidbody are what the player's skills touch.
         GameObject ai = Program.Root("PKAI");
         ai.AddComponent<BoxCollider>();
+        ai.AddComponent<Rigidbody>();
         ai.AddComponent<PKAIAction>().attackGroupId = new[] { 0 };
         PKAIControl aiControl = ai.AddComponent<PKAIControl>();
         aiControl.runSpeed = 8f;
