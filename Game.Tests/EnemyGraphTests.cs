@@ -5,7 +5,7 @@ using Xunit;
 
 public class EnemyGraphTests : GameSceneTest
 {
-    static Enemy EnemyNo(int id) { return Object.FindObjectsOfType<Enemy>().First(e => e.name.StartsWith("Enemy_" + id)); }
+    internal static Enemy EnemyNo(int id) { return Object.FindObjectsOfType<Enemy>().First(e => e.name.StartsWith("Enemy_" + id)); }
 
     [Fact]
     public void AnEnemyHitUntilDeadDiesDropsItsPickupsAndCountsTowardTheLevelsGoal()
@@ -45,8 +45,6 @@ public class EnemyGraphTests : GameSceneTest
 // The player's skills and special attack in level 1's run, reaching the enemies through their graph.
 public class RunSkillTests : GameSceneTest
 {
-    static Enemy EnemyNo(int id) { return Object.FindObjectsOfType<Enemy>().First(e => e.name.StartsWith("Enemy_" + id)); }
-
     [Fact]
     public void APropButtonCastsOnlyAnOwnedSkillWhichHurtsTheEnemiesItReaches()
     {
@@ -57,7 +55,7 @@ public class RunSkillTests : GameSceneTest
         InputLines.Run(new[] { "tap GameRunUI OnClickSkill 1" });
         Assert.True(SkillManage.isType(SkillManage.TypeSkill.激光炮));
         InputLines.Run(new[] { "wait 3" });
-        Assert.True(EnemyNo(1).skillCurHP.Value < 60);
+        Assert.True(EnemyGraphTests.EnemyNo(1).skillCurHP.Value < 60);
     }
 
     [Fact]
@@ -69,6 +67,6 @@ public class RunSkillTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => LTUIInterface.instance.mInf.roleReleaseSpecialAttack(), 200));
         InputLines.Run(new[] { "wait 1" });
         Assert.Equal(1, PlayerControl.Instance.shipsContrl.weaponId); // the role's first weapon, set on the way in
-        Assert.True(EnemyNo(1).skillCurHP.Value < 60);
+        Assert.True(EnemyGraphTests.EnemyNo(1).skillCurHP.Value < 60);
     }
 }

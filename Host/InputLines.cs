@@ -127,13 +127,14 @@ public static class InputLines
 
     static void Swipe(bool left, float seconds)
     {
-        int frames = Math.Max(1, Mathf.CeilToInt(seconds / StandInEngine.FrameTime));
-        for (int i = 0; i < frames; i++) Game(inf => { if (left) inf.roleMoveToleLeft(); else inf.roleMoveToRight(); });
+        for (int i = 0; i < Frames(seconds); i++) Game(inf => { if (left) inf.roleMoveToleLeft(); else inf.roleMoveToRight(); });
     }
 
     static void Hold(KeyCode key, float seconds)
     {
-        int frames = Math.Max(1, Mathf.CeilToInt(seconds / StandInEngine.FrameTime));
-        for (int i = 0; i < frames; i++) { Input.Press(key); StandInEngine.RunFrame(); }
+        for (int i = 0; i < Frames(seconds); i++) { Input.Press(key); StandInEngine.RunFrame(); }
     }
+
+    // The frames that hold an input for that long: at least one.
+    static int Frames(float seconds) { return Math.Max(1, Mathf.CeilToInt(seconds / StandInEngine.FrameTime)); }
 }

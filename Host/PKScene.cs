@@ -23,8 +23,7 @@ public static class PKScene
         Program.Child(managers, "EnemyManager").AddComponent<EnemyManager>();
         Program.AddSkillEnemyData(Program.Child(managers, "SkillManage").AddComponent<SkillManage>().gameObject);
         Program.Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
-        // The attacks' animation speed curves (curve id n reads curve n - 1): normal speed.
-        Program.Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
+        Program.AnimationSpeedCurves(managers);
         Program.UIShake();
 
         // The clocks of the attack effects (Chronos).
@@ -77,23 +76,17 @@ public static class PKScene
         // The opponent's view is built facing left (PKAIControl.Init sets turnDir Left; a turn flips scale z).
         ai.transform.localScale = new Vector3(1, 1, -1);
 
-        GameObject cameraBox = Program.Root("CameraBox");
-        CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
-        cameraBox.AddComponent<SplineObstacleInterpolator>();
         // The camera looks across the arena (along -x, so the screen's left to right is the arena's z), at a
         // target of its own that the PK keeps between the two fighters.
+        CameraFollow follow = Program.CameraBox(Program.Root("CameraTarget").transform);
+        GameObject cameraBox = follow.gameObject;
         cameraBox.transform.rotation = Quaternion.Euler(0, -90, 0);
-        follow.target = Program.Root("CameraTarget").transform;
-        follow.cam = new[] { Program.Child(cameraBox, "MainCamera").AddComponent<Camera>(), Program.Child(cameraBox, "UICamera").AddComponent<Camera>() };
         // The camera on the audience, and the end of the fight's flash: the screen cleared to these colours in turn.
         follow.audienceCamera = Program.Child(cameraBox, "AudienceCamera").AddComponent<Camera>();
         game.PKAudienceCameraTrans = follow.audienceCamera.transform;
         follow.PKEndCameraColor = new[] { Color.white, Color.black };
         follow.PKEndCameraEffectTime = 1f;
         follow.PKEndCameraEffectLoop = 2;
-        // The camera's flash and shake (the finisher and the skills stop them).
-        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
-        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
 
         GameObject audience = Program.Root("Audience");
         PKAudience watcher = audience.AddComponent<PKAudience>();

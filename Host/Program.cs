@@ -113,8 +113,7 @@ public static class Program
         AddSkillEnemyData(Child(managers, "SkillManage").AddComponent<SkillManage>().gameObject);
         Child(managers, "PlayerEffect").AddComponent<PlayerEffect>();
         Child(managers, "TrainContainer").AddComponent<TrainContainer>();
-        // The attacks' animation speed curves (an attack's animationSpeedCurveId n reads curve n - 1): normal speed.
-        Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
+        AnimationSpeedCurves(managers);
 
         GameObject control = Root("GameControl");
         GameControl game = control.AddComponent<GameControl>();
@@ -163,13 +162,8 @@ public static class Program
         pet.AddComponent<PetAction>();
         pet.AddComponent<PetControl>();
 
-        GameObject cameraBox = Root("CameraBox");
-        CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
-        cameraBox.AddComponent<SplineObstacleInterpolator>();
-        follow.target = player.transform;
-        follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
-        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
-        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
+        CameraFollow follow = CameraBox(player.transform);
+        GameObject cameraBox = follow.gameObject;
         // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
         foreach (Camera camera in follow.cam)
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
@@ -270,6 +264,26 @@ public static class Program
         // The game's start (sets the menus' UIInterface) and the loading screen, which loads scene 1.
         new GameObject("ProjectControl").AddComponent<ProjectControl>();
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/LoadingGameUI")).name = "LoadingGameUI";
+    }
+
+    // The attacks' animation speed curves (an attack's animationSpeedCurveId n reads curve n - 1): normal speed.
+    internal static void AnimationSpeedCurves(GameObject managers)
+    {
+        Child(managers, "AnimationSpeedCurveManager").AddComponent<AnimationSpeedCurveManager>().curves = new[] { AnimationCurve.Constant(0, 1, 1) };
+    }
+
+    // The fight's camera box (switched off): CameraFollow following target with the main and UI cameras, its spline
+    // interpolator, and the main camera's flash and shake (the finisher and the skills stop them).
+    internal static CameraFollow CameraBox(Transform target)
+    {
+        GameObject cameraBox = Root("CameraBox");
+        CameraFollow follow = cameraBox.AddComponent<CameraFollow>();
+        cameraBox.AddComponent<SplineObstacleInterpolator>();
+        follow.target = target;
+        follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
+        cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
+        cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
+        return follow;
     }
 
     // The UI's shake at a wing's level-up (the menus' models, the PK's opponent): the panels' root, UIManager, shakes.

@@ -98,14 +98,6 @@ namespace HutongGames.PlayMaker
         }
 
         internal void Start() { if (active == null && states.Count > 0) SetState(states[0].name); }
-        // A disabled FSM leaves its state; enabled again, it starts over from its first state.
-        internal void Stop()
-        {
-            FsmState old = State();
-            active = null;
-            entries++;
-            if (old != null) foreach (FsmStateAction a in old.actions.ToArray()) a.OnExit();
-        }
         internal void Update(bool late)
         {
             FsmState s = State();
@@ -140,7 +132,8 @@ namespace HutongGames.PlayMaker
         void Awake() { fsm?.Rewire(); }
         void Start() { Fsm.Start(); }
         void OnEnable() { if (stopped) Fsm.Start(); stopped = false; }
-        void OnDisable() { stopped = true; Fsm.Stop(); }
+        // A disabled FSM leaves its state; enabled again, it starts over from its first state.
+        void OnDisable() { stopped = true; Fsm.SetState(null); }
         void Update() { if (!pause) Fsm.Update(false); }
         void LateUpdate() { if (!pause) Fsm.Update(true); }
     }
