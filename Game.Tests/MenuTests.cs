@@ -148,6 +148,17 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void TheSkillPanelPreviewsAnotherRoleBrowsedTo()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        ModelLevelMapShowPanel.instance.OnClickNextModel();
+        ModelLevelMapShowPanel.instance.OnClickSkill(); // threw in PreviewScenes.RefreshModelRole: role 2 had a blank model
+        Assert.StartsWith("Player_2", PreviewScenes.instance.m_transformContainerRole.GetComponentInChildren<PlayerModelController>().name);
+    }
+
+    [Fact]
     public void ThePayButtonsShowTheirPricesInCoinsAndMoney()
     {
         OpenCover();
