@@ -249,6 +249,19 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
+    public void TheShipUnlockAndTheVipBuyButtonsShowTheirPrices()
+    {
+        OpenCover();
+        UIShip.Show();
+        Assert.True(UIShip.instance.m_buttonUnlock.gameObject.activeSelf);
+        Assert.Equal("X2000", UIShip.instance.m_buttonUnlock.m_labelPay.text);
+        UIVIP.Show(PayPosCustom.TYPE_GetRoleUI);
+        ButtonPayConfig vip = UIManager.instance.GetPanel("UIVIP").GetComponent<UIVIP>().m_buttonOne;
+        Assert.True(vip.gameObject.activeSelf);
+        Assert.Equal("6$", vip.m_labelRMB.text);
+    }
+
+    [Fact]
     public void TheCompanionBrowserUpgradesAnOwnedCompanionWithCoins()
     {
         OpenCover();
