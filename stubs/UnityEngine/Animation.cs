@@ -1,6 +1,7 @@
 // Stand-in for Unity's animation: the legacy Animation with its AnimationStates, AnimationClip, and the Animator.
 // Nothing is posed; each keeps the clip or state played and its time, which runs on the frame loop's clock, and
-// a clip or state that does not loop ends after its length (a blank clip lasts DefaultLength seconds).
+// a clip or state that does not loop ends after its length (a blank clip lasts DefaultLength seconds); an Animator
+// sends its controller's animation event at a state's end.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -28,6 +29,8 @@ namespace UnityEngine
         /// value, to), as the controller asset sets them (read from a .controller file, see Resources).</summary>
         internal readonly Dictionary<string, string> tags = new Dictionary<string, string>();
         internal readonly List<(string from, string parameter, int value, string to)> transitions = new List<(string, string, int, string)>();
+        /// <summary>The animation event at the end of a state's clip: the method it calls ("state => method").</summary>
+        internal readonly Dictionary<string, string> events = new Dictionary<string, string>();
     }
 
     public sealed class AnimationState : TrackedReference
@@ -131,7 +134,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        string state = "", ended = "";
+        string state = "", ended = "", sent;
         float stateStart, extra;
         float speedValue = 1f;
         /// <summary>A new speed counts from now on; the time already played stays.</summary>
@@ -160,14 +163,25 @@ namespace UnityEngine
         {
             state = stateName ?? "";
             ended = "";
+            sent = null;
             stateStart = Time.time;
             extra = normalizedTime * StateLength;
         }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
-            bool current = stateNameHash == StringToHash(state) || stateNameHash == StringToHash("Base Layer." + state);
+            // 0 plays the current state again (at first the controller's first state, its default one).
+            bool current = stateNameHash == 0 || stateNameHash == StringToHash(state) || stateNameHash == StringToHash("Base Layer." + state);
+            if (current && state.Length == 0 && runtimeAnimatorController != null) foreach (string first in runtimeAnimatorController.tags.Keys) { state = first; break; }
             Play(current ? state : stateNameHash.ToString(), layer, normalizedTime);
+        }
+
+        // A state's clip that ends with an animation event (the controller's "state => method") calls that method
+        // of the scripts on the animator's object once a play.
+        void LateUpdate()
+        {
+            if (runtimeAnimatorController != null && sent != state && runtimeAnimatorController.events.TryGetValue(state, out string method)
+                && (Time.time - stateStart) * speed + extra >= StateLength) { sent = state; gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver); }
         }
         /// <summary>A state is one of the controller's states or clips (by name), or the state playing.</summary>
         public bool HasState(int layerIndex, int stateID)

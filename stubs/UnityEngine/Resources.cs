@@ -75,10 +75,13 @@ namespace UnityEngine
             if (type == typeof(RuntimeAnimatorController) && File.Exists(file + ".controller"))
             {
                 // An animator controller: a state and its tag ("state: tag"), or a transition that an int parameter
-                // starts ("state -> next: parameter = value"); one a line, # comments.
+                // starts ("state -> next: parameter = value"), or the event at a state's end ("state => method");
+                // one a line, # comments.
                 var controller = new RuntimeAnimatorController { name = Path.GetFileName(path) };
                 foreach (string line in File.ReadAllLines(file + ".controller"))
                 {
+                    string[] stateEvent = line.Split("=>");
+                    if (stateEvent.Length == 2 && !line.StartsWith("#")) { controller.events[stateEvent[0].Trim()] = stateEvent[1].Trim(); continue; }
                     int colon = line.IndexOf(':');
                     if (line.StartsWith("#") || colon < 0) continue;
                     string head = line.Substring(0, colon).Trim(), rest = line.Substring(colon + 1).Trim();

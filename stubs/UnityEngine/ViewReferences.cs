@@ -2,10 +2,10 @@
 // references between its objects and the inspector's values. After a view file is read, a script's empty object
 // field (or empty list or array of objects) is joined to the objects under it named after the field, in
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
-// value (strings, numbers, booleans, enums, vectors "x, y, z", an asset by its Resources path, as a prefab's
-// reference to another prefab, and lists or arrays of them; an engine component's property too; "field.member = value
-// | value" makes a list of [Serializable] records with that member set), and a line "tag path: Tag" gives that object
-// its tag.
+// value (strings, numbers, booleans, enums, vectors "x, y, z", an object of the view by its path (the root by its
+// name), an asset by its Resources path, as a prefab's reference to another prefab, and lists or arrays of them;
+// an engine component's property too; "field.member = value | value" makes a list of [Serializable] records with
+// that member set), and a line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         [ThreadStatic] static List<string> settings;
+        [ThreadStatic] static GameObject view;
 
         /// <summary>Keeps a "set ..." line of the view being read for Apply; false for any other line.</summary>
         internal static bool Take(string line)
@@ -32,8 +33,11 @@ namespace UnityEngine
             List<string> lines = settings;
             settings = null;
             if (root == null) return;
+            GameObject outer = view;
+            view = root;
             foreach (Component c in root.GetComponentsInChildren<Component>(true)) Join(c);
             if (lines != null) foreach (string line in lines) Set(root, line);
+            view = outer;
         }
 
         static IEnumerable<FieldInfo> ScriptFields(Type type)
@@ -132,6 +136,8 @@ namespace UnityEngine
             if (type == typeof(string)) return text;
             if (type == typeof(Vector3)) { string[] xyz = text.Split(','); return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2])); }
             if (type.IsEnum) return Enum.Parse(type, text);
+            Transform inView = typeof(Object).IsAssignableFrom(type) ? (text == view.name ? view.transform : view.transform.Find(text)) : null;
+            if (inView != null) return type == typeof(GameObject) ? inView.gameObject : (object)inView.GetComponent(type);
             if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(text, type);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
