@@ -1,5 +1,6 @@
 // The typed lines that stand for the player's taps and swipes (the engine's input), read by the start:
 //   tap <object>                  the Button on that object (a name or a path such as UIMain/m_buttonStart) is clicked
+//                                 (one that nothing is joined to says so, naming the panel's tap handlers)
 //   tap <object> <OnClickMethod> [number|true|false]  that tap handler of the object's scripts is called (with the value);
 //                                 an editor command ([ContextMenu]) is no tap and is refused
 //   key <A|D|Space|...> [seconds] the key is held (one frame if no time is given)
@@ -99,6 +100,13 @@ public static class InputLines
         if (handler != null) { go.SendMessage(handler, value, SendMessageOptions.RequireReceiver); return; }
         Button button = go.GetComponent<Button>();
         if (button == null) { Console.WriteLine("[input] " + target + " is not a button"); return; }
+        if (button.onClick.ListenerCount == 0)
+        {
+            MonoBehaviour panel = go.GetComponentsInParent<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethods().Any(m => m.Name.StartsWith("OnClick")));
+            Console.WriteLine("[input] nothing is joined to the Button " + target + " (no view joins a Button to a tap handler); a panel's tap is `tap <panel> <OnClick…>`"
+                + (panel == null ? "" : ", here " + string.Join(", ", panel.GetType().GetMethods().Where(m => m.Name.StartsWith("OnClick")).Select(m => "`tap " + panel.name + " " + m.Name + "`").Distinct())));
+            return;
+        }
         button.onClick.Invoke();
     }
 

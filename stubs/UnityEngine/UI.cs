@@ -17,6 +17,8 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public int GetPersistentEventCount() { return 0; }
+        /// <summary>The listeners added at run time (the stand-in's own, for the start's taps).</summary>
+        public int ListenerCount { get { return calls.Count; } }
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
     }
 
