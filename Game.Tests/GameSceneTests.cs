@@ -286,3 +286,34 @@ public class GameSceneBossTests : GameSceneTest
         Assert.Equal(1, GameRunBossUI.s_bossIndex);
     }
 }
+
+public class GameSceneTrainTests : GameSceneTest
+{
+    // Level 4's first road (Road_1_5): the runner reaches the road's story (StoryConfig's story 3 of level 4), then
+    // the train's trigger, whose ride runs the train plan's field; with its enemy killed the ride ends on the next road.
+    [Fact]
+    public void LevelFoursRoadSaysItsStoryThenRidesTheTrainToTheNextRoad()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 3);
+        ModelLevelManager.instance.CurLevelID = 4;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(RunUntilRunning());
+        UIInterface run = LTUIInterface.instance.mInf;
+        Assert.True(StandInEngine.RunUntil(() => { run.roleMoveToRight(); return GameObject.Find(UISpeak.Name) != null; }, 300));
+        UISpeak speak = GameObject.Find(UISpeak.Name).GetComponent<UISpeak>();
+        Assert.Equal("桥要塌了！", speak.m_textContent.text);
+        speak.OnClickNext();
+        Assert.Equal("跳上火车！", speak.m_textContent.text);
+        speak.OnClickNext();
+
+        int frame = 0; // the runner walks right and attacks by turns
+        System.Func<bool, bool> walkAndAttack = done => { if (frame++ % 30 < 15) run.roleMoveToRight(); else run.roleReleaseAttackSkill(); return done; };
+        Assert.True(StandInEngine.RunUntil(() => walkAndAttack(GroundManager.instance.openTrainMode), 3000));
+        Assert.Equal(new[] { 50f, 70f }, new[] { GroundManager.instance.StartPoint().z, GroundManager.instance.EndPoint().z });
+        Assert.True(StandInEngine.RunUntil(() => walkAndAttack(GroundManager.instance.curGround.name == "Road_1_4"), 3000));
+        Assert.False(GroundManager.instance.openTrainMode);
+        Assert.False(TrainContainer.instance.HasEnemyFields());
+    }
+}

@@ -20,11 +20,15 @@ public static class InputLines
 {
     public static void Run(IEnumerable<string> lines)
     {
-        string shown = "", fighters = "";
+        string shown = "", fighters = "", road = "";
+        // A fall zone's event (DeadTrigger): where the player fell and the zone's respawn point.
+        GameEventDispatcher.addListener(CharacterGetDeathEvent.Name, (sender, e) => Console.WriteLine("[road] the player fell into "
+            + ((DeadTrigger)sender).name + " (" + ((CharacterGetDeathEvent)e).deathType + "), its respawn point z " + ((DeadTrigger)sender).GetResurrectPosition().z.ToString("0.0")));
         foreach (string raw in lines)
         {
             shown = ShowScreen(shown);
             fighters = ShowEnemies(fighters);
+            road = ShowRoad(road);
             string line = raw.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("[input] " + line);
@@ -45,6 +49,21 @@ public static class InputLines
         }
         ShowScreen(shown);
         ShowEnemies(fighters);
+        ShowRoad(road);
+    }
+
+    // Prints the run's road (its shown plans), the train ride's field, who holds the camera (the follow camera, or a
+    // road camera's clip) with its distance and height, and the fog, when they change.
+    static string ShowRoad(string before)
+    {
+        if (GroundManager.instance == null || GroundManager.instance.curGround == null || CameraFollow.Instance == null) return before;
+        Obstacles road = GroundManager.instance.curGround.GetComponent<Obstacles>();
+        string now = (road != null ? road.GetObstacleName() : GroundManager.instance.curGround.name)
+            + (GroundManager.instance.openTrainMode ? ", on the train ride (field z " + GroundManager.instance.StartPoint().z.ToString("0") + ".." + GroundManager.instance.EndPoint().z.ToString("0") + ")" : "")
+            + (CameraFollow.Instance.cam[0].gameObject.activeSelf ? ", the follow camera" : ", a road camera's clip") + " (distance " + CameraFollow.Instance.distance.ToString("0.#")
+            + ", height " + CameraFollow.Instance.height.ToString("0.#") + "), fog " + (RenderSettings.fog ? "on" : "off");
+        if (now != before) Console.WriteLine("[road] " + now + " (player at z " + PlayerControl.Instance.trans.position.z.ToString("0.0") + ")");
+        return now;
     }
 
     // Prints the player's and the level's enemies' (or the PK opponent's) blood when it changes (EnemyManager holds the enemies in the run).

@@ -169,6 +169,9 @@ public static class Program
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
         // The main camera's sideways pull while the player bounces off a pad.
         cameraBox.AddComponent<BounceCameraEffect>().target = follow.cam[0].transform;
+        // The roads' background colour and fog, picked by a MapRandom entry's colorID and fogID (1).
+        follow.backgroundColors = new[] { new Color(0.5f, 0.6f, 0.7f) };
+        follow.fogData = new[] { new FogRenderSettingData { fogColor = new Color(0.5f, 0.6f, 0.7f), fogMode = FogMode.Linear, fogStartDistance = 30, fogEndDistance = 120 } };
 
         foreach (GameObject root in new[] { grounds, managers, control, player, pet, cameraBox })
             root.SetActive(true);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One obstacle plan of a segment: the enemy fields laid along it, its obstacles, obstacle containers and traps, and the
-/// cameras, cut scenes, stories, train-mode triggers and road cameras set along it.
+/// cameras, cut scenes, stories, train-mode triggers, road cameras and camera records set along it.
 /// </summary>
 public class ObstacleGroupData : IDataSerializable
 {
@@ -33,6 +33,9 @@ public class ObstacleGroupData : IDataSerializable
 	[DataSerializable]
 	public RoadIndependentCameraData[] independentCameras;
 
+	[DataSerializable]
+	public CameraParameterRecorderData[] cameraParmRecords;
+
 	public void Serialize(DataSerializer dataSerializer)
 	{
 		dataSerializer.Serialize("enemyFields", ref enemyFields, DefaultDataSerializableFactory<EnemyFieldData>.Instance);
@@ -44,5 +47,6 @@ public class ObstacleGroupData : IDataSerializable
 		dataSerializer.Serialize("storyControls", ref storyControls, DefaultDataSerializableFactory<StoryControlData>.Instance);
 		dataSerializer.Serialize("trainModeTriggers", ref trainModeTriggers, DefaultDataSerializableFactory<TrainModeTriggerData>.Instance);
 		dataSerializer.Serialize("independentCameras", ref independentCameras, DefaultDataSerializableFactory<RoadIndependentCameraData>.Instance);
+		dataSerializer.Serialize("cameraParmRecords", ref cameraParmRecords, DefaultDataSerializableFactory<CameraParameterRecorderData>.Instance);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// One obstacle plan of a road, built from its level data (CreateObstacleGroup): the enemy fields, obstacle containers, traps,
-/// cameras, cut scenes, stories, train-mode triggers and road cameras as objects under it, and the list of
+/// cameras, cut scenes, stories, train-mode triggers, road cameras and camera records as objects under it, and the list of
 /// obstacles each field takes from the pool when it opens. While the plan is shown it runs its fields one
 /// after another (ObstacleGroupBase).
 /// </summary>
@@ -21,6 +21,7 @@ public class ObstacleGroup : ObstacleGroupBase
         storyControl = Create<StoryControl, StoryControlData>(data.storyControls, "StoryControl", (c, d) => c.Deserialize(d));
         trainModeTrigger = Create<TrainModeTrigger, TrainModeTriggerData>(data.trainModeTriggers, "TrainModeTrigger", (c, d) => c.Deserialize(d));
         independentCameras = Create<RoadIndependentCamera, RoadIndependentCameraData>(data.independentCameras, "RoadIndependentCamera", (c, d) => c.Deserialize(d));
+        cameraParmRecord = Create<CameraParameterRecorder, CameraParameterRecorderData>(data.cameraParmRecords, "CameraParameterRecorder", (c, d) => c.Deserialize(d));
 
         ObstacleComponentFieldInfoData[] infos = data.obstacleInfoList ?? new ObstacleComponentFieldInfoData[0];
         obstacleInfoList = new ObstacleComponentFieldInfo[infos.Length];

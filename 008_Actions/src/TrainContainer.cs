@@ -25,13 +25,16 @@ public class TrainContainer : ObstacleGroupBase
 
     /// <summary>
     /// Takes the plan's enemy fields and obstacles, moving the fields under the carriage so they stay
-    /// with it while the roads slide.
+    /// with it while the roads slide; the fields wait switched off until the ride opens them (OnStart).
     /// </summary>
     public void DeserializeObstacleGroupData(ObstacleGroup group)
     {
         enemyFields = group.enemyFields;
         foreach (EnemyField field in enemyFields)
+        {
+            field.gameObject.SetActive(false);
             field.transform.SetParent(transform, true);
+        }
         obstacleInfoList = group.obstacleInfoList;
         obstacleContainerList = group.obstacleContainerList;
         obstacleContainers = group.obstacleContainers;
