@@ -58,6 +58,16 @@ public class RunSkillTests : GameSceneTest
         Assert.True(EnemyGraphTests.EnemyNo(1).skillCurHP.Value < 60);
     }
 
+    // 飓风 lets the enemy it killed fall to the road (the Ground layer) and go to its graph's death.
+    [Fact]
+    public void ASkillThatKillsOnTheGroundLetsItsEnemyDieAndCount()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(307, 1);
+        InputLines.Run(new[] { "swipe right 0.5", "wait 1", "tap GameRunUI OnClickSkill 7" });
+        Assert.True(StandInEngine.RunUntil(() => GameDataManager.getVali(G_DataType.BASIC_SCORE) > 0, 300));
+    }
+
     [Fact]
     public void TheSpecialAttackPlaysTheWeaponsOwnAndHitsTheEnemy()
     {

@@ -197,7 +197,7 @@ public static class Program
             }
             if (data is SkillEnemyDataLTWJ ltwj)
             {
-                ltwj.m_shakeY = 0.1f; ltwj.m_shakeZ = 0.1f; ltwj.m_shakeEnemyDela = 0.1f; ltwj.m_shakeDropSpeedAdd = 25f; ltwj.m_maxHeight = 1f;
+                ltwj.m_shakeY = 0.1f; ltwj.m_shakeZ = 0.1f; ltwj.m_shakeEnemyDela = 0.1f; ltwj.m_shakeDropSpeedAdd = 25f;
             }
         }
     }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The model of one road chunk: a mesh over the surface points the generator lays along the chunk's
-/// waypoints (the stand-in's meshes keep only their bounds), drawn with the given material if any.
+/// waypoints (the stand-in's meshes keep only their bounds), drawn with the given material if any; the
+/// runner stands on it: it is on the Ground layer, with its collider, where the skills' ground test finds it.
 /// </summary>
 public class TrackChunkBehavior : MonoBehaviour
 {
@@ -20,6 +21,8 @@ public class TrackChunkBehavior : MonoBehaviour
         Mesh mesh = new Mesh();
         mesh.bounds = bounds;
         model.AddComponent<MeshFilter>().sharedMesh = mesh;
+        model.layer = LayerMask.NameToLayer("Ground");
+        model.AddComponent<MeshCollider>().sharedMesh = mesh;
         MeshRenderer renderer = model.AddComponent<MeshRenderer>();
         if (material != null)
             renderer.sharedMaterial = material;

@@ -43,6 +43,7 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
         public bool convex { get; set; }
+        public override Bounds bounds { get { return sharedMesh == null ? base.bounds : Physics.WorldBounds(transform, sharedMesh.bounds.center, sharedMesh.bounds.size); } }
     }
 
     public class CharacterController : Collider
