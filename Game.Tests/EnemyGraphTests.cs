@@ -68,6 +68,19 @@ public class RunSkillTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => GameDataManager.getVali(G_DataType.BASIC_SCORE) > 0, 300));
     }
 
+    // The prop button keeps the skill's cool-down (its cdTimeStr at its level), as the PK opponent does.
+    [Fact]
+    public void ASecondCastWithinTheCoolDownIsRefused()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(301, 1);
+        UIInterface game = LTUIInterface.instance.mInf;
+        Assert.True(game.UseRoleSkill(1, true));
+        InputLines.Run(new[] { "wait 5" });
+        Assert.False(SkillManage.isSkill());
+        Assert.False(game.UseRoleSkill(1, true)); // 20 s at level 1
+    }
+
     [Fact]
     public void TheSpecialAttackPlaysTheWeaponsOwnAndHitsTheEnemy()
     {

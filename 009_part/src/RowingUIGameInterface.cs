@@ -15,6 +15,8 @@ public class RowingUIGameInterface : UIInterface
     private readonly string m_startTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     private readonly float m_startSeconds = Time.time;
     private bool m_isDoubleCoin = false;
+    // When each skill the player cast is ready again (its cdTime after the cast), by skill id.
+    private readonly Dictionary<int, float> m_skillReadyTime = new Dictionary<int, float>();
 
     private static PlayerControl player { get { return PlayerControl.Instance; } }
 
@@ -95,7 +97,10 @@ public class RowingUIGameInterface : UIInterface
     public bool UseRoleSkill(int skillID, bool release)
     {
         SkillConfig skill = SkillManager.instance.getSkillAttrsBySkillID(skillID);
-        return release && skill != null && UseSkill(skill, 0);
+        bool used = release && skill != null && UseSkill(skill, 0);
+        float ready;
+        if (release && !used) Debug.Log("技能" + skillID + "未释放" + (m_skillReadyTime.TryGetValue(skillID, out ready) && ready > Time.time ? "：冷却中，还有" + (ready - Time.time).ToString("0.0") + "秒" : ""));
+        return used;
     }
 
     public bool UseSkill(int skillId, int skillLevel, ref float duration)
@@ -110,16 +115,19 @@ public class RowingUIGameInterface : UIInterface
     }
 
     /// <summary>
-    /// A skill can be used in a running game, when no skill is on and the player owns it.
+    /// A skill can be used in a running game, when no skill is on, the player owns it and its cool-down is over.
     /// </summary>
     public bool CanUseSkill(SkillConfig skill, int buttonID)
     {
-        return Master.IsGameRun() && !SkillManage.isSkill() && skill.isGet();
+        float ready;
+        return Master.IsGameRun() && !SkillManage.isSkill() && skill.isGet() && !(m_skillReadyTime.TryGetValue(skill.skillID, out ready) && ready > Time.time);
     }
 
     public bool UseSkill(SkillConfig skill, int buttonID)
     {
-        return CanUseSkill(skill, buttonID) && SkillManage.instance.UseSkill((SkillManage.TypeSkill)skill.skillType, false, skill);
+        if (!CanUseSkill(skill, buttonID) || !SkillManage.instance.UseSkill((SkillManage.TypeSkill)skill.skillType, false, skill)) return false;
+        m_skillReadyTime[skill.skillID] = Time.time + skill.cdTime;
+        return true;
     }
 
     public bool UseSkillPet(SkillConfig skill)
