@@ -123,6 +123,17 @@ public class PKTests : EngineTest
         Assert.Equal(RankEnum.秩序白银II, ChallengeManager.UserHighestRank);
     }
 
+    // The opponent decides again after each combo, whichever step it ends on (the controller's transitions), so
+    // the duel of a player who does nothing ends in his loss.
+    [Fact]
+    public void AnIdlePlayersDuelEndsInALoss()
+    {
+        StartFight(0, 0);
+        Random.InitState(2);   // choices with which a combo ends on its second or third step
+        Assert.True(StandInEngine.RunUntil(() => GameObject.Find(PKResultPanel.Name) != null, 30000));
+        Assert.True(PKAIControl.Instance.hasWin);
+    }
+
     // A new player's first PK fight runs its tutorial (roll, attack, defend, end) through the path's input to its
     // end, where the opponent is let go; the next fight shows none (the saved IsPKTutorial).
     [Fact]
