@@ -134,6 +134,17 @@ public class PKTests : EngineTest
         Assert.True(PKAIControl.Instance.hasWin);
     }
 
+    // The finisher is paid with the rage the fight fills.
+    [Fact]
+    public void TheFinisherIsRefusedBelowFullRage()
+    {
+        StartFight(0, 0);
+        Assert.True(StandInEngine.RunUntil(() => PlayerControl.Instance.isPKStartGame, 1000));
+        Assert.False(LTUIInterface.instance.mInf.roleReleasePKFinishAttack());
+        PlayerControl.Instance.angerPower = 100;
+        Assert.True(LTUIInterface.instance.mInf.roleReleasePKFinishAttack());
+    }
+
     // A new player's first PK fight runs its tutorial (roll, attack, defend, end) through the path's input to its
     // end, where the opponent is let go; the next fight shows none (the saved IsPKTutorial).
     [Fact]

@@ -26,7 +26,8 @@ public class RowingUIGameInterface : UIInterface
     public void roleMoveToleLeft() { player.holdKeyType = HoldDirKey.Left; }
     public void roleReleaseAttackSkill() { player.playerAction.CheckDoubleAttack(); }
     public bool roleReleaseSpecialAttack() { return player.playerAction.CheckSpecialAttack(); }
-    public bool roleReleasePKFinishAttack() { return player.playerAction.CheckPKFinishAttack(); }
+    // The finisher is paid with rage: it is released only with the rage bar full.
+    public bool roleReleasePKFinishAttack() { return player.angerPower >= 100f && player.playerAction.CheckPKFinishAttack(); }
     public bool roleReleasePKRoll() { return player.playerAction.UsePKRoll(); }
     public void PlayRoleFailAnim() { player.playerAction.UsePKRoll(); }
     public void Resurrection() { player.Resurrection(); }
