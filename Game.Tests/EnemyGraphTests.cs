@@ -58,6 +58,29 @@ public class RunSkillTests : GameSceneTest
         Assert.True(EnemyGraphTests.EnemyNo(1).skillCurHP.Value < 60);
     }
 
+    // 飓风 lets the enemy it killed fall to the road (the Ground layer) and go to its graph's death.
+    [Fact]
+    public void ASkillThatKillsOnTheGroundLetsItsEnemyDieAndCount()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(307, 1);
+        InputLines.Run(new[] { "swipe right 0.5", "wait 1", "tap GameRunUI OnClickSkill 7" });
+        Assert.True(StandInEngine.RunUntil(() => GameDataManager.getVali(G_DataType.BASIC_SCORE) > 0, 300));
+    }
+
+    // The prop button keeps the skill's cool-down (its cdTimeStr at its level), as the PK opponent does.
+    [Fact]
+    public void ASecondCastWithinTheCoolDownIsRefused()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(301, 1);
+        UIInterface game = LTUIInterface.instance.mInf;
+        Assert.True(game.UseRoleSkill(1, true));
+        InputLines.Run(new[] { "wait 5" });
+        Assert.False(SkillManage.isSkill());
+        Assert.False(game.UseRoleSkill(1, true)); // 20 s at level 1
+    }
+
     [Fact]
     public void TheSpecialAttackPlaysTheWeaponsOwnAndHitsTheEnemy()
     {
