@@ -34,7 +34,7 @@ public class EnemyGraphTests : GameSceneTest
     public void AnEnemyBeforeItsFieldIsActiveIgnoresHits()
     {
         EnterLevel();
-        Assert.True(StandInEngine.RunUntil(() => Object.FindObjectsOfType<Enemy>().Length > 0, 300));
+        InputLines.Run(new[] { "swipe right 0.3" }); // the field opens where the runner meets it, z 32
         Enemy enemy = EnemyNo(1);
         Assert.Contains(enemy.IFsm.Fsm.ActiveStateName, new[] { "等待激活", "出场" });
         Assert.False(enemy.OnHurt(new PlayerAttackData { damageMultiple = 1f }, false, 0));

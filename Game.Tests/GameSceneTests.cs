@@ -99,6 +99,34 @@ public class GameScenePlayerTests : GameSceneTest
         Assert.Equal(PlayerControl.Instance.shipsContrl.healthy.maxHP, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
     }
 
+    // A loss: the revive offer turned down, the loss's screen goes back to the map, the level's stamina spent and nothing won.
+    [Fact]
+    public void ALostRunGoesBackToTheMenus()
+    {
+        EnterLevel();
+        PlayerControl.Instance.OnDead();
+        Assert.True(StandInEngine.RunUntil(() => GameObject.Find("PushUI") != null, 200));
+        InputLines.Run(new[] { "tap PushUI OnClickGiveUp", "tap UIGameResultFailure OnClickMap", "wait 1" });
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.True(LevelMapUI.instance.gameObject.activeSelf);
+        Assert.Null(GameObject.Find(ModelLevelUIController.ModelLevelUI.c_failureName));
+        Assert.Equal((22, 0, 0), (ItemManager.instance.GetItem(ItemID.Physical).Count, ItemManager.instance.GetItem(ItemID.GOLD).Count, ItemManager.instance.GetItem(ItemID.Open_Level).Count));
+    }
+
+    // Two coins dropped in the run are picked up when the field is cleared (LostItemManager) and a win keeps them.
+    [Fact]
+    public void ARunsPickedUpCoinsReachTheSavedGold()
+    {
+        EnterLevel();
+        for (int i = 0; i < 2; i++)
+            Object.Instantiate(SpawnManager.Instance.pickups[0]).GetComponent<PickupSpawn>().Init(PlayerControl.Instance.trans.position, 0);
+        LostItemManager.instance.RemoveAllPickup(0);
+        StandInEngine.RunFrames(2);
+        LTUIInterface.instance.ShowTipUI(true);
+        Assert.Equal("2", UIGameResult.instance.m_textCoins.text);
+        Assert.Equal(600 + 50 + 2, ItemManager.instance.GetItem(ItemID.GOLD).Count); // the stars' rewards, the level's drop, the run's coins
+    }
+
     [Fact]
     public void ThePetFollowsThePlayer()
     {
@@ -173,7 +201,7 @@ public class GameSceneRoadTests : GameSceneTest
         StandInEngine.RunFrames(50);
         Assert.Equal(50f, container.transform.position.z); // the player starts more than 10 units away
         Assert.True(WalkRightUntil(() => container.transform.position.z < 49f, 600));
-        Assert.InRange(container.transform.position.z, 46f, 49f); // on its way to z 46
+        Assert.InRange(container.transform.position.z, 46f, 49f); // on its way towards the player
         Assert.True(PlayerControl.Instance.trans.position.z > 40f);
     }
 
@@ -239,6 +267,24 @@ public class GameSceneLevelTableTests : GameSceneTest
             Assert.StartsWith("Road_1_", GroundManager.instance.curGround.name);
             Assert.Equal(level == 2, LevelModelManager.Instance.IsProtectedNpcExist());
         }
+    }
+}
+
+public class GameSceneProtectTests : GameSceneTest
+{
+    // Level 2: the player stays back and the shooter's bullets kill the animal to protect; the level is lost (the revive offer).
+    [Fact]
+    public void LevelTwoIsLostWhenItsAnimalDies()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 1);
+        ModelLevelManager.instance.CurLevelID = 2;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(RunUntilRunning());
+        Assert.True(StandInEngine.RunUntil(() => GameObject.Find("PushUI") != null, 2500));
+        Assert.Equal(0, GameDataManager.getVali(G_DataType.BASIC_SCORE));
+        Assert.Equal(1000, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
     }
 }
 

@@ -3,7 +3,8 @@
 // states are made of the game's enemy actions (008 HutongGames actions) and the stand-in's built-in ones, and its
 // transitions are named by the events the game's code sends (进入受伤状态, 进入被技能攻击, 技能进入3, FINISHED).
 //   wait for the field → entrance (是否出场状态 cleared) → stand (hit? player near? move on the path)
-//   → attack (wind-up, then Enemy.AttackPlayer, then a pause) → back to stand;
+//   → attack (wind-up, then Enemy.AttackPlayer, then a pause; a shooting enemy, whose view has a shootPoint, fires its
+//   bullet, Enemy/EnemyBullet, with EnemyShoot at a player within 20 units) → back to stand;
 //   hit (the one-frame 是否受伤 pulse or 进入受伤状态) → hurt check (ground or air) → EnemyFlyHurt (roll → EnemyRoll)
 //   → death check (允许死亡) → EnemyDead → drop and count (Enemy.LostPickup, Enemy.PickupAngryEnergy) → recycle;
 //   held by a skill (进入被技能攻击) until the skill lets go (技能进入3 or 进入受伤状态).
@@ -30,12 +31,15 @@ public static class EnemyGraph
         FsmObject script = enemy.GetComponent<Enemy>();
         var model = new FsmOwnerDefault { GameObject = enemy.transform.Find("model").gameObject };
         FsmBool hurt = Bool(vars, "是否受伤");
+        Transform muzzle = enemy.transform.Find("shootPoint");
         graph.AddState("等待激活", new BoolTest { boolVariable = Bool(vars, "场是否已激活"), isTrue = new FsmEvent("激活"), everyFrame = true });
         graph.AddState("出场", new PlayAnimation { gameObject = model, animName = "出场" });
         graph.AddState("出场结束", new SetBoolValue { boolVariable = Bool(vars, "是否出场状态"), boolValue = false });
         graph.AddState("待机", Hit(hurt), new EnemyMove { gameObject = new FsmOwnerDefault(), movePath = (FsmObject)vars.FindVariable("移动路径") },
-            new EnemyDistanceCheck { checkType = EnemyDistanceCheckType.距离检测, minDistance = 0f, maxDistance = 3f, isInField = Bool(vars, "是否在场内"), finishEvent = new FsmEvent("攻击"), everyFrame = true });
-        graph.AddState("攻击", Hit(hurt), new PlayAnimation { gameObject = model, animName = "攻击", finishEvent = new FsmEvent("FINISHED") });
+            new EnemyDistanceCheck { checkType = EnemyDistanceCheckType.距离检测, minDistance = 0f, maxDistance = muzzle ? 20f : 3f, isInField = Bool(vars, "是否在场内"), finishEvent = new FsmEvent("攻击"), everyFrame = true });
+        graph.AddState("攻击", Hit(hurt), muzzle ? new EnemyShoot { gameObject = model, animName = "攻击", keyframes = new FsmFloat[] { 0.5f }, damage = (FsmInt)vars.FindVariable("攻击力"),
+            minAttackDis = 0f, maxAttackDis = 20f, shootPoint = muzzle.gameObject, bulletPrefab = Resources.Load<GameObject>("Enemy/EnemyBullet"), finishEvent = new FsmEvent("FINISHED") }
+            : (FsmStateAction)new PlayAnimation { gameObject = model, animName = "攻击", finishEvent = new FsmEvent("FINISHED") });
         graph.AddState("攻击命中", new CallMethod { behaviour = script, methodName = "AttackPlayer", parameters = new object[] { HurtType.普通受伤 } });
         graph.AddState("攻击间隔", Hit(hurt), new Wait { time = 1.5f, finishEvent = new FsmEvent("FINISHED") });
         graph.AddState("受伤检测", new SetBoolValue { boolVariable = hurt, boolValue = false }, new SetBoolValue { boolVariable = Bool(vars, "是否受伤状态"), boolValue = true },
@@ -55,7 +59,7 @@ public static class EnemyGraph
         graph.AddTransition("出场", "FINISHED", "出场结束");
         graph.AddTransition("出场结束", "FINISHED", "待机");
         graph.AddTransition("待机", "攻击", "攻击");
-        graph.AddTransition("攻击", "FINISHED", "攻击命中");
+        graph.AddTransition("攻击", "FINISHED", muzzle ? "攻击间隔" : "攻击命中");
         graph.AddTransition("攻击命中", "FINISHED", "攻击间隔");
         graph.AddTransition("攻击间隔", "FINISHED", "待机");
         graph.AddTransition("受伤检测", "地面", "地面受伤");
@@ -72,8 +76,9 @@ public static class EnemyGraph
         graph.AddTransition("被技能攻击", "技能进入3", "空中受伤");
         graph.AddTransition("死亡", "FINISHED", "掉落");
         graph.AddTransition("掉落", "FINISHED", "回收");
-        // A hit, the game's hurt event or a skill reaches the enemy in every state where it stands, fights or is hurt.
-        foreach (string state in new[] { "待机", "攻击", "攻击间隔", "地面受伤", "空中受伤", "被技能攻击" })
+        // A hit, the game's hurt event or a skill reaches the enemy in every state where it enters (a tutorial enemy's
+        // skill), stands, fights or is hurt.
+        foreach (string state in new[] { "出场", "待机", "攻击", "攻击间隔", "地面受伤", "空中受伤", "被技能攻击" })
         {
             graph.AddTransition(state, "受伤", "受伤检测");
             graph.AddTransition(state, "进入受伤状态", "受伤检测");

@@ -47,13 +47,17 @@ public static class InputLines
         ShowEnemies(fighters);
     }
 
-    // Prints the player's and the level's enemies' (or the PK opponent's) blood when it changes (EnemyManager holds the enemies in the run).
+    // Prints the player's and the level's enemies' (or the PK opponent's) blood when it changes (EnemyManager holds the enemies in the run),
+    // with what the run's panel shows (its blood bar and rage) and the blood of a level's animal to protect.
     static string ShowEnemies(string before)
     {
         if (EnemyManager.instance == null || Master.GameState != GameState.Running || PlayerControl.Instance == null
             || float.IsNaN(PlayerControl.Instance.shipsContrl.healthy.HPPercent())) return before;
         var names = new List<string> { "player " + (PlayerControl.Instance.shipsContrl.healthy.HPPercent() * 100).ToString("0") + "%" };
         if (GameControl.instance.isPKMode) names.Add("opponent " + (100f * PKAIControl.Instance.curHP / PKAIControl.Instance.maxHP).ToString("0") + "%");
+        else if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy)
+            names[0] += " (bar " + GameRunUI.instance.m_textBlood.text + ", rage " + GameRunUI.instance.m_energyUI.m_energy + ")";
+        if (LevelModelManager.Instance != null && LevelModelManager.Instance.IsProtectedNpcExist()) names.Add("animal " + GameDataManager.getVali(G_DataType.BASIC_SCORE));
         foreach (EnemyBase enemy in EnemyManager.instance.enemyList)
             names.Add(enemy.name + " " + (enemy.LastBloodRate() * 100).ToString("0") + "%");
         string now = string.Join(", ", names);

@@ -17,8 +17,8 @@ public static class Program
 
     /// <summary>The player's default path from the first screen: the loading screen, the cover, the main menu,
     /// the level map, level 1's details and its start, the opening, the tutorial a new player meets (a tap, the
-    /// combo, a swipe), the level's story (three lines, said on the first entry only), the run to its end (the player runs up to each enemy and attacks it until the field is
-    /// cleared, then hits the two chests ahead and behind and turns down the chest's offer), the result with its
+    /// combo, a swipe), the level's story (three lines, said on the first entry only), the run to its end (the player runs up to each enemy and attacks it until the field's
+    /// five are killed, then comes back to the two chests, hits them ahead and behind and turns down the chest's offer), the result with its
     /// stars and rewards, and back to the map.</summary>
     public static readonly string[] DefaultPath =
     {
@@ -26,7 +26,10 @@ public static class Program
         "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "attack", "wait 1", "attack 1.6 0.4", "wait 2", "swipe right 0.5",
         "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3",
         "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
-        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "wait 5", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
+        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
+        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
+        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
+        "wait 5", "swipe left 0.8", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
         "tap GameRunUI OnClickLevelEndPush false", "wait 12", "tap UIGameResult OnClickMap", "wait 2",
     };
 
@@ -88,16 +91,19 @@ public static class Program
 
         GameObject managers = Root("Managers");
         GroundManager ground = Child(managers, "GroundManager").AddComponent<GroundManager>();
-        // Each level's run of roads (MapRandom/Level<id>) and its enemies' attributes, as set in the inspector.
+        // Each level's run of roads (MapRandom/Level<id>) and its enemies' attributes, as set in the inspector (a kill
+        // gives 10..20 rage).
         foreach (int id in new[] { 1, 2, 3, 4, 501, 502, 503 })
         {
             GameObject roads = Child(ground.gameObject, "Level" + id);
             roads.AddComponent<MapRandom>();
             roads.AddComponent<EnemyLevelConfig>().enemyAttributes = new[] {
-                new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10 }, new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15 } };
+                new EnemyAttribute { enemyID = 1, level = 1, hp = 60, attack = 10, minAngryEnergy = 10, maxAngryEnergy = 20 },
+                new EnemyAttribute { enemyID = 2, level = 1, hp = 90, attack = 15, minAngryEnergy = 10, maxAngryEnergy = 20 },
+                new EnemyAttribute { enemyID = 3, level = 1, hp = 60, attack = 10, minAngryEnergy = 10, maxAngryEnergy = 20 } };
         }
         SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
-        spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
+        spawn.enemyNames = new[] { "Enemy_1", "Enemy_2", "Enemy_3" };
         spawn.prefabNames = new[] { "Obstacle_1" };
         spawn.trapNames = new[] { "Trap_1", "Trap_2", "Trap_3", "Trap_4" };
         spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };

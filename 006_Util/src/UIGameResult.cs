@@ -164,7 +164,8 @@ public class UIGameResult : IptvPanel {
         // Starts at the best star count ever reached, so m_isEnableClick is already true once this
         // run's stars do not exceed it.
         m_receivedIndex = m_message.bestStarNum;
-        m_textCoins.text = m_textCoinsAdd.text = null;
+        m_textCoins.text = LTUIInterface.instance.mInf.getSingleRoundCoin().ToString();
+        m_textCoinsAdd.text = null;
         //菜单的原始位置
         if (m_vec3MenuStart == Vector3.zero) {
             m_vec3MenuStart = m_buttonMenu.transform.localPosition;

@@ -671,6 +671,7 @@ public class Enemy : EnemyBase
                     // In basic teaching, HP only drops when the attack is a finishing one; other
                     // hits just show a number.
                     curHp.Value = 0;
+                    canEnterDead.Value = true;
                 }
 
                 // lostBloodMultiple applies only while stamina is above zero; each hit costs one

@@ -78,6 +78,7 @@ public class GameRunUI : MonoBehaviour
     public static void Show()
     {
         GameHelper.ShowPanelPoor(UIManager.instance, Name);
+        instance.OnPlayerDropBlood(0);
     }
 
     /// <summary>

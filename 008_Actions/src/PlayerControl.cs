@@ -688,6 +688,7 @@ public class PlayerControl : MonoBehaviour
         shipsContrl.healthy.InitAttribute();
         shipsContrl.healthy.RefreshRenderers();
         shipsContrl.healthy.Resurrection();
+        if (GameRunUI.instance) GameRunUI.instance.OnPlayerDropBlood(0);
         playerAction.SetState(PlayerAction.ActionState.None);
         GameEventDispatcher.dispatcherEvent(characterModelCtrl, new PlayerAnimatorEvent(PlayerAnimatorEventType.Resurrect));
         Master.GameState = GameState.Running;

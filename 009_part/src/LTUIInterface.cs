@@ -25,14 +25,18 @@ public class LTUIInterface
     }
 
     /// <summary>
-    /// The run is over (isSuccess: the level was cleared): its result is reckoned and the result
-    /// screen shows.
+    /// The run is over (isSuccess: the level was cleared): its result is reckoned (a win keeps the
+    /// coins picked up in the run) and the result screen shows; a loss's page log is sent here, a
+    /// win's by the result screen.
     /// </summary>
     public void ShowTipUI(bool isSuccess)
     {
         int score = GameDataManager.getVali(G_DataType.BASIC_SCORE, false);
+        if (isSuccess)
+            mInf.addCoin(mInf.getSingleRoundCoin());
         UIGameResult.Show(ModelLevelManager.instance.gameOverAndGetReward(score, isSuccess, true), isSuccess);
-        ModelLevelUIController.ModelLevelImpl.SendGameOverLog(isSuccess);
+        if (!isSuccess)
+            ModelLevelUIController.ModelLevelImpl.SendGameOverLog(isSuccess);
     }
 
     public void PreviewScenes_Show(bool isShow)

@@ -4,8 +4,8 @@
 // hierarchy order; a view line "set path: field = value | value" gives a field of a component on that object its
 // value (strings, numbers, booleans, enums, vectors "x, y, z", an asset by its Resources path, as a prefab's
 // reference to another prefab, and lists or arrays of them; an engine component's property too; "field.member = value
-// | value" makes a list of [Serializable] records with that member set), and a line "tag path: Tag" gives that object
-// its tag.
+// | value" makes a list of [Serializable] records with that member set, or sets that member of a record field), and a
+// line "tag path: Tag" gives that object its tag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -110,7 +110,7 @@ namespace UnityEngine
                 {
                     if (f.Name != field[0]) continue;
                     Type element = ElementOf(f.FieldType);
-                    if (element == null) { f.SetValue(c, Value(values[0].Trim(), f.FieldType)); continue; }
+                    if (element == null) { f.SetValue(c, field.Length > 1 ? Record(f.FieldType, field[1], values[0].Trim(), f.GetValue(c)) : Value(values[0].Trim(), f.FieldType)); continue; }
                     Array array = Array.CreateInstance(element, values.Length);
                     for (int i = 0; i < values.Length; i++) array.SetValue(field.Length > 1 ? Record(element, field[1], values[i].Trim()) : Value(values[i].Trim(), element), i);
                     f.SetValue(c, f.FieldType.IsArray ? array : Activator.CreateInstance(f.FieldType, array));
@@ -118,10 +118,10 @@ namespace UnityEngine
             }
         }
 
-        // An element of a list of [Serializable] records, with one field given.
-        static object Record(Type type, string field, string text)
+        // A [Serializable] record (a field's own, or an element of a list of them), with one field given.
+        static object Record(Type type, string field, string text, object record = null)
         {
-            object record = Activator.CreateInstance(type);
+            record = record ?? Activator.CreateInstance(type);
             FieldInfo f = type.GetField(field);
             f.SetValue(record, Value(text, f.FieldType));
             return record;
