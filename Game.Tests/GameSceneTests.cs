@@ -262,6 +262,7 @@ public class GameSceneBossTests : GameSceneTest
 {
     // Level 3: the player walks into the boss's cut scene, the Nian boss comes, fights, falls weak and dies to the
     // player's attacks, and the level's field is cleared; its box gives the first slot's reward (bossReward.txt).
+    // Its first weak phase (Road_1_3.txt) is the arm's: it grabs the player onto its arm, then its finisher (the QTE) plays.
     [Fact]
     public void TheBossFightEndsInTheBosssDeathAndItsReward()
     {
@@ -276,7 +277,15 @@ public class GameSceneBossTests : GameSceneTest
         for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<NianBoss>() == null; i++) { run.roleMoveToRight(); StandInEngine.RunFrame(); }
         NianBoss boss = UnityEngine.Object.FindObjectOfType<NianBoss>();
         Assert.NotNull(boss);
-        Assert.True(StandInEngine.RunUntil(() => { run.roleReleaseAttackSkill(); return boss.CheckDead(); }, 3000));
+        bool grabbed = false, finisher = false;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            grabbed |= PlayerControl.Instance.playerAction.curState == PlayerAction.ActionState.Bounce;
+            finisher |= PlayerControl.Instance.playerAction.curState == PlayerAction.ActionState.WeakFail;
+            run.roleReleaseAttackSkill();
+            return boss.CheckDead();
+        }, 3000));
+        Assert.True(grabbed && finisher);
         Assert.True(StandInEngine.RunUntil(() => LevelModelManager.Instance.isLevelFinish, 300));
         Assert.Empty(EnemyManager.instance.enemyList);
         int gold = ItemManager.instance.GetItem(ItemID.GOLD).Count, diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count;

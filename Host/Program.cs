@@ -167,6 +167,10 @@ public static class Program
         // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
         foreach (Camera camera in follow.cam)
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
+        // The boss camera, off: a boss's finisher hands the view back from it (CameraFollow.ExitBossCamera).
+        follow.bossCamera = Child(cameraBox, "BossCamera");
+        follow.bossCamera.AddComponent<Camera>();
+        follow.bossCamera.SetActive(false);
         // The main camera's sideways pull while the player bounces off a pad.
         cameraBox.AddComponent<BounceCameraEffect>().target = follow.cam[0].transform;
 
