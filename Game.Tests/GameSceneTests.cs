@@ -295,3 +295,38 @@ public class GameSceneBossTests : GameSceneTest
         Assert.Equal(1, GameRunBossUI.s_bossIndex);
     }
 }
+
+public class GameScenePropTests : GameSceneTest
+{
+    // Level 2: a killed enemy drops the prop its road record names (lostPropData: enemy 1 the blood prop); it arcs up
+    // and lands by the player, and the player touching it then gets its 20 blood.
+    [Fact]
+    public void AKilledEnemysBloodPropArcsLandsAndHealsThePlayerWhoTouchesIt()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 1);
+        ModelLevelManager.instance.CurLevelID = 2;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(RunUntilRunning());
+        UIInterface run = LTUIInterface.instance.mInf;
+        PropSpawn prop = null;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (EnemyManager.instance.enemyList.Any(e => Mathf.Abs(e.transform.position.z - PlayerControl.Instance.trans.position.z) < 3f)) run.roleReleaseAttackSkill();
+            else run.roleMoveToRight();
+            return (prop = Object.FindObjectOfType<PropSpawn>()) != null;
+        }, 3000));
+        Assert.StartsWith("PropBlood", prop.name);
+        Assert.True(StandInEngine.RunUntil(() => prop.transform.position.y > 1f, 100));
+        Assert.True(StandInEngine.RunUntil(() => prop.transform.position.y < 0.001f, 100));
+        StandInEngine.RunSeconds(1f); // its two bounces
+        Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
+        healthy.HealthyValue -= 30;
+        int blood = healthy.HealthyValue;
+        PlayerControl.Instance.trans.position = prop.transform.position;
+        StandInEngine.RunFrame();
+        Assert.False(prop.gameObject.activeSelf);
+        Assert.Equal(blood + 20, healthy.HealthyValue);
+    }
+}

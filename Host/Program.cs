@@ -102,6 +102,10 @@ public static class Program
         spawn.trapNames = new[] { "Trap_1", "Trap_2", "Trap_3", "Trap_4" };
         spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };
         spawn.CoinNum = 10;
+        // The props an enemy drops (its lostPropData's prop n is props[n - 1]) and what they give: 20 blood, three rage points.
+        spawn.props = new[] { Resources.Load<GameObject>("Pickup/PropBlood"), Resources.Load<GameObject>("Pickup/PropAnger") };
+        spawn.props[0].GetComponent<PropSpawn>().propSpawnData = new[] { new PropSpawnData { type = PropSpawnType.血量, num = 20 } };
+        spawn.props[1].GetComponent<PropSpawn>().propSpawnData = new[] { new PropSpawnData { type = PropSpawnType.怒气, num = 3 } };
         foreach (string enemy in spawn.enemyNames)
             EnemyGraph.PutIn(Resources.Load<GameObject>("Enemy/" + enemy));
         // The boss (boss 1 of the level data) with its fireball.
