@@ -7,6 +7,8 @@
 //   hit (the one-frame 是否受伤 pulse or 进入受伤状态) → hurt check (ground or air) → EnemyFlyHurt (roll → EnemyRoll)
 //   → death check (允许死亡) → EnemyDead → drop and count (Enemy.LostPickup, Enemy.PickupAngryEnergy) → recycle;
 //   held by a skill (进入被技能攻击) until the skill lets go (技能进入3 or 进入受伤状态).
+//   Its trigger box is switched on while it waits for its field and off as it dies (EnableCollider), as its death
+//   effect plays (PlayParticles; StopParticles clears it for the enemy's next time out of the pool).
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -30,7 +32,12 @@ public static class EnemyGraph
         FsmObject script = enemy.GetComponent<Enemy>();
         var model = new FsmOwnerDefault { GameObject = enemy.transform.Find("model").gameObject };
         FsmBool hurt = Bool(vars, "是否受伤");
-        graph.AddState("等待激活", new BoolTest { boolVariable = Bool(vars, "场是否已激活"), isTrue = new FsmEvent("激活"), everyFrame = true });
+        // Its trigger box (which the skills touch) is on while it lives and off once dead; its death effect plays as it dies
+        // and is cleared when the enemy comes again from the pool.
+        FsmObject box = enemy.GetComponent<BoxCollider>();
+        FsmGameObject deadEffect = enemy.transform.Find("deadEffect").gameObject;
+        graph.AddState("等待激活", new EnableCollider { component = box, enabled = true }, new StopParticles { gameObject = deadEffect },
+            new BoolTest { boolVariable = Bool(vars, "场是否已激活"), isTrue = new FsmEvent("激活"), everyFrame = true });
         graph.AddState("出场", new PlayAnimation { gameObject = model, animName = "出场" });
         graph.AddState("出场结束", new SetBoolValue { boolVariable = Bool(vars, "是否出场状态"), boolValue = false });
         graph.AddState("待机", Hit(hurt), new EnemyMove { gameObject = new FsmOwnerDefault(), movePath = (FsmObject)vars.FindVariable("移动路径") },
@@ -47,7 +54,8 @@ public static class EnemyGraph
         graph.AddState("死亡检测", new BoolTest { boolVariable = Bool(vars, "允许死亡"), isTrue = new FsmEvent("死亡"), isFalse = new FsmEvent("恢复") });
         graph.AddState("恢复", new SetBoolValue { boolVariable = Bool(vars, "是否受伤状态"), boolValue = false });
         graph.AddState("被技能攻击", new EnemySkillPause());
-        graph.AddState("死亡", new EnemyDead { gameObject = model, animName = "死亡", curHeight = Float(vars, "当前上升高度"), gravity = Float(vars, "受伤重力加速度"), finishEvent = new FsmEvent("FINISHED") });
+        graph.AddState("死亡", new EnableCollider { component = box, enabled = false }, new PlayParticles { gameObject = deadEffect, delay = 0f, autoInactive = true },
+            new EnemyDead { gameObject = model, animName = "死亡", curHeight = Float(vars, "当前上升高度"), gravity = Float(vars, "受伤重力加速度"), finishEvent = new FsmEvent("FINISHED") });
         graph.AddState("掉落", new CallMethod { behaviour = script, methodName = "LostPickup" }, new CallMethod { behaviour = script, methodName = "PickupAngryEnergy" });
         graph.AddState("回收", new CallMethod { behaviour = script, methodName = "Recycle" });
 
