@@ -8,6 +8,7 @@ public class PKTests : EngineTest
 {
     // The fight's start saves the opponent; the PK scene builds and the opponent takes those values; the
     // player's attacks drop its blood; the opponent's skills hurt the player, and the fight reaches its result.
+    // The camera box flashes white at the start (CameraBlur) and its main camera shakes (smooth shake 1, the combo's third hit).
     [Fact]
     public void TheFightStartBuildsThePKSceneAndTheDuelReachesItsResult()
     {
@@ -30,12 +31,19 @@ public class PKTests : EngineTest
         Assert.Equal(-1, GameControl.instance.PKAIPetID);
         Assert.Equal(1, GameControl.instance.PKWeaponId);
 
+        Assert.True(StandInEngine.RunUntil(() => CameraFollow.Instance.cameraBlur.enabled, 100));
+
         // The player attacks (the run panel's attack) whenever the opponent is within reach.
         UIInterface game = LTUIInterface.instance.mInf;
         Assert.True(StandInEngine.RunUntil(() =>
         {
             if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
             return ai.curHP < 1000;
+        }, 1500));
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (Mathf.Abs(ai.trans.position.z - PlayerControl.Instance.trans.position.z) <= 3f) game.roleReleaseAttackSkill();
+            return CameraFollow.Instance.cam[0].transform.localPosition != Vector3.zero;
         }, 1500));
         Assert.True(StandInEngine.RunUntil(() =>
         {

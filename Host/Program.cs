@@ -281,7 +281,8 @@ public static class Program
     }
 
     // The fight's camera box (switched off): CameraFollow following target with the main and UI cameras, its spline
-    // interpolator, and the main camera's flash and shake (the finisher and the skills stop them).
+    // interpolator, and the main camera's flash and shake (the finisher and the skills stop them), its smooth shake
+    // (a hit's smoothShakeId n plays record n; record 1: a short sideways shake) and its white flash (CameraBlur).
     internal static CameraFollow CameraBox(Transform target)
     {
         GameObject cameraBox = Root("CameraBox");
@@ -291,6 +292,12 @@ public static class Program
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
         cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
         cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
+        SmoothShakeEffect smooth = cameraBox.AddComponent<SmoothShakeEffect>();
+        smooth.shakeTarget = follow.cam[0].transform;
+        SmoothShakeAttribute left = new SmoothShakeAttribute { shakeDirect = SmoothShakeDirect.Left, shakeSpeed = 10f, shakeOffset = 0.2f };
+        smooth.shakeList = new[] { new SmoothShakeInfo { loopTimer = 2, shakeAttributes = new[] { left, new SmoothShakeAttribute { shakeDirect = SmoothShakeDirect.Right, shakeSpeed = 10f, shakeOffset = 0.2f } } } };
+        follow.cameraBlur = follow.cam[0].gameObject.AddComponent<CameraBlur>();
+        cameraBox.AddComponent<RunWatch>();
         return follow;
     }
 

@@ -99,7 +99,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static bool supportsImageEffects { get { return false; } }
+        public static bool supportsImageEffects { get { return true; } }
         public static int graphicsMemorySize { get { return 1024; } }
         public static int systemMemorySize { get { return 4096; } }
         public static string deviceUniqueIdentifier { get { return "standin-device"; } }
