@@ -308,6 +308,7 @@ public class GameSceneBossTests : GameSceneTest
 {
     // Level 3: the player walks into the boss's cut scene, the Nian boss comes, fights, falls weak and dies to the
     // player's attacks, and the level's field is cleared; its box gives the first slot's reward (bossReward.txt).
+    // Its first weak phase (Road_1_3.txt) is the arm's: it grabs the player onto its arm, then its finisher (the QTE) plays.
     [Fact]
     public void TheBossFightEndsInTheBosssDeathAndItsReward()
     {
@@ -322,7 +323,15 @@ public class GameSceneBossTests : GameSceneTest
         for (int i = 0; i < 30 && UnityEngine.Object.FindObjectOfType<NianBoss>() == null; i++) { run.roleMoveToRight(); StandInEngine.RunFrame(); }
         NianBoss boss = UnityEngine.Object.FindObjectOfType<NianBoss>();
         Assert.NotNull(boss);
-        Assert.True(StandInEngine.RunUntil(() => { run.roleReleaseAttackSkill(); return boss.CheckDead(); }, 3000));
+        bool grabbed = false, finisher = false;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            grabbed |= PlayerControl.Instance.playerAction.curState == PlayerAction.ActionState.Bounce;
+            finisher |= PlayerControl.Instance.playerAction.curState == PlayerAction.ActionState.WeakFail;
+            run.roleReleaseAttackSkill();
+            return boss.CheckDead();
+        }, 3000));
+        Assert.True(grabbed && finisher);
         Assert.True(StandInEngine.RunUntil(() => LevelModelManager.Instance.isLevelFinish, 300));
         Assert.Empty(EnemyManager.instance.enemyList);
         int gold = ItemManager.instance.GetItem(ItemID.GOLD).Count, diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count;
@@ -361,5 +370,40 @@ public class GameSceneTrainTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => walkAndAttack(GroundManager.instance.curGround.name == "Road_1_4"), 3000));
         Assert.False(GroundManager.instance.openTrainMode);
         Assert.False(TrainContainer.instance.HasEnemyFields());
+    }
+}
+
+public class GameScenePropTests : GameSceneTest
+{
+    // Level 2: a killed enemy drops the prop its road record names (lostPropData: enemy 1 the blood prop); it arcs up
+    // and lands by the player, and the player touching it then gets its 20 blood.
+    [Fact]
+    public void AKilledEnemysBloodPropArcsLandsAndHealsThePlayerWhoTouchesIt()
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, 1);
+        ModelLevelManager.instance.CurLevelID = 2;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(RunUntilRunning());
+        UIInterface run = LTUIInterface.instance.mInf;
+        PropSpawn prop = null;
+        Assert.True(StandInEngine.RunUntil(() =>
+        {
+            if (EnemyManager.instance.enemyList.Any(e => Mathf.Abs(e.transform.position.z - PlayerControl.Instance.trans.position.z) < 3f)) run.roleReleaseAttackSkill();
+            else run.roleMoveToRight();
+            return (prop = Object.FindObjectOfType<PropSpawn>()) != null;
+        }, 3000));
+        Assert.StartsWith("PropBlood", prop.name);
+        Assert.True(StandInEngine.RunUntil(() => prop.transform.position.y > 1f, 100));
+        Assert.True(StandInEngine.RunUntil(() => prop.transform.position.y < 0.001f, 100));
+        StandInEngine.RunSeconds(1f); // its two bounces
+        Healthy healthy = PlayerControl.Instance.shipsContrl.healthy;
+        healthy.HealthyValue -= 30;
+        int blood = healthy.HealthyValue;
+        PlayerControl.Instance.trans.position = prop.transform.position;
+        StandInEngine.RunFrame();
+        Assert.False(prop.gameObject.activeSelf);
+        Assert.Equal(blood + 20, healthy.HealthyValue);
     }
 }

@@ -108,6 +108,10 @@ public static class Program
         spawn.trapNames = new[] { "Trap_1", "Trap_2", "Trap_3", "Trap_4" };
         spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };
         spawn.CoinNum = 10;
+        // The props an enemy drops (its lostPropData's prop n is props[n - 1]) and what they give: 20 blood, three rage points.
+        spawn.props = new[] { Resources.Load<GameObject>("Pickup/PropBlood"), Resources.Load<GameObject>("Pickup/PropAnger") };
+        spawn.props[0].GetComponent<PropSpawn>().propSpawnData = new[] { new PropSpawnData { type = PropSpawnType.血量, num = 20 } };
+        spawn.props[1].GetComponent<PropSpawn>().propSpawnData = new[] { new PropSpawnData { type = PropSpawnType.怒气, num = 3 } };
         foreach (string enemy in spawn.enemyNames)
             EnemyGraph.PutIn(Resources.Load<GameObject>("Enemy/" + enemy));
         // The boss (boss 1 of the level data) with its fireball.
@@ -173,6 +177,10 @@ public static class Program
         // The cameras look across the road (along -x, so the screen's left to right is the road's z) at the player.
         foreach (Camera camera in follow.cam)
             camera.transform.localRotation = Quaternion.Euler(0, -90, 0);
+        // The boss camera, off: a boss's finisher hands the view back from it (CameraFollow.ExitBossCamera).
+        follow.bossCamera = Child(cameraBox, "BossCamera");
+        follow.bossCamera.AddComponent<Camera>();
+        follow.bossCamera.SetActive(false);
         // The main camera's sideways pull while the player bounces off a pad.
         cameraBox.AddComponent<BounceCameraEffect>().target = follow.cam[0].transform;
         // The roads' background colour and fog, picked by a MapRandom entry's colorID and fogID (1).
@@ -282,7 +290,8 @@ public static class Program
     }
 
     // The fight's camera box (switched off): CameraFollow following target with the main and UI cameras, its spline
-    // interpolator, and the main camera's flash and shake (the finisher and the skills stop them).
+    // interpolator, and the main camera's flash and shake (the finisher and the skills stop them), its smooth shake
+    // (a hit's smoothShakeId n plays record n; record 1: a short sideways shake) and its white flash (CameraBlur).
     internal static CameraFollow CameraBox(Transform target)
     {
         GameObject cameraBox = Root("CameraBox");
@@ -292,6 +301,12 @@ public static class Program
         follow.cam = new[] { Child(cameraBox, "MainCamera").AddComponent<Camera>(), Child(cameraBox, "UICamera").AddComponent<Camera>() };
         cameraBox.AddComponent<CameraColorEffect>().m_camera = follow.cam[0];
         cameraBox.AddComponent<ShakeEffect>().m_shakeTarget = follow.cam[0].transform;
+        SmoothShakeEffect smooth = cameraBox.AddComponent<SmoothShakeEffect>();
+        smooth.shakeTarget = follow.cam[0].transform;
+        SmoothShakeAttribute left = new SmoothShakeAttribute { shakeDirect = SmoothShakeDirect.Left, shakeSpeed = 10f, shakeOffset = 0.2f };
+        smooth.shakeList = new[] { new SmoothShakeInfo { loopTimer = 2, shakeAttributes = new[] { left, new SmoothShakeAttribute { shakeDirect = SmoothShakeDirect.Right, shakeSpeed = 10f, shakeOffset = 0.2f } } } };
+        follow.cameraBlur = follow.cam[0].gameObject.AddComponent<CameraBlur>();
+        cameraBox.AddComponent<RunWatch>();
         return follow;
     }
 
