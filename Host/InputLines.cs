@@ -54,7 +54,7 @@ public static class InputLines
     }
 
     // Prints the run's road (its shown plans), the train ride's field, who holds the camera (the follow camera, or a
-    // road camera's clip) with its distance and height, and the fog, when they change.
+    // road camera's clip) with its distance and height, the fog and where its moving obstacles' models are, when they change.
     static string ShowRoad(string before)
     {
         if (GroundManager.instance == null || GroundManager.instance.curGround == null || CameraFollow.Instance == null) return before;
@@ -62,7 +62,9 @@ public static class InputLines
         string now = (road != null ? road.GetObstacleName() : GroundManager.instance.curGround.name)
             + (GroundManager.instance.openTrainMode ? ", on the train ride (field z " + GroundManager.instance.StartPoint().z.ToString("0") + ".." + GroundManager.instance.EndPoint().z.ToString("0") + ")" : "")
             + (CameraFollow.Instance.cam[0].gameObject.activeSelf ? ", the follow camera" : ", a road camera's clip") + " (distance " + CameraFollow.Instance.distance.ToString("0.#")
-            + ", height " + CameraFollow.Instance.height.ToString("0.#") + "), fog " + (RenderSettings.fog ? "on" : "off");
+            + ", height " + CameraFollow.Instance.height.ToString("0.#") + "), fog " + (RenderSettings.fog ? "on" : "off")
+            + string.Concat(GroundManager.instance.curGround.GetComponentsInChildren<ObstacleComponent>().Where(o => o.type == ObstacleType.两点移动)
+                .Select(o => ", a moving obstacle at z " + o.ObstacleTrans.position.z.ToString("0.0")));
         if (now != before) Console.WriteLine("[road] " + now + " (player at z " + PlayerControl.Instance.trans.position.z.ToString("0.0") + ")");
         return now;
     }

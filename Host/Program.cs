@@ -98,7 +98,7 @@ public static class Program
         }
         SpawnManager spawn = Child(managers, "SpawnManager").AddComponent<SpawnManager>();
         spawn.enemyNames = new[] { "Enemy_1", "Enemy_2" };
-        spawn.prefabNames = new[] { "Obstacle_1" };
+        spawn.prefabNames = new[] { "Obstacle_1", "Obstacle_2" };
         spawn.trapNames = new[] { "Trap_1", "Trap_2", "Trap_3", "Trap_4" };
         spawn.pickups = new[] { Resources.Load<GameObject>("Pickup/Coin"), Resources.Load<GameObject>("Pickup/Crystal") };
         spawn.CoinNum = 10;

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// An obstacle of an obstacle plan in the level data (ObstacleGroupData.obstacleInfoList): which pooled
-/// obstacle it is, the enemy field and wave it comes with and where it stands; its other settings are
-/// the obstacle's own.
+/// obstacle it is, the enemy field and wave it comes with, where it stands and, for a moving obstacle, how it is set
+/// going (activeType; for a trigger, its box's place and size), its speed and its end point (PointB); its other settings
+/// are the obstacle's own.
 /// </summary>
 public class ObstacleComponentFieldInfoData : IDataSerializable
 {
@@ -25,6 +26,21 @@ public class ObstacleComponentFieldInfoData : IDataSerializable
     [DataSerializable]
     public Vector3 localScale = Vector3.one;
 
+    [DataSerializable]
+    public ActiveType activeType;
+
+    [DataSerializable]
+    public Vector3 triggerPosition;
+
+    [DataSerializable]
+    public Vector3 triggerSize;
+
+    [DataSerializable]
+    public float moveSpeed;
+
+    [DataSerializable]
+    public Vector3 PointB;
+
     public void Serialize(DataSerializer dataSerializer)
     {
         dataSerializer.Serialize("obstacleID", ref obstacleID);
@@ -33,5 +49,10 @@ public class ObstacleComponentFieldInfoData : IDataSerializable
         dataSerializer.Serialize("localPosition", ref localPosition);
         dataSerializer.Serialize("localRotation", ref localRotation);
         dataSerializer.Serialize("localScale", ref localScale);
+        dataSerializer.Serialize("activeType", ref activeType);
+        dataSerializer.Serialize("triggerPosition", ref triggerPosition);
+        dataSerializer.Serialize("triggerSize", ref triggerSize);
+        dataSerializer.Serialize("moveSpeed", ref moveSpeed);
+        dataSerializer.Serialize("PointB", ref PointB);
     }
 }

@@ -34,6 +34,11 @@ public class ObstacleGroup : ObstacleGroupBase
             obstacleInfoList[i].localPosition = infos[i].localPosition;
             obstacleInfoList[i].localRotation = infos[i].localRotation;
             obstacleInfoList[i].localScale = infos[i].localScale;
+            obstacleInfoList[i].activeType = infos[i].activeType;
+            obstacleInfoList[i].triggerTargetInfo = new TriggerTargetInfo { localPosition = infos[i].triggerPosition, localRotation = Quaternion.identity,
+                localScale = Vector3.one, size = infos[i].triggerSize };
+            obstacleInfoList[i].moveSpeed = infos[i].moveSpeed;
+            obstacleInfoList[i].PointB = infos[i].PointB;
         }
         obstacleContainers = Create<ObstacleContainer, ObstacleContainerFieldInfoData>(data.obstacleContainerList, "ObstacleContainer", (c, d) =>
         {
