@@ -19,6 +19,17 @@ public abstract class GameSceneTest : EngineTest
         Assert.True(StandInEngine.RunUntil(() => Master.GameState == GameState.Running, 300));
     }
 
+    // Enters the map's level of that id (the ones before it open) from level 1's run, as the level map enters it.
+    protected static void EnterLevel(int id)
+    {
+        EnterLevel();
+        ItemManager.instance.AddItem(ItemID.Open_Level, id - 1);
+        ModelLevelManager.instance.CurLevelID = id;
+        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
+        StandInEngine.RunFrames(2);
+        Assert.True(RunUntilRunning());
+    }
+
     // Runs the level's start until it is running, reading through a story and taking the offer it shows (UISpeak: level 3 shows the wing).
     protected static bool RunUntilRunning()
     {
@@ -276,12 +287,7 @@ public class GameSceneProtectTests : GameSceneTest
     [Fact]
     public void LevelTwoIsLostWhenItsAnimalDies()
     {
-        EnterLevel();
-        ItemManager.instance.AddItem(ItemID.Open_Level, 1);
-        ModelLevelManager.instance.CurLevelID = 2;
-        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
-        StandInEngine.RunFrames(2);
-        Assert.True(RunUntilRunning());
+        EnterLevel(2);
         Assert.True(StandInEngine.RunUntil(() => GameObject.Find("PushUI") != null, 2500));
         Assert.Equal(0, GameDataManager.getVali(G_DataType.BASIC_SCORE));
         Assert.Equal(1000, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
@@ -349,12 +355,7 @@ public class GameSceneTrainTests : GameSceneTest
     [Fact]
     public void LevelFoursRoadSaysItsStoryThenRidesTheTrainToTheNextRoad()
     {
-        EnterLevel();
-        ItemManager.instance.AddItem(ItemID.Open_Level, 3);
-        ModelLevelManager.instance.CurLevelID = 4;
-        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
-        StandInEngine.RunFrames(2);
-        Assert.True(RunUntilRunning());
+        EnterLevel(4);
         UIInterface run = LTUIInterface.instance.mInf;
         Assert.True(StandInEngine.RunUntil(() => { run.roleMoveToRight(); return GameObject.Find(UISpeak.Name) != null; }, 300));
         UISpeak speak = GameObject.Find(UISpeak.Name).GetComponent<UISpeak>();
@@ -380,12 +381,7 @@ public class GameScenePropTests : GameSceneTest
     [Fact]
     public void AKilledEnemysBloodPropArcsLandsAndHealsThePlayerWhoTouchesIt()
     {
-        EnterLevel();
-        ItemManager.instance.AddItem(ItemID.Open_Level, 1);
-        ModelLevelManager.instance.CurLevelID = 2;
-        ModelLevelUIController.ModelLevelImpl.EnterModelLevel();
-        StandInEngine.RunFrames(2);
-        Assert.True(RunUntilRunning());
+        EnterLevel(2);
         UIInterface run = LTUIInterface.instance.mInf;
         PropSpawn prop = null;
         Assert.True(StandInEngine.RunUntil(() =>
