@@ -20,18 +20,16 @@ public static class Program
     /// combo, a swipe), the level's story (three lines, said on the first entry only), the run to its end (the player runs up to each enemy and attacks it until the field's
     /// five are killed, then comes back to the two chests, hits them ahead and behind and turns down the chest's offer), the result with its
     /// stars and rewards, and back to the map.</summary>
-    public static readonly string[] DefaultPath =
+    public static readonly string[] DefaultPath = new[]
     {
         "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
         "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "attack", "wait 1", "attack 1.6 0.4", "wait 2", "swipe right 0.5",
-        "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3",
-        "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
-        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
-        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
-        "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4", "swipe right 0.3", "attack 2 0.4",
+        "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext",
+    }.Concat(Enumerable.Repeat(new[] { "swipe right 0.3", "attack 2 0.4" }, 18).SelectMany(step => step)).Concat(new[]
+    {
         "wait 5", "swipe left 0.8", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
         "tap GameRunUI OnClickLevelEndPush false", "wait 12", "tap UIGameResult OnClickMap", "wait 2",
-    };
+    }).ToArray();
 
     /// <summary>Builds scene 0, then plays the input lines on the frame loop and prints the run's state.</summary>
     public static void Run(IEnumerable<string> lines)

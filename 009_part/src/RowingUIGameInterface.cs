@@ -99,9 +99,15 @@ public class RowingUIGameInterface : UIInterface
     {
         SkillConfig skill = SkillManager.instance.getSkillAttrsBySkillID(skillID);
         bool used = release && skill != null && UseSkill(skill, 0);
-        float ready;
-        if (release && !used) Debug.Log("技能" + skillID + "未释放" + (m_skillReadyTime.TryGetValue(skillID, out ready) && ready > Time.time ? "：冷却中，还有" + (ready - Time.time).ToString("0.0") + "秒" : ""));
+        if (release && !used) Debug.Log("技能" + skillID + "未释放" + (CoolDownLeft(skillID) > 0f ? "：冷却中，还有" + CoolDownLeft(skillID).ToString("0.0") + "秒" : ""));
         return used;
+    }
+
+    // The seconds until a skill the player cast is ready again (0 once its cool-down is over, or never cast).
+    private float CoolDownLeft(int skillID)
+    {
+        float ready;
+        return m_skillReadyTime.TryGetValue(skillID, out ready) ? Mathf.Max(0f, ready - Time.time) : 0f;
     }
 
     public bool UseSkill(int skillId, int skillLevel, ref float duration)
@@ -120,8 +126,7 @@ public class RowingUIGameInterface : UIInterface
     /// </summary>
     public bool CanUseSkill(SkillConfig skill, int buttonID)
     {
-        float ready;
-        return Master.IsGameRun() && !SkillManage.isSkill() && skill.isGet() && !(m_skillReadyTime.TryGetValue(skill.skillID, out ready) && ready > Time.time);
+        return Master.IsGameRun() && !SkillManage.isSkill() && skill.isGet() && CoolDownLeft(skill.skillID) == 0f;
     }
 
     public bool UseSkill(SkillConfig skill, int buttonID)
