@@ -18,16 +18,17 @@ public static class Program
     /// <summary>The player's default path from the first screen: the loading screen, the cover, the main menu,
     /// the level map, level 1's details and its start, the opening, the tutorial a new player meets (a tap, the
     /// combo, a swipe), the level's story (three lines, said on the first entry only), the run to its end (the player runs up to each enemy and attacks it until the field's
-    /// five are killed, then comes back to the two chests, hits them ahead and behind and turns down the chest's offer), the result with its
+    /// five are killed, runs on to the field's right end, from there comes back to where the two chests are both within
+    /// reach, hits them and turns down the chest's offer), the result with its
     /// stars and rewards, and back to the map.</summary>
     public static readonly string[] DefaultPath = new[]
     {
         "wait 3", "tap SelectModelUI OnClickStart", "tap UIMain OnClickLevelMap", "tap LevelMapUI OnClickLevel 1",
         "tap ModelLevelShowPanel OnClickStartGame", "wait 2", "attack", "wait 1", "attack 1.6 0.4", "wait 2", "swipe right 0.5",
         "wait 12", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext", "tap UISpeak OnClickNext",
-    }.Concat(Enumerable.Repeat(new[] { "swipe right 0.3", "attack 2 0.4" }, 18).SelectMany(step => step)).Concat(new[]
+    }.Concat(Enumerable.Repeat(new[] { "swipe right 0.3", "attack 2 0.4" }, 24).SelectMany(step => step)).Concat(new[]
     {
-        "wait 5", "swipe left 0.8", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1", "wait 1.5", "swipe right 0.3", "attack 3 1", "wait 1.5", "swipe left 0.3", "attack 3 1",
+        "wait 5", "swipe right 1.2", "swipe left 0.9", "attack 3 1", "wait 1.5",
         "tap GameRunUI OnClickLevelEndPush false", "wait 12", "tap UIGameResult OnClickMap", "wait 2",
     }).ToArray();
 
