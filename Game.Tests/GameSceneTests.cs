@@ -110,6 +110,17 @@ public class GameScenePlayerTests : GameSceneTest
         Assert.Equal(PlayerControl.Instance.shipsContrl.healthy.maxHP, PlayerControl.Instance.shipsContrl.healthy.HealthyValue);
     }
 
+    // A revive in a countdown level (level 4, 100 s) gives its clock half its time, once: 50 s after a revive at 0.
+    [Fact]
+    public void ARevivedCountdownLevelGetsHalfItsTimeOnce()
+    {
+        EnterLevel(4);
+        Assert.True(StandInEngine.RunUntil(() => UIManager.instance.GetPanel("PushUI") != null && Master.GameState == GameState.Pause, 6000));
+        ItemManager.instance.AddItem(ItemID.DIAMOND, 10);
+        UIManager.instance.GetPanel("PushUI").GetComponent<PushUI>().OnClickRevive();
+        Assert.Equal("50", GameRunUI.instance.m_textCountDown.text);
+    }
+
     // A loss: the revive offer turned down, the loss's screen goes back to the map, the level's stamina spent and nothing won.
     [Fact]
     public void ALostRunGoesBackToTheMenus()
@@ -371,6 +382,16 @@ public class GameSceneTrainTests : GameSceneTest
         Assert.True(StandInEngine.RunUntil(() => walkAndAttack(GroundManager.instance.curGround.name == "Road_1_4"), 3000));
         Assert.False(GroundManager.instance.openTrainMode);
         Assert.False(TrainContainer.instance.HasEnemyFields());
+    }
+
+    // A fall into the road's fall zone (DeadTrigger) puts the runner at the zone's respawn point, past the gap.
+    [Fact]
+    public void AFallPutsTheRunnerAtTheFallZonesRespawnPoint()
+    {
+        EnterLevel(4);
+        DeadTrigger zone = Object.FindObjectOfType<DeadTrigger>();
+        zone.SendMessage("OnTriggerEnter", PlayerControl.Instance.GetComponent<Collider>());
+        Assert.Equal(zone.GetResurrectPosition(), PlayerControl.Instance.trans.position);
     }
 }
 

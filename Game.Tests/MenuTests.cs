@@ -158,6 +158,24 @@ public class MenuTests : EngineTest
         Assert.StartsWith("Player_2", PreviewScenes.instance.m_transformContainerRole.GetComponentInChildren<PlayerModelController>().name);
     }
 
+    // Every role's skills play in the skill panel's preview (元气弹 and 陨石天降 threw where the menus have no camera box).
+    [Fact]
+    public void EveryRolesSkillsPlayInTheSkillPanelsPreview()
+    {
+        OpenCover();
+        Debug.lines.Clear();
+        for (int showIndex = 1; showIndex <= RoleManager.instance.getRoleCount(); showIndex++)
+            for (int index = 0; index < 3; index++)
+            {
+                RoleAttr role = RoleManager.instance.getRoleAttrsByItemIDByIndex(showIndex);
+                SkillUI.Show(role.itemID, null, index, PayPosCustom.TYPE_GetNull);
+                string kind = SkillBase.getStringName((SkillManage.TypeSkill)SkillManager.instance.getSkillAttrsBySkillID(role.skillInfoIds[index]).skillType);
+                Assert.True(StandInEngine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<SkillBase>(), skill => ("Skill/" + skill.name).StartsWith(kind)), 300), kind);
+                StandInEngine.RunSeconds(2f);
+            }
+        Assert.DoesNotContain(Debug.lines, line => line.StartsWith("Exception"));
+    }
+
     [Fact]
     public void ThePayButtonsShowTheirPricesInCoinsAndMoney()
     {

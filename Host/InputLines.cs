@@ -12,6 +12,7 @@
 //   wait <seconds>                the frames of that much game time run
 //   # ...                         a comment
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -22,9 +23,7 @@ public static class InputLines
     public static void Run(IEnumerable<string> lines)
     {
         string shown = "", fighters = "", road = "";
-        // A fall zone's event (DeadTrigger): where the player fell and the zone's respawn point.
-        GameEventDispatcher.addListener(CharacterGetDeathEvent.Name, (sender, e) => Console.WriteLine("[road] the player fell into "
-            + ((DeadTrigger)sender).name + " (" + ((CharacterGetDeathEvent)e).deathType + "), its respawn point z " + ((DeadTrigger)sender).GetResurrectPosition().z.ToString("0.0")));
+        GameEventDispatcher.addListener(CharacterGetDeathEvent.Name, (sender, e) => PlayerControl.Instance.StartCoroutine(Fell((DeadTrigger)sender, ((CharacterGetDeathEvent)e).deathType)));
         foreach (string raw in lines)
         {
             shown = ShowScreen(shown);
@@ -51,6 +50,16 @@ public static class InputLines
         ShowScreen(shown);
         ShowEnemies(fighters);
         ShowRoad(road);
+    }
+
+    // A fall zone's event (DeadTrigger), told at the frame's end: where the player fell, the zone's respawn point and where the
+    // player stands then.
+    static IEnumerator Fell(DeadTrigger zone, DeathType type)
+    {
+        float z = PlayerControl.Instance.trans.position.z;
+        yield return new WaitForEndOfFrame();
+        Console.WriteLine("[road] the player fell into " + zone.name + " (" + type + ") at z " + z.ToString("0.0") + ", its respawn point z "
+            + zone.GetResurrectPosition().z.ToString("0.0") + "; the player stands at z " + PlayerControl.Instance.trans.position.z.ToString("0.0"));
     }
 
     // Prints the run's road (its shown plans), the train ride's field, who holds the camera (the follow camera, or a
@@ -88,7 +97,7 @@ public static class InputLines
     }
 
     // Prints the panels on screen, with their pay buttons' prices, when they change (UIManager holds them as its
-    // children) and the run's or the PK's tutorial prompt.
+    // children), the run's or the PK's tutorial prompt, the skill the preview plays, and a countdown level's clock.
     static string ShowScreen(string before)
     {
         var names = new List<string>();
@@ -98,11 +107,15 @@ public static class InputLines
         if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy)
             foreach (GameRunTeaching step in GameRunUI.instance.m_teachUI.m_listTeaching)
                 if (step.gameObject.activeSelf) names.Add("the tutorial's " + step.type + " prompt");
+        if (PreviewScenes.instance != null && PreviewScenes.instance.gameObject.activeInHierarchy)
+            foreach (SkillBase skill in UnityEngine.Object.FindObjectsOfType<SkillBase>())
+                names.Add("the preview's " + skill.name);
         if (PKGameRunPanel.instance != null && PKGameRunPanel.instance.gameObject.activeInHierarchy)
             foreach (GameObject step in PKGameRunPanel.instance.m_teachUI.m_listTeaching)
                 if (step.activeSelf) names.Add("the PK tutorial's " + step.transform.parent.name + " prompt");
         string now = string.Join(", ", names);
-        if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now));
+        if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now) + (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy
+            && GameRunUI.instance.m_textCountDown.gameObject.activeSelf ? ", the clock " + GameRunUI.instance.m_textCountDown.text : ""));
         return now;
     }
 

@@ -1,6 +1,6 @@
 // The start's watch on what a run shows and no log line tells (on the camera box the start builds): a "[show]" line
 // when the main camera's smooth shake starts, its white flash turns on or off, a drop's coins or props fly, land
-// or are picked up, an enemy dies (its box off, its death effect), or the protected animal's
+// or are picked up, an enemy rolls or dies (its box off, its death effect), or the protected animal's
 // blood bar shows or hides.
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ public class RunWatch : MonoBehaviour
         Show("props", Drop(FindObjectsOfType<PropSpawn>().Select(p => p.transform), "props"));
         Show("dead", string.Join(", ", FindObjectsOfType<Enemy>().Where(e => e.transform.position.y < 500f && !e.GetComponent<BoxCollider>().enabled)
             .Select(e => e.name + " dies: its trigger box off" + (e.transform.Find("deadEffect").GetComponent<ParticleSystem>().isPlaying ? ", its death effect playing" : ""))));
+        Show("roll", string.Join(", ", FindObjectsOfType<Enemy>().Where(e => e.IFsm.Fsm.ActiveStateName == "翻滚").Select(e => e.name + " rolls away from the hit")));
         ProtectedNpc npc = FindObjectOfType<ProtectedNpc>();
         if (npc != null && npc.hpBar != null)
             Show("bar", "the animal's blood bar is " + (npc.hpBar.gameObject.activeSelf ? "shown" : "hidden"));

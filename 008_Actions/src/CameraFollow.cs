@@ -409,7 +409,7 @@ public class CameraFollow : MonoBehaviour
     {
         get
         {
-            if (instance == null)
+            if (instance == null && GameObject.Find("CameraBox") != null)
             {
                 instance = GameObject.Find("CameraBox").GetComponent<CameraFollow>();
             }

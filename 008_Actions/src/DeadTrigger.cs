@@ -12,6 +12,7 @@ public class DeadTrigger : MonoBehaviour
 
             if (PlayerControl.Instance != null)
             {
+                PlayerControl.Instance.trans.position = GetResurrectPosition();
             }
         }
     }

@@ -33,7 +33,6 @@ public class PushUI : MonoBehaviour
         }
         GameHelper.HidePanelPoor(UIManager.instance, Name);
         PlayerControl.Instance.Resurrection();
-        LevelModelManager.Instance.Resurrection();
     }
 
     public void OnClickGiveUp()
