@@ -104,7 +104,8 @@ public static class InputLines
         if (UIManager.instance != null)
             foreach (Transform panel in UIManager.instance.transform)
                 if (panel.gameObject.activeSelf) names.Add(panel.name + Prices(panel));
-        if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy)
+        bool run = GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy;
+        if (run)
             foreach (GameRunTeaching step in GameRunUI.instance.m_teachUI.m_listTeaching)
                 if (step.gameObject.activeSelf) names.Add("the tutorial's " + step.type + " prompt");
         if (PreviewScenes.instance != null && PreviewScenes.instance.gameObject.activeInHierarchy)
@@ -114,8 +115,8 @@ public static class InputLines
             foreach (GameObject step in PKGameRunPanel.instance.m_teachUI.m_listTeaching)
                 if (step.activeSelf) names.Add("the PK tutorial's " + step.transform.parent.name + " prompt");
         string now = string.Join(", ", names);
-        if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now) + (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy
-            && GameRunUI.instance.m_textCountDown.gameObject.activeSelf ? ", the clock " + GameRunUI.instance.m_textCountDown.text : ""));
+        if (now != before) Console.WriteLine("[screen] " + (now.Length == 0 ? "no panel" : now)
+            + (run && GameRunUI.instance.m_textCountDown.gameObject.activeSelf ? ", the clock " + GameRunUI.instance.m_textCountDown.text : ""));
         return now;
     }
 

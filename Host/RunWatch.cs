@@ -21,9 +21,10 @@ public class RunWatch : MonoBehaviour
         Show("flash", follow.cameraBlur.enabled ? "the camera's white flash is on" : "the camera's white flash is off");
         Show("coins", Drop(FindObjectsOfType<PickupSpawn>().Select(c => c.transform), "coins"));
         Show("props", Drop(FindObjectsOfType<PropSpawn>().Select(p => p.transform), "props"));
-        Show("dead", string.Join(", ", FindObjectsOfType<Enemy>().Where(e => e.transform.position.y < 500f && !e.GetComponent<BoxCollider>().enabled)
+        Enemy[] enemies = FindObjectsOfType<Enemy>();
+        Show("dead", string.Join(", ", enemies.Where(e => e.transform.position.y < 500f && !e.GetComponent<BoxCollider>().enabled)
             .Select(e => e.name + " dies: its trigger box off" + (e.transform.Find("deadEffect").GetComponent<ParticleSystem>().isPlaying ? ", its death effect playing" : ""))));
-        Show("roll", string.Join(", ", FindObjectsOfType<Enemy>().Where(e => e.IFsm.Fsm.ActiveStateName == "翻滚").Select(e => e.name + " rolls away from the hit")));
+        Show("roll", string.Join(", ", enemies.Where(e => e.IFsm.Fsm.ActiveStateName == "翻滚").Select(e => e.name + " rolls away from the hit")));
         ProtectedNpc npc = FindObjectOfType<ProtectedNpc>();
         if (npc != null && npc.hpBar != null)
             Show("bar", "the animal's blood bar is " + (npc.hpBar.gameObject.activeSelf ? "shown" : "hidden"));
