@@ -490,8 +490,7 @@ public class IOSSDK : MonoBehaviour
 
 
     /// <summary>
-    /// Unlike most wrappers, this one has no platform check, so the extern is reached on every
-    /// platform.
+    /// The callback is stored on every platform; the extern is reached only on iOS.
     /// </summary>
     public static void ShowCDKeyView(OnServerCallback callback)
     {
@@ -499,7 +498,8 @@ public class IOSSDK : MonoBehaviour
         {
             onShowCDKeyViewCallback = callback;
         }
-        _GameCenterShowCDKeyView();
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            _GameCenterShowCDKeyView();
     }
 
     /// <summary>
@@ -1237,8 +1237,9 @@ public class IOSSDK : MonoBehaviour
         if (failBack != null)
             onSendWeChatFail = failBack;
 
-        // No platform check here, unlike ShareWeChat.
-        _GameCenterShareToWechat(isShareFriend, title, desc, iconUrl, shareUrl);
+        // Handlers are stored before the platform check, unlike ShareWeChat.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            _GameCenterShareToWechat(isShareFriend, title, desc, iconUrl, shareUrl);
     }
 
     internal static void ShareToWechatImage(bool isShareFriend, string title, string desc, string iconUrl, string imageData, OnSendWeChatResult successBack, OnSendWeChatResult failBack)
@@ -1247,7 +1248,8 @@ public class IOSSDK : MonoBehaviour
             onSendWeChatSuccess = successBack;
         if (failBack != null)
             onSendWeChatFail = failBack;
-        _GameCenterShareToWechatImage(isShareFriend, title, desc, iconUrl, imageData);
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            _GameCenterShareToWechatImage(isShareFriend, title, desc, iconUrl, imageData);
     }
 
     public static void ShareWeChat(string score, OnSendWeChatResult successBack, OnSendWeChatResult failBack)
