@@ -71,6 +71,8 @@ public class MathUtils
     public static Vector3 InsideUnitHemisphere(Vector3 up)
     {
         Vector3 randomVec = Random.insideUnitSphere;
+        if (Vector3.Dot(randomVec, up) < 0.0f)
+            randomVec = -randomVec;
         return Mathf.Abs(Vector3.Dot(randomVec, up)) * randomVec.normalized;
     }
 
