@@ -148,7 +148,7 @@ public class ButtonPayConfig : MonoBehaviour
         // An id of -1 means there is no pay config, so the button is treated as free.
         if (id != -1) m_payConfig = PayConfigManager.getPayConfig(id);
         else m_payConfig = null;
-        init(m_payConfig, callbackPrice, stringPrice, stringPriceNot, type, Level, true);
+        init(m_payConfig, callbackPrice, stringPrice, stringPriceNot, type, Level, showButton);
     }
 
     public void init(PayConfigItem payItem, CallBack_Bool_V callbackPrice,
@@ -461,7 +461,7 @@ public class ButtonPayConfig : MonoBehaviour
         string str;
 
         char[] s0;
-        if (numPrice.Length > 2)
+        if (numPrice.Length >= 2)
         {
             s0 = numPrice.Substring(0, 2).ToCharArray();
         }
