@@ -119,6 +119,7 @@ using System.Collections.Generic;
 	public static void Dispatch(DortanorEvent evt)
 	{
 
+		bool wasDispatching = dispatching;
 		dispatching = true;
 
 		string evtName = evt.name;
@@ -147,8 +148,8 @@ using System.Collections.Generic;
 
 
         
-		// Queued removals are applied only here, after both tables have been walked.
-		if (purge.Count != 0)
+		// Queued removals are applied only here, by the outermost dispatch, after both tables have been walked.
+		if (!wasDispatching && purge.Count != 0)
 		{
 			foreach (KeyValuePair<string, DortanorEventDelegate> key in purge)
 			{
@@ -164,7 +165,7 @@ using System.Collections.Generic;
 		}
 
 		
-		dispatching = false;
+		dispatching = wasDispatching;
 	}
 	/// <summary>
 	/// One shared instance; DortanorEvent is a struct, so GetEvent returns a copy and the caller's
