@@ -97,6 +97,7 @@ public class DortanorFollow : MonoBehaviour
     void SetFollow()
     {
         Start();
+        if (target != null) this.enabled = true;
         Update();
     }
 }
