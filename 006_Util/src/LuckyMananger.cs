@@ -25,7 +25,7 @@ public class LuckyMananger : MonoBehaviour {
 
 	public static LuckyMananger instance {
 		get{
-			if(s_instance == null)
+			if(ReferenceEquals(s_instance, null))
 			{
 				s_instance  = new LuckyMananger();
 				s_instance.init();
