@@ -15,6 +15,7 @@ public class ModelLevelGameMessage
 	public ModelLevelGameMessage(ModelLevelMessage message)
 	{
 		this.starConditions=new int[message.getStarCondition().Length];
+		System.Array.Copy(message.getStarCondition(), this.starConditions, this.starConditions.Length);
 		this.iconSpriteName=message.iconSpriteName;
 		this.targetID=message.levelTargetID;
 		this.unit=message.Unit;
