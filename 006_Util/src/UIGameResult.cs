@@ -415,10 +415,12 @@ public class UIGameResult : IptvPanel {
         listList.Add(m_listRewardItem2);
         // 只显示获得得星级的
         for (int i = 0; i < listList.Count; i++) {
-            // Rows beyond the number of reward tiers are hidden through the parent of that row's
-            // received marker, so m_listObjectReceived needs at least three entries.
+            // Rows beyond the number of reward tiers are hidden, and the others shown again, through the
+            // parent of that row's received marker, so m_listObjectReceived needs at least three entries.
             if (i >= m_message.Star_Reward.Length) {
                 m_listObjectReceived[i].transform.parent.gameObject.SetActive(false);
+            } else {
+                m_listObjectReceived[i].transform.parent.gameObject.SetActive(true);
             }
         }
         // Uses the smaller of the tier count and three, so extra tiers are ignored.
@@ -472,10 +474,12 @@ public class UIGameResult : IptvPanel {
     }
     public void OnDoubleReward() {
         string str = "Congratulations!You get:";
-        // Lists every tier's rewards as "nameXcount" lines for the alert.
+        // Grants every tier's rewards a second time (the win granted them once) and lists them as
+        // "nameXcount" lines for the alert.
         for (int i = 0; i < m_message.Star_Reward.Length; i++) {
             for (int j = 0; j < m_message.Star_Reward[i].Count; j++) {
                 Item item = ItemManager.instance.CloneItem(m_message.Star_Reward[i][j].itemId, m_message.Star_Reward[i][j].Count);
+                ItemManager.instance.AddItem(item.itemId, item.Count);
                 str += item.name + "X" + item.Count + "\n";
             }
         }
