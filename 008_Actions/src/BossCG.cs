@@ -16,7 +16,7 @@ public class BossCG : MonoBehaviour {
 	public void Reset()
 	{
 		m_animator.gameObject.SetActive(true);
-		m_animator.Play("CG");
+		m_animator.Play("CG", 0, 0f);
 		// Holds the CG clip frozen on its first frame until init runs.
 		m_animator.speed = 0f;
 		m_objectBoss.SetActive(false);
@@ -37,7 +37,7 @@ public class BossCG : MonoBehaviour {
 	{
 		m_objectBoss.SetActive(true);
 		m_animator.speed = 1f;
-		m_animator.Play("CG");
+		m_animator.Play("CG", 0, 0f);
 		// Applies the clip immediately so the state info is current before the coroutine polls it.
 		m_animator.Update(0f);
 		instance = this;
