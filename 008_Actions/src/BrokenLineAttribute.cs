@@ -236,12 +236,15 @@ public class BrokenLineAttribute
 			triggerTarget.localPosition = info.triggerTargetInfo.localPosition;
 			triggerTarget.localRotation = info.triggerTargetInfo.localRotation;
 			triggerTarget.localScale = info.triggerTargetInfo.localScale;
-			BoxCollider box = triggerTarget.gameObject.AddComponent<BoxCollider>();
+			BoxCollider box = triggerTarget.gameObject.GetComponent<BoxCollider>();
+			if (box == null)
+				box = triggerTarget.gameObject.AddComponent<BoxCollider>();
 			box.center = info.triggerTargetInfo.center;
 			box.size = info.triggerTargetInfo.size;
 			box.isTrigger = true;
 			triggerTarget.gameObject.layer = LayerMask.NameToLayer ("Obstacle");
-			triggerTarget.gameObject.AddComponent<ActiveTrigger> ();
+			if (triggerTarget.gameObject.GetComponent<ActiveTrigger> () == null)
+				triggerTarget.gameObject.AddComponent<ActiveTrigger> ();
 		}
 	}
 
