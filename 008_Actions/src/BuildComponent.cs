@@ -217,7 +217,7 @@ public class BuildComponent : MonoBehaviour
     private void UpdateRotation()
     {
         // Rotation never sets isMoveEnd, so it spins for as long as the obstacle is enabled.
-        trans.RotateAroundLocal(direction, speed * Time.deltaTime);
+        trans.Rotate(direction, speed * Mathf.Rad2Deg * Time.deltaTime, Space.World);
     }
 
     public void Serialize(BuildComponentInfo info)
