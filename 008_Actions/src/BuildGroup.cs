@@ -253,11 +253,11 @@ public class BuildGroup : MonoBehaviour
 
 				GameObject build = SpawnManager.Instance.GetBuildObjectInEdit(buildList[i].buildName);
 
+				Vector3 localScale = buildList[i].localScale;
 				if (buildList[i].buildName.Contains("PK背景"))
 				{
-					// This changes the stored entry, so every rebuild grows these buildings by
-					// another 10%.
-					buildList[i].localScale = buildList[i].localScale * 1.1f;
+					// Only the built object is scaled by 10%; the stored entry stays as it is.
+					localScale = localScale * 1.1f;
 				}
 
 				if (build != null)
@@ -265,7 +265,7 @@ public class BuildGroup : MonoBehaviour
 					build.transform.parent = transform;
 					build.transform.localPosition = buildList[i].localPosition;
 					build.transform.localRotation = Quaternion.Euler(buildList[i].localRotation);
-					build.transform.localScale = buildList[i].localScale;
+					build.transform.localScale = localScale;
 					build.SetActive(true);
 					BuildComponent buildComp = build.GetComponent<BuildComponent>();
 					if (buildComp != null)
@@ -581,13 +581,12 @@ public class BuildGroupTransition
 		info.buildName = data.buildName;
 		info.localPosition = data.localPosition;
 		info.localRotation = data.localRotation;
+		info.localScale = data.localScale;
 		if (info.buildName.Contains("PK背景"))
 		{
-			// Scales the source data object itself, so converting the same data twice gives 1.13 ×
-			// 1.13.
-			data.localScale = data.localScale * 1.13f;
+			// Only the converted entry is scaled; the source data stays as it is.
+			info.localScale = data.localScale * 1.13f;
 		}
-		info.localScale = data.localScale;
 		// Always allocated, even with no component data, so Deserialize never gets a null info.
 		info.buildCompInfo = new BuildComponentInfo();
 		if (data.buildCompInfo != null)
