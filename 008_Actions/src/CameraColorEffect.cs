@@ -17,6 +17,7 @@ public class CameraColorEffect : MonoBehaviour
     private float m_Fduration = 0f;
 
     private int m_layerOld = -1;
+    private bool m_layerSaved = false;
     private Color m_colorOld;
     private int m_layerShake;
 
@@ -35,8 +36,9 @@ public class CameraColorEffect : MonoBehaviour
     {
         // The original mask and colour are saved once, so later calls never capture a flashed
         // state as the original.
-        if(m_layerOld == -1)
+        if(!m_layerSaved)
         {
+            m_layerSaved = true;
             m_layerOld = m_camera.cullingMask;
             m_colorOld = m_camera.backgroundColor;
         }
@@ -49,7 +51,7 @@ public class CameraColorEffect : MonoBehaviour
     void ResetLayer()
     {
         // Nothing has been saved yet, so there is nothing to restore.
-        if (m_layerOld == -1)
+        if (!m_layerSaved)
             return;
 
         m_camera.cullingMask = m_layerOld;
@@ -58,6 +60,11 @@ public class CameraColorEffect : MonoBehaviour
         if (m_isGame)
         {
             CameraFollow.Instance.cam[1].enabled = true;
+        }
+
+        if (GameControl.instance != null && GameControl.instance.isPKMode)
+        {
+            CameraFollow.Instance.audienceCamera.enabled = true;
         }
     }
 
