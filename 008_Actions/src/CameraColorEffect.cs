@@ -62,7 +62,7 @@ public class CameraColorEffect : MonoBehaviour
             CameraFollow.Instance.cam[1].enabled = true;
         }
 
-        if (GameControl.instance != null && GameControl.instance.isPKMode)
+        if (GameControl.instance != null && GameControl.instance.isPKMode && CameraFollow.Instance.audienceCamera != null)
         {
             CameraFollow.Instance.audienceCamera.enabled = true;
         }
@@ -95,7 +95,7 @@ public class CameraColorEffect : MonoBehaviour
 
     IEnumerator corountine_color()
     {
-        if (GameControl.instance != null && GameControl.instance.isPKMode){
+        if (GameControl.instance != null && GameControl.instance.isPKMode && CameraFollow.Instance.audienceCamera != null){
            CameraFollow.Instance.audienceCamera.enabled = false;
         }
         initLayer();
@@ -138,7 +138,7 @@ public class CameraColorEffect : MonoBehaviour
         }
         ResetLayer();
 
-        if (GameControl.instance != null && GameControl.instance.isPKMode) {
+        if (GameControl.instance != null && GameControl.instance.isPKMode && CameraFollow.Instance.audienceCamera != null) {
             CameraFollow.Instance.audienceCamera.enabled = true;
         }
     }

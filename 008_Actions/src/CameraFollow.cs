@@ -143,7 +143,8 @@ public class CameraFollow : MonoBehaviour
     {
         curEffectTime = 0;
         cam[0].enabled = false;
-        audienceCamera.enabled = false;
+        if (audienceCamera != null)
+            audienceCamera.enabled = false;
         cam[1].clearFlags = CameraClearFlags.SolidColor;
 
         // 一个周期的颜色变化时间
@@ -162,7 +163,8 @@ public class CameraFollow : MonoBehaviour
         }
 
         cam[0].enabled = true;
-        audienceCamera.enabled = true;
+        if (audienceCamera != null)
+            audienceCamera.enabled = true;
         cam[1].clearFlags = CameraClearFlags.Depth;
         isPKEndCameraEffectPlaying = false;
 
