@@ -21,6 +21,8 @@ public class DebugLog : MonoBehaviour {
         // GroundManager.instance is fetched lazily, since it may not exist yet at Start.
         if (groundManager == null)
             groundManager = GroundManager.instance;
+        if (groundManager == null)
+            return;
 
         if (groundManager.curGround != null)
         {
