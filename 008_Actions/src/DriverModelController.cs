@@ -75,6 +75,8 @@ public class DriverModelController : MonoBehaviour {
 	public void onSkillEnd()
 	{
 		isSkilling = false;
+		if(driverOriginalVec != Vector3.zero && gameObject.transform.parent != null)
+			gameObject.transform.parent.localScale = driverOriginalVec;
 	}
 	
 	public void onSkillEndAniStart()
