@@ -650,10 +650,12 @@ public class Enemy : EnemyBase
 
     IEnumerator OnHurtCoroutine()
     {
-        isHurt.Value = true;
+        if (isHurt != null)
+            isHurt.Value = true;
         // Waits one frame, so the FSM sees isHurt as true for exactly one update.
         yield return 1;
-        isHurt.Value = false;
+        if (isHurt != null)
+            isHurt.Value = false;
     }
 
     #region 普通受伤
@@ -1077,8 +1079,8 @@ public class Enemy : EnemyBase
         {
             this.absorbData = absorbData;
 
-			// The target keeps the enemy's own x, so the pull only moves it in y and z. The
-			// direction is fixed here and is not recomputed while moving.
+			// The target keeps the enemy's own x, so the pull only moves it in y and z (only z
+			// without centre absorb). The direction is fixed here and is not recomputed while moving.
 			target.x = trans.position.x;
 			absorbTarget = target;
 			absorbStartspeed = 0;
@@ -1089,7 +1091,8 @@ public class Enemy : EnemyBase
 				isAbsorbStart = true;
 			else
 			{
-				target.y = trans.position.y;
+				absorbTarget.y = trans.position.y;
+				absorbForward = (absorbTarget - trans.position).normalized;
 				// Without centre absorb, the pull only starts for an enemy at zero height;
 				// isAbsorb is still set, so a later call returns false.
 				isAbsorbStart= curHeight.Value == 0;
