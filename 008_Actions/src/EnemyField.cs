@@ -451,7 +451,7 @@ public class EnemyField : MonoBehaviour
                 {
                     if (obstaclesContainer[i].GetActiveEnemyID() == enemyBase.Index)
                     {
-                        obstacles[i].SetActiveEnemy(enemyBase);
+                        obstaclesContainer[i].SetActiveEnemy(enemyBase);
                     }
                 }
             }

@@ -25,7 +25,7 @@ public class ObstacleContainer : MonoBehaviour
 
     public Transform Child;
 
-    private Enemy activeEnemy;
+    private EnemyBase activeEnemy;
 
     private void OnDrawGizmos()
     {
@@ -231,7 +231,7 @@ public class ObstacleContainer : MonoBehaviour
         }
     }
 
-    public void SetActiveEnemy(Enemy enemy)
+    public void SetActiveEnemy(EnemyBase enemy)
     {
         activeEnemy = enemy;
     }
