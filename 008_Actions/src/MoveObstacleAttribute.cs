@@ -212,7 +212,7 @@ public class MoveObstacleAttribute
     {
         if (!A_B)
         {
-            child.Translate(PointB.normalized * Speed * Time.deltaTime, Space.Self);
+            child.localPosition += PointB.normalized * Speed * Time.deltaTime;
             // In local space the path runs from the local origin towards PointB. PointA sets no
             // direction and is used only as the restart position.
             if (Vector3.Dot(PointB, PointB - child.localPosition) <= 0)
@@ -244,7 +244,7 @@ public class MoveObstacleAttribute
         }
         else
         {
-            child.Translate(-PointB.normalized * Speed * Time.deltaTime, Space.Self);
+            child.localPosition -= PointB.normalized * Speed * Time.deltaTime;
             // The return leg ends when the local position projects onto the origin or past it. It
             // snaps to zero, not to PointA.
             if (Vector3.Dot(PointB, child.localPosition) <= 0)
