@@ -293,6 +293,7 @@ public class NianBoss : EnemyBase
 	{
 		// The candidate positions use the player's x and y and the boss's z. They are spread along
 		// z in steps of fireBallDis out to fireBallRange.
+		fireBallPosList.Clear();
 		Vector3 pos = PlayerControl.Instance.trans.position;
 		pos.z = trans.position.z;
 		fireBallPosList.Add(pos);
@@ -886,6 +887,8 @@ public class NianBoss : EnemyBase
 	{
 		if (!bossAni.isPlaying && !cameraAni.isPlaying)
 		{
+			if(PetControl.instance)
+				PetControl.instance.isFollowPlayer = true;
 			EnemyManager.instance.ResumeAllEnemysByBoss();
 
 			CameraFollow.Instance.cam[0].gameObject.SetActive(true);
