@@ -832,6 +832,8 @@ public class PKAIAction : MonoBehaviour
                     effectsTime[i][j] = 0;
                     for (int k = 0; k < attackEffects[i][j].Length; k++)
                     {
+                        if (attackEffects[i][j][k] == null)
+                            continue;
                         if (active)
                         {
                             attackEffects[i][j][k].transform.localPosition = attackEffectsComp[i][j][k].localPos;
@@ -852,6 +854,8 @@ public class PKAIAction : MonoBehaviour
             specialEffectsTime = 0;
             for (int i = 0; i < specialAttackEffects.Length; i++)
             {
+                if (specialAttackEffects[i] == null)
+                    continue;
                 if (active)
                 {
                     specialAttackEffects[i].transform.localPosition = specialAttackEffectsComp[i].localPos;

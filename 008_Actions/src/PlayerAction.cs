@@ -2033,6 +2033,8 @@ public class PlayerAction : MovementBehaviour
 					effectsTime[i][j] = 0;
                     for (int k = 0; k < attackEffects[i][j].Length; k++)
 					{
+						if (attackEffects[i][j][k] == null)
+							continue;
 						if (active) {
 							attackEffects[i][j][k].transform.localPosition = attackEffectsComp[i][j][k].localPos;
 							attackEffects[i][j][k].SetActive(false);
@@ -2050,6 +2052,8 @@ public class PlayerAction : MovementBehaviour
 			specialEffectsTime = 0;
 			for (int i = 0; i < specialAttackEffects.Length; i++)
 			{
+				if (specialAttackEffects[i] == null)
+					continue;
 				if (active) {
 					specialAttackEffects[i].transform.localPosition = specialAttackEffectsComp[i].localPos;
 					specialAttackEffects[i].SetActive(false);
