@@ -193,6 +193,7 @@ public class PKAIControl : MonoBehaviour
         rollDelayTimer = 0;
         isBeSkillHurting = false;
         hasWin = false;
+        attackEnd = false;
 
         aiID = playerId;
         aiWeaponId = PKWeaponId;
@@ -251,15 +252,17 @@ public class PKAIControl : MonoBehaviour
         }
         else
         {
-            // When model loading fails, the method returns early with aiID reset to 0. In that
-            // case aiModelCtrl, turnDir, the action state and the pet are not set up by this call.
+            // When model loading fails, init runs again with the default role (0), its model data
+            // included, as ShipsControl.createPlayer does; only if that also fails are aiModelCtrl,
+            // turnDir, the action state and the pet left not set up.
             ModelInfoItem item = gameModelHelper.loadModle(aiID < 100 ? aiID + 100 : aiID);
             if (item.modelObj == null)
             {
                 HowinLog.Error("人物模型加载失败！！！");
                 if (UIManager.instance != null)
                     UIManager.instance.showAlertTip("当前选择角色发生错误，使用默认角色进行游戏！");
-                aiID = 0;
+                if (playerId != 0)
+                    init(0, PKWeaponId, hasWing, hasSkin, petId);
                 return;
             }
             Player = item.modelObj;
