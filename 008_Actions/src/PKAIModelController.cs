@@ -134,9 +134,9 @@ public class PKAIModelController : MonoBehaviour
 				}
 			}
 		}
-		if (wingControl != null)
+		if (wingControl != null && wingTrans != null)
 		{
-			// Assumes a wing was found, because wingTrans is read here without a null check.
+			// Only runs when a wing was found, because wingTrans is read here.
 			wingControl.Init(wingTrans.GetComponentInChildren<Animator>());
 		}
 	}
