@@ -64,6 +64,8 @@ public class PickupSpawn : MonoBehaviour
         this.target = target;
         outScreenAngle = angle;
         curState = State_Lost;
+        // A pooled pickup may come back with an auto pickup still pending from its last use.
+        startAutoPickup = false;
         InitLost();
 
         LostItemManager.instance.AddPickup(this);
