@@ -55,6 +55,11 @@ public class PickupSpawnGroup : MonoBehaviour {
 	/// </summary>
 	public void ShowPickup()
 	{
+		if (pickupArr != null) {
+			for (int i = 0; i < pickupArr.Length; i++) {
+				HidePickup(i);
+			}
+		}
 		pickupArr = null;
 		pickupArr = new GameObject[position.Length];
 		boxPosId = -1;
