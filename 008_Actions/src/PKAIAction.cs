@@ -1287,7 +1287,7 @@ public class PKAIAction : MonoBehaviour
                     {
                         // Effect lifetimes count down in the AI attack clock's time scale, so
                         // hit-stops and speed curves also stretch the effects.
-                        effectsTime[i][j] -= (Time.deltaTime * aiCtrl.AIAttackEffectGlobalClock.timeScale);
+                        effectsTime[i][j] -= (Time.deltaTime * (aiCtrl.AIAttackEffectGlobalClock != null ? aiCtrl.AIAttackEffectGlobalClock.timeScale : 1f));
                         if (effectsTime[i][j] <= 0)
                         {
                             effectsTime[i][j] = 0;

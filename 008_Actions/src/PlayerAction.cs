@@ -1827,7 +1827,7 @@ public class PlayerAction : MovementBehaviour
 						// Normal attack effects count down on the AttackEffect clock, so they last
 						// longer while it is slowed. The special attack countdown above uses plain
 						// time.
-						effectsTime[i][j] -= Time.deltaTime * AttackEffectGlobalClock.timeScale;
+						effectsTime[i][j] -= Time.deltaTime * (AttackEffectGlobalClock != null ? AttackEffectGlobalClock.timeScale : 1f);
 						if (effectsTime[i][j] <= 0) {
 							effectsTime[i][j] = 0;
 							for (int k = 0; k < attackEffects[i][j].Length; k++) {
