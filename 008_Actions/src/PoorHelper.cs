@@ -47,12 +47,12 @@ public class PoorHelper : MonoBehaviour
     {
         do
         {
-            // A missing skill reference is logged by object name, but the m_isRun read that
-            // follows still goes through it.
+            // A missing skill reference is logged by object name, and the countdown then
+            // advances as if the skill were running.
             if (m_skillbase == null) { 
                 Debug.LogError(name);
             }
-            if (m_isRun)
+            if (m_skillbase == null || m_isRun)
                 delay -= Time.deltaTime;
             yield return null;
         } while (delay > 0);
