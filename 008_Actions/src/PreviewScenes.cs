@@ -528,7 +528,7 @@ public class PreviewScenes : MonoBehaviour
             {
                 // Uses m_roleID, not roleid, so the hidden-player substitution doesn't affect
                 // position.
-                m_transformContainerRole.localPosition = m_postionRoleBattle[Mathf.Min(m_roleID, m_postionRoleBattle.Length - 1)].localPosition;
+                m_transformContainerRole.localPosition = m_postionRoleBattle[Mathf.Clamp(m_roleID, 0, m_postionRoleBattle.Length - 1)].localPosition;
                 m_modelControlRole.ShowAttackEffect(m_roleID);
             }
 
