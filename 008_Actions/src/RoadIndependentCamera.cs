@@ -56,7 +56,7 @@ public class RoadIndependentCamera : MonoBehaviour
                     // 8 with triggerDis 10 gives -2, and the player is shifted by that amount
                     // along GetForwardDirect.
                     float disErr = transform.position.z - PlayerControl.Instance.trans.position.z - triggerDis;
-                    PlayerControl.Instance.trans.position -= PlayerControl.Instance.GetForwardDirect() * disErr;
+                    PlayerControl.Instance.trans.position += PlayerControl.Instance.GetForwardDirect() * disErr;
 
                     TriggerResult(PlayerControl.Instance.trans.position, null);
                 }
