@@ -93,15 +93,15 @@ public class RoadModelConfig
         {
             start = new GameObject("start");
             start.transform.parent = root;
-            // The markers sit under root, not parent, so parent's local offset and Euler angles
-            // are added.
-            start.transform.localPosition = GetWaypointPosition(waypoints[0]) + parent.localPosition;
-            start.transform.localRotation = Quaternion.Euler(GetWaypointRotation(waypoints[0]).eulerAngles + parent.localRotation.eulerAngles);
+            // The markers sit under root, not parent, so waypoint placements are taken through
+            // parent's full transform.
+            start.transform.position = parent.TransformPoint(GetWaypointPosition(waypoints[0]));
+            start.transform.rotation = parent.rotation * GetWaypointRotation(waypoints[0]);
 
             end = new GameObject("end");
             end.transform.parent = root;
-            end.transform.localPosition = GetWaypointPosition(waypoints[waypoints.Count - 1]) + parent.localPosition;
-            end.transform.localRotation = Quaternion.Euler(GetWaypointRotation(waypoints[waypoints.Count - 1]).eulerAngles + parent.localRotation.eulerAngles);
+            end.transform.position = parent.TransformPoint(GetWaypointPosition(waypoints[waypoints.Count - 1]));
+            end.transform.rotation = parent.rotation * GetWaypointRotation(waypoints[waypoints.Count - 1]);
         }
 
         //为了让FieldManage中第一个Ground取得
