@@ -161,11 +161,14 @@ public class ShipsControl : MonoBehaviour
                 if (UIManager.instance != null)
                     UIManager.instance.showAlertTip("当前选择角色发生错误，使用默认角色进行游戏！");
                
-                // Retries with role 0 and skin 0. The return stops the failed pass from continuing
-                // with a null model.
-                playerId = 0;
-                skinId = 0;
-                createPlayer();
+                // Retries with role 0 and skin 0, unless role 0 itself failed. The return stops the
+                // failed pass from continuing with a null model.
+                if (playerId != 0)
+                {
+                    playerId = 0;
+                    skinId = 0;
+                    createPlayer();
+                }
                 return;
             }
             Player = player.modelObj;
