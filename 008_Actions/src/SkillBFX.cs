@@ -126,12 +126,13 @@ public class SkillBFX : SkillBase
                         obj.transform.position = start + m_playerTransform.up * m_height - m_playerTransform.forward * m_offsetZ;
                     }
 
+                    bool isLastWave = i == tmp - 1;
                     obj.GetComponent<SkillCollider>().initSkill(m_speed, m_speedAdd, start, delegate()
                     {
                         var temp = SkillHelper.InstanceObject(getStringName(m_type) + "_4");
                         // The impact knocks up only when spawned from the last wave of its batch;
-                        // i is captured per loop, so each callback keeps its own wave.
-                        SkillCollider.initSkillBase(temp, this, m_isHitFly ? i == tmp - 1 : false,userIsPKAI);
+                        // the wave check is taken per projectile, so each callback keeps its own wave.
+                        SkillCollider.initSkillBase(temp, this, m_isHitFly ? isLastWave : false,userIsPKAI);
 
                         temp.transform.SetParent(m_transformParent);
                         temp.transform.localRotation = m_playerTransform.rotation;
