@@ -152,6 +152,11 @@ public class SkillCollider : MonoBehaviour
     /// 用于特殊碰撞，列表第二种碰撞等待前一种碰撞完毕才开始改变
     /// </summary>
     List<EnemyBase> m_listEnemy = new List<EnemyBase>();
+    /// <summary>
+    /// 延迟碰撞中等待受击的PK对象
+    /// </summary>
+    List<PKAIControl> m_listPKAI = new List<PKAIControl>();
+    private bool m_isPendingPKHero = false;
 
     /// <summary>
     /// 是否间断性碰撞
@@ -434,6 +439,7 @@ public class SkillCollider : MonoBehaviour
                     else
                     {
                         ai.isBeSkillHurting = true;
+                        m_listPKAI.Add(ai);
                         StartCoroutine("coroutine_collider_PKAI", ai);
                     }
                 }
@@ -455,6 +461,7 @@ public class SkillCollider : MonoBehaviour
                         else
                         {
                             PlayerControl.Instance.isBeSkillHurting = true;
+                            m_isPendingPKHero = true;
                             StartCoroutine("coroutine_collider_PKHero");
                         }
                     }
@@ -494,6 +501,7 @@ public class SkillCollider : MonoBehaviour
         }
         initCollider(TypeShake.ColliderEnenemy);
         aiCtrl.isBeSkillHurting = false;
+        m_listPKAI.Remove(aiCtrl);
     }
     private IEnumerator coroutine_collider_PKHero()
     {
@@ -505,6 +513,7 @@ public class SkillCollider : MonoBehaviour
         }
         initCollider(TypeShake.ColliderEnenemy);
         PlayerControl.Instance.isBeSkillHurting = false;
+        m_isPendingPKHero = false;
     }
 
     private IEnumerator coroutine_collider(EnemyBase e)
@@ -517,6 +526,19 @@ public class SkillCollider : MonoBehaviour
 
     public void OnDisable()
     {
+        for (int i = 0; i < m_listPKAI.Count; i++)
+        {
+            if (m_listPKAI[i] != null)
+            {
+                m_listPKAI[i].isBeSkillHurting = false;
+            }
+        }
+        m_listPKAI.Clear();
+        if (m_isPendingPKHero)
+        {
+            m_isPendingPKHero = false;
+            PlayerControl.Instance.isBeSkillHurting = false;
+        }
         if (m_listEnemy.Count > 0)
         {
             for (int i = 0; i < m_listEnemy.Count; i++)
