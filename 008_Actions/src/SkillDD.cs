@@ -35,7 +35,7 @@ public class SkillDD : SkillBase
             m_current++;
             GameObject obj = SkillHelper.InstanceObject(getStringName(m_type) + "_1");
             // Only the hit at index m_count can be marked last, and only for hit-fly skills.
-            SkillCollider.initSkillBase(obj, this, m_isHitFly ? m_tmp == m_count : false, userIsPKAI);
+            SkillCollider.initSkillBase(obj, this, m_isHitFly ? m_current == m_count : false, userIsPKAI);
             obj.transform.SetParent(m_transformParent);
             obj.transform.localRotation = m_playerTransform.rotation;
             obj.transform.localScale = Vector3.one;
