@@ -142,6 +142,30 @@ public class PKTests : EngineTest
         Assert.True(PKAIControl.Instance.hasWin);
     }
 
+    // The player's tornado (火龙卷) hurts an opponent held in its reach once every PKAttackCD (0.3 s), through
+    // both of its stages.
+    [Fact]
+    public void TheTornadoHurtsTheOpponentOncePerItsDuelTick()
+    {
+        PKAIControl ai = StartFight(0, 0);
+        GameControl.instance.isStopPKAISkill = true;
+        ai.maxHP = ai.curHP = 1000000;
+        SkillBase skill = SkillBase.create(SkillManage.TypeSkill.火龙卷, SkillManager.instance.getSkillAttrsBySkillID(6), true, false, s => { });
+        skill.initSkill();
+        int hits = 0;
+        float seconds = 0f;
+        while (!skill.isFinish && seconds < 10f)
+        {
+            ai.trans.position = PlayerControl.Instance.trans.position + new Vector3(0f, 0f, 0.5f);
+            int before = ai.curHP;
+            StandInEngine.RunFrames(1);
+            seconds += Time.deltaTime;
+            if (ai.curHP < before) hits++;
+        }
+        Assert.True(skill.isFinish);
+        Assert.InRange(hits, 1, seconds / 0.3f + 1);
+    }
+
     // The finisher is paid with the rage the fight fills.
     [Fact]
     public void TheFinisherIsRefusedBelowFullRage()

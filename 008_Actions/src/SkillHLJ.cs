@@ -41,7 +41,7 @@ public class SkillHLJ : SkillBase {
 			// the effect appears.
 			PKTimer = 0;
 		}
-		else if (GameControl.instance != null && GameControl.instance.isPKMode)
+		else if (!m_isTime1 && GameControl.instance != null && GameControl.instance.isPKMode)
 		{
 			PKTimer += Time.deltaTime;
 			if (PKTimer >= PKAttackCD)
@@ -84,7 +84,7 @@ public class SkillHLJ : SkillBase {
 			SkillHelper.DestroyObjectDelay(obj, m_lifeTime2);
 			PKTimer = 0;
 		}
-		else if (GameControl.instance != null && GameControl.instance.isPKMode)
+		else if (m_isTime1 && GameControl.instance != null && GameControl.instance.isPKMode)
 		{
 			PKTimer += Time.deltaTime;
 			if (PKTimer >= PKAttackCD)
