@@ -252,6 +252,7 @@ public static class SkillHelper
                                 // spin starts in place.
                                 if (skillData.m_moveSpeed <= 0f)
                                 {
+                                    skill.IDataSelf.m_vec3PositionStart = skill.IMono.transform.position;
                                     setSkillTypeState(skill, 1);
                                 }
                                 else
