@@ -73,12 +73,13 @@ public class SkillWJJ : SkillBase
                     obj.transform.position = point + m_playerTransform.up *m_height + m_playerTransform.forward *UnityEngine.Random.Range(-m_offsetZ, m_offsetZ)
 															;
 
+                    bool impactHitFly = m_isHitFly ? i == tmp - 1 : false;
                     // On arrival an impact piece appears where this one stopped; this piece is
                     // kept for m_lifeTime1 more.
                     obj.GetComponent<SkillCollider>().initSkill(m_speed, m_speedAdd, point, 
                                                           delegate() {
                             GameObject obj1 = SkillHelper.InstanceObject (getStringName(m_type) + "_2");
-                            SkillCollider.initSkillBase(obj1, this, m_isHitFly?i == tmp-1:false, userIsPKAI);
+                            SkillCollider.initSkillBase(obj1, this, impactHitFly, userIsPKAI);
                             obj1.transform.SetParent (m_transformParent);
                             obj1.transform.localRotation = m_playerTransform.rotation;
                             obj1.transform.localScale = Vector3.one;
