@@ -95,6 +95,7 @@ public class SpawnManager : MonoBehaviour
         // The pool is emptied only after every pooled child is destroyed, so no key keeps entries
         // pointing at destroyed objects.
         objectDicPool.Clear();
+        LoadSpecialAsset();
         DataController.GCCollect();
 
         for (int i = 0; i < CoinNum; i++)
