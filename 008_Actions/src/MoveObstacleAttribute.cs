@@ -295,12 +295,15 @@ public class MoveObstacleAttribute
             triggerTarget.localPosition = obsInfo.triggerTargetInfo.localPosition;
             triggerTarget.localRotation = obsInfo.triggerTargetInfo.localRotation;
             triggerTarget.localScale = obsInfo.triggerTargetInfo.localScale;
-            BoxCollider bc = triggerTarget.gameObject.AddComponent<BoxCollider>();
+            BoxCollider bc = triggerTarget.gameObject.GetComponent<BoxCollider>();
+            if (bc == null)
+                bc = triggerTarget.gameObject.AddComponent<BoxCollider>();
             bc.center = obsInfo.triggerTargetInfo.center;
             bc.size = obsInfo.triggerTargetInfo.size;
             bc.isTrigger = true;
             bc.gameObject.layer = LayerMask.NameToLayer("Obstacle");  //强制设置障碍物碰撞层
-            bc.gameObject.AddComponent<ActiveTrigger>();
+            if (bc.gameObject.GetComponent<ActiveTrigger>() == null)
+                bc.gameObject.AddComponent<ActiveTrigger>();
         }
     }
 
