@@ -41,8 +41,10 @@ public class TrapBullet : MonoBehaviour {
     private float GetTotalTime(float startSpeed,float gravity,float height) {
         // Solves height = startSpeed*t + 0.5*gravity*t² for t. With startSpeed 10, gravity -10 and
         // height -5, the roots are -0.41 and 2.41, so 2.41 is returned.
-        float totalTime1 = (-startSpeed + Mathf.Sqrt(startSpeed * startSpeed + 2 * gravity * height)) / gravity;
-        float totalTime2 = (-startSpeed - Mathf.Sqrt(startSpeed * startSpeed + 2 * gravity * height)) / gravity;
+        // A target above the arc's peak is treated as the peak, so the bullet lands at the top of its arc.
+        float root = Mathf.Sqrt(Mathf.Max(0f, startSpeed * startSpeed + 2 * gravity * height));
+        float totalTime1 = (-startSpeed + root) / gravity;
+        float totalTime2 = (-startSpeed - root) / gravity;
         if (totalTime1 < 0)
             return totalTime2;
         else if (totalTime2 < 0)
@@ -50,8 +52,7 @@ public class TrapBullet : MonoBehaviour {
         else if(totalTime1 >= 0 && totalTime2 >= 0)
             return Mathf.Min(totalTime1, totalTime2);
         
-        // Reached only when the square root is NaN, meaning the target height is above the arc's
-        // peak.
+        // Reached only when an input value is NaN.
         return 0;
     }
 
