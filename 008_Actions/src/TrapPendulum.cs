@@ -45,7 +45,7 @@ public class TrapPendulum : TrapBase
     float curSpeed;
 
     /// <summary>
-    /// The axis is read once, from the child's orientation at Awake.
+    /// The axis is the child's own local axis, chosen once at Awake.
     /// </summary>
     void Awake()
     {
@@ -54,15 +54,15 @@ public class TrapPendulum : TrapBase
         //获得物体的上向量
         if (rotateType == RotateType.X轴)
         {
-            rotateAxis = child.right;
+            rotateAxis = Vector3.right;
         }
         else if (rotateType == RotateType.Y轴)
         {
-            rotateAxis = child.up;
+            rotateAxis = Vector3.up;
         }
         else
         {
-            rotateAxis = child.forward;
+            rotateAxis = Vector3.forward;
         }
     }
     protected override TrapDataBase GetTrapData()

@@ -25,15 +25,15 @@ public class TrapRotateRound : TrapBase
         //获得物体的上向量
         if (rotateType == RotateType.X轴)
         {
-            rotateAxis = child.right;
+            rotateAxis = Vector3.right;
         }
         else if (rotateType == RotateType.Y轴)
         {
-            rotateAxis = child.up;
+            rotateAxis = Vector3.up;
         }
         else
         {
-            rotateAxis = child.forward;
+            rotateAxis = Vector3.forward;
         }
     }
 
