@@ -100,7 +100,7 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	public bool IsPKTutorialType(PKTutorialType type) {
-		return !GameControl.instance.isPKMode && isTutorial && pkType == type;
+		return GameControl.instance.isPKMode && isTutorial && pkType == type;
 	}
 
 	public bool IsPKTutorialTypeEscept(PKTutorialType type) {
