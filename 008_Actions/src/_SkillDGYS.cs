@@ -65,6 +65,7 @@ public class SkillDGYS : SkillBase
         offset = right * offset.x + up * offset.y + forward * offset.z; //关键代码
         // Targets are measured from the start point, not from the previous target.
         m_vec3Final = m_vec3PlayerPointStart + offset;
+        offset = m_vec3Final - m_playerTransform.position;
         m_vec3Direction = offset.normalized; //关键代码
         // Clamping the divisor avoids division by zero; offset length 3 over time 0.5 gives speed
         // 6.
