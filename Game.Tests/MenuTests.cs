@@ -158,6 +158,23 @@ public class MenuTests : EngineTest
         Assert.StartsWith("Player_2", PreviewScenes.instance.m_transformContainerRole.GetComponentInChildren<PlayerModelController>().name);
     }
 
+    // Turning down the offer to buy the role browsed to in the level details shows an owned role instead.
+    [Fact]
+    public void DecliningToBuyTheBrowsedRoleShowsAnOwnedOne()
+    {
+        OpenCover();
+        LevelMapUI.Show();
+        LevelMapUI.instance.OnClickLevel(1);
+        StandInEngine.RunSeconds(1f);
+        ModelLevelMapShowPanel panel = ModelLevelMapShowPanel.instance;
+        panel.m_ShowCustom = PayPosCustom.TYPE_GetRoleUI;
+        panel.OnClickNextModel();
+        Assert.StartsWith("Player_2", panel.m_model.getModel().name);
+        panel.OnClickStartGame();
+        Object.FindObjectOfType<UIQuickToBuyView>().OnClickCancel();
+        Assert.StartsWith("Player_1", panel.m_model.getModel().name);
+    }
+
     // Every role's skills play in the skill panel's preview (元气弹 and 陨石天降 threw where the menus have no camera box).
     [Fact]
     public void EveryRolesSkillsPlayInTheSkillPanelsPreview()

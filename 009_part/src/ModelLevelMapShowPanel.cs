@@ -741,9 +741,9 @@ public class ModelLevelMapShowPanel : IptvPanel
             var rollAvaliable = GameHelper.getListAvailableIsGet(RoleManager.instance);
             m_showIndex = (rollAvaliable[UnityEngine.Random.Range(0, rollAvaliable.Count)] as RoleAttr).showIndex;
 
-            // Passing true re-derives m_showIndex from the current role, replacing the random
-            // pick. isModel false keeps the model.
-            Refresh(true, false);
+            // Passing false keeps the random pick of m_showIndex. isModel true reloads the model
+            // for that role.
+            Refresh(false, true);
             UIQuickToBuyView.Hide();
         }
     }
