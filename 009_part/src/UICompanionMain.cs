@@ -502,8 +502,8 @@ public class UICompanionMain : MonoBehaviour
     {
         if (m_config.isGet())
         {
-            // Walks the slots in order and acts on the first slot that holds this companion
-            // (removing it) or is empty (filling it).
+            // Removes this companion from the slot that holds it. If it is in no slot, the first
+            // empty slot is filled.
             List<int> list = CompanionManager.instance.ICurrentIDs;
             for (int i = 0; i < list.Count; i++)
             {
@@ -516,7 +516,7 @@ public class UICompanionMain : MonoBehaviour
                     Refresh(isFighting: false);
                     return;
                 }
-                else if (list[i] == -1)
+                else if (list[i] == -1 && !list.Contains(m_config.itemID))
                 {
                     list[i] = m_config.itemID;
                     CompanionManager.instance.ICurrentIDs = list;
