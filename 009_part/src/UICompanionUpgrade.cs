@@ -188,6 +188,11 @@ public class UICompanionUpgrade : MonoBehaviour
         // m_payData must implement IPropertyData. Otherwise config is null and the call throws.
         IPropertyData config = m_payData as IPropertyData;
         AdditionItem addition = AdditionManager.instance.GetAddition(config.getPropertyDataByLevel(GameHelper.getLevel(m_payData), 0));
+        m_listPropertyUpgrade[0].text = addition.descList[0];
+        m_listPropertyUpgrade[1].text = addition.descList[1];
+        addition = AdditionManager.instance.GetAddition(config.getPropertyDataByLevel(GameHelper.getLevel(m_payData), 1));
+        m_listPropertyUpgrade[2].text = addition.descList[0];
+        m_listPropertyUpgrade[3].text = addition.descList[1];
         if (!GameHelper.isMaxLevel(m_payData))
         {
             // Entries 4 and 5 hold the name and value of property 0 at the next level, and entries
