@@ -59,20 +59,20 @@ public class UIMaskHide : MonoBehaviour
     }
     public void initStart()
     {
-        DOTween.Pause(m_tween);
+        if (m_tween != null) m_tween.Pause();
         m_rect.SetSizeWithCurrentAnchors(m_type, m_start);
         show();
     }
     public void initFinal()
     {
-        DOTween.Pause(m_tween);
+        if (m_tween != null) m_tween.Pause();
         m_rect.SetSizeWithCurrentAnchors(m_type, m_final);
         show();
     }
     public Tweener init(bool isForward)
     {
         // Pausing the running tween first keeps it from overwriting the size set next.
-        DOTween.Pause(m_tween);
+        if (m_tween != null) m_tween.Pause();
         if (isForward)
         {
             initStart();

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): the DOTween static class, the tween settings chained after a tween and
+// Stand-in for DOTween (DG.Tweening): the DOTween static class, the tween settings chained after a tween, a tween's Pause and
 // the Transform shortcuts (DOMove, DOLocalMove, DOScale, DOShakePosition, DOBlendableLocalMoveBy).
 using System;
 using UnityEngine;
@@ -18,13 +18,13 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>Pauses the live tweens with this id or target (or this tween itself); returns how many.</summary>
+        /// <summary>Pauses the live tweens with this id or target; returns how many.</summary>
         public static int Pause(object targetOrId)
         {
             int n = 0;
             if (targetOrId == null) return 0;
             foreach (Tween t in TweenDriver.live)
-                if (t.playing && (targetOrId == t || Is(targetOrId, t.id) || Is(targetOrId, t.target))) { t.playing = false; n++; }
+                if (t.playing && (Is(targetOrId, t.id) || Is(targetOrId, t.target))) { t.playing = false; n++; }
             return n;
         }
         static bool Is(object key, object value) { return value is UnityEngine.Object ? ReferenceEquals(key, value) : Equals(key, value); }
@@ -44,6 +44,11 @@ namespace DG.Tweening
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         /// <summary>Plays the tween from its end value back to the value the target has now.</summary>
         public static Tweener From(this Tweener t) { t.MakeFrom(); return t; }
+    }
+
+    public static class TweenExtensions
+    {
+        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
     }
 
     public static class ShortcutExtensions
