@@ -171,10 +171,10 @@ public class UIPackagePetAnimation : MonoBehaviour
     void RandomPlay()
     {
         // Once every pet has played, all entries except the last index are dropped, so the pet
-        // that just played is not picked again straight away.
+        // that just played is not picked again straight away. With a single pet all are dropped.
         if (m_listInt.Count == m_petAnimator.Count)
         {
-            m_listInt.RemoveRange(0, m_listInt.Count - 1);
+            m_listInt.RemoveRange(0, m_listInt.Count > 1 ? m_listInt.Count - 1 : m_listInt.Count);
         }
         // The max of the int overload is exclusive, so ind is in the range 0 to Count-1.
         ind = Random.Range(0, m_petAnimator.Count);
