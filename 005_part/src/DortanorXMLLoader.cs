@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using XMLParser.Serialization;
+using System.Xml.Serialization;
 using Object = UnityEngine.Object;
 
 /// <summary>
