@@ -29,13 +29,13 @@ namespace ServerLib
 
 namespace ruler.serverConnector
 {
-    /// <summary>The game names this namespace (ModelLevelManager.cs) and takes nothing from it.</summary>
+    /// <summary>The game names this namespace (ModelLevelMessages.cs) and takes nothing from it.</summary>
     internal static class NamespaceMarker { }
 }
 
 namespace Howell.dataTable
 {
-    /// <summary>The game names this namespace (ModelLevelManager.cs) and takes nothing from it.</summary>
+    /// <summary>The game names this namespace (ModelLevelMessages.cs) and takes nothing from it.</summary>
     internal static class NamespaceMarker { }
 }
 
