@@ -1,4 +1,4 @@
-// 002_part: Delay hides its object when enabled and shows it again after delayTime.
+// Delay hides its object when enabled and shows it again after delayTime.
 using UnityEngine;
 using Xunit;
 

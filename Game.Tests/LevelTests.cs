@@ -1,4 +1,4 @@
-// The level module (006_Util) as scene 0 sets it up: the level, story and lucky tables, the entry check, the
+// The level module as scene 0 sets it up: the level, story and lucky tables, the entry check, the
 // level end and its rewards, the result screen, the stories and the per-level rewards.
 using System.Linq;
 using UnityEngine;

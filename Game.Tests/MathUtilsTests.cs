@@ -1,4 +1,4 @@
-// 003_Example MathUtils: curves, planes, segment projection, intercept, angles and small helpers.
+// MathUtils: curves, planes, segment projection, intercept, angles and small helpers.
 // LineIntersection and InsideUnitHemisphere are known stubs and not tested.
 using System.Linq;
 using UnityEngine;

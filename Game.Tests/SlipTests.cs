@@ -1,4 +1,4 @@
-// The plain slips of 008_Actions that give a wrong result, each shown through the game's own code:
+// The plain slips of the game's actions that give a wrong result, each shown through the game's own code:
 // the enemy bullets' flight (EnemyBullet), an obstacle's idle clip and chain of clips (ObstacleComponent).
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// 005_part: DortanorXMLLoader and DortanorSoundManager, on XML configs written into a temp Resources folder.
+// DortanorXMLLoader and DortanorSoundManager, on XML configs written into a temp Resources folder.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,6 +1,6 @@
 // The level enemies' behaviour graph, which the game keeps as a PlayMaker asset: put into the enemy's view where the
 // start builds the level's scene, in its plainest working form. Its variables are the ones the game's Enemy reads, its
-// states are made of the game's enemy actions (008 HutongGames actions) and the stand-in's built-in ones, and its
+// states are made of the game's enemy actions (the HutongGames actions) and the stand-in's built-in ones, and its
 // transitions are named by the events the game's code sends (进入受伤状态, 进入被技能攻击, 技能进入3, FINISHED).
 //   wait for the field → entrance (是否出场状态 cleared) → stand (hit? player near? move on the path)
 //   → attack (wind-up, then Enemy.AttackPlayer, then a pause; a shooting enemy, whose view has a shootPoint, fires its

@@ -96,7 +96,7 @@ public enum RankEnum{
 }
 #endregion
 
-#if false // declared again in 009_part/src/UIModelHelper.cs, whose copy is the one built
+#if false // declared again in UIModelHelper.cs, whose copy is the one built
 /// <summary>
 /// 商店打开类型
 /// </summary>

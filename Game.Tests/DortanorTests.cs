@@ -1,11 +1,11 @@
-// 005_part: event dispatcher, encrypted prefs and values, pool, flag and joined ints, singletons, TransformDic,
+// The Dortanor tools: event dispatcher, encrypted prefs and values, pool, flag and joined ints, singletons, TransformDic,
 // DortanorFollow and DortanorMonoMove.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Part005Tests : EngineTest
+public class DortanorTests : EngineTest
 {
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(expected == actual, $"expected {expected}, got {actual}");
 

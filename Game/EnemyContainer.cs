@@ -95,7 +95,7 @@ public class EnemyContainer : MonoBehaviour {
 	}
 }
 
-#if false // the same class as 007_part/src/EnemyContainerData.cs, whose IDataSerializable copy is the one built
+#if false // the same class as EnemyContainerData.cs, whose IDataSerializable copy is the one built
 //EnemyContainer 对应的编辑器序列化配置类
 [System.Serializable]
 public class EnemyContainerData

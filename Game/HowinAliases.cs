@@ -1,4 +1,4 @@
-// The other parts spell the 005 logger and inspector markers with the Howin prefix, and call HowinMonoUtil without its namespace.
+// The game's files spell the Dortanor logger and inspector markers with the Howin prefix, and call HowinMonoUtil without its namespace.
 global using HowinLog = DortanorLog;
 global using HowinInspectorLabel = DortanorInspectorLabel;
 global using HowinInspectorHide = DortanorInspectorHide;
