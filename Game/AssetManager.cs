@@ -164,7 +164,7 @@ public class AssetManager : MonoBehaviour
             GameObject prefab = (GameObject)Resources.Load("Scene" + next + "/" + _tag,typeof(GameObject));
             if(prefab != null)
             {
-                result = (GameObject)GameObject.Instantiate(prefab);
+                result = GameObject.Instantiate(prefab);
                 HowinLog.Error("*********map: " + result.name + " error********");
                 result.name = _tag;
                 Resources.UnloadUnusedAssets();

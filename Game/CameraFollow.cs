@@ -788,7 +788,7 @@ public class CameraFollow : MonoBehaviour
     {
         cam[0].gameObject.SetActive(false);
         bossCamera.SetActive(true);
-        Camera c = bossCamera.GetComponentInChildren<Camera>() as Camera;
+        Camera c = bossCamera.GetComponentInChildren<Camera>();
         c.clearFlags = cam[0].clearFlags;
         c.backgroundColor = cam[0].backgroundColor;
         // The boss camera copies the main view and draws the layers of both cameras, because it
@@ -872,7 +872,7 @@ public class CameraFollow : MonoBehaviour
         {
             if (bossCam == null)
             {
-                bossCam = bossCamera.GetComponentInChildren<Camera>() as Camera;
+                bossCam = bossCamera.GetComponentInChildren<Camera>();
             }
 
             return bossCam;

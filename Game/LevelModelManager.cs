@@ -134,7 +134,7 @@ public class LevelModelManager : MonoBehaviour {
             GameObject pn = Resources.Load<GameObject>("Open_scene/ProtectedNpc");
 			if (pn)
 			{
-				protectTrans = ((GameObject)Instantiate(pn)).transform;
+				protectTrans = Instantiate(pn).transform;
                 protectedNpc = protectTrans.GetComponent<ProtectedNpc>();
 				protectTrans.gameObject.SetActive(false);
 			}

@@ -603,7 +603,7 @@ public class ModelLevelMapShowPanel : IptvPanel
             m_model.PlayRoleUpgradeEffect();
             m_model.playUpgradeAnimation();
         }
-        else if ((int)ite.itemId == m_payItem.itemId)
+        else if (ite.itemId == m_payItem.itemId)
         {
             Refresh(false, false);
             m_model.PlayRoleUpgradeEffect();

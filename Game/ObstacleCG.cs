@@ -31,7 +31,7 @@ public class ObstacleCG : MonoBehaviour
 		// flags.
 		if (m_objctCG == null)
 		{
-			m_objctCG = Instantiate(Resources.Load<GameObject>(CGPath)) as GameObject;
+			m_objctCG = Instantiate(Resources.Load<GameObject>(CGPath));
 			m_objctCG.transform.parent = objectCG.transform;
 			m_objctCG.transform.localRotation = Quaternion.identity;
 			m_objctCG.transform.localScale = Vector3.one;

@@ -169,7 +169,7 @@ public class PKAIModelController : MonoBehaviour
 		if(effectOri == null){
 			return null;
 		}
-		GameObject effect = GameObject.Instantiate(effectOri) as GameObject;
+		GameObject effect = GameObject.Instantiate(effectOri);
 		effect.name = effectOri.name;
 		effect.transform.parent = modelTrans;
 		effect.transform.localPosition = Vector3.zero;

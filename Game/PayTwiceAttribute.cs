@@ -178,7 +178,7 @@ public class PayTwiceAttribute : MonoBehaviour
         // Pet slider order is attack, speed, skill power, unlike wings, which put blood first.
         m_sliderProper[0].Init(true, m_petName[0], curAttack, nextAttack, attackMax);
 
-        m_sliderProper[1].Init(true, m_petName[1], curSpeed, nextSpeed, (int) speedMax);
+        m_sliderProper[1].Init(true, m_petName[1], curSpeed, nextSpeed, speedMax);
 
         m_sliderProper[2].Init(true, m_petName[2], curSkill, nextSkill, skillMax);
     }

@@ -328,7 +328,7 @@ public class PetControl : MonoBehaviour {
 		if (shootPoint == null)
 			return;
 
-		GameObject tempObj = (GameObject)Instantiate(bulletPrefab);
+		GameObject tempObj = Instantiate(bulletPrefab);
 		tempObj.transform.parent = null;
 
 		tempObj.transform.position = shootPoint.position;
@@ -345,7 +345,7 @@ public class PetControl : MonoBehaviour {
         if (shootPoint == null)
             return;
 
-        GameObject tempObj = (GameObject)Instantiate(bulletPrefab);
+        GameObject tempObj = Instantiate(bulletPrefab);
         tempObj.transform.parent = null;
 
         tempObj.transform.position = shootPoint.position;

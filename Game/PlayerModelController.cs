@@ -181,7 +181,7 @@ public class PlayerModelController : MonoBehaviour
     /// </summary>
     GameObject CreatePlayerEffect(string path)
     {
-        var prefab = (GameObject)Resources.Load<GameObject>(path);
+        var prefab = Resources.Load<GameObject>(path);
         if (prefab == null)
             return null;
         var effect = GameObject.Instantiate(prefab);

@@ -75,7 +75,7 @@ public class PoorManage : MonoBehaviour
         if (obj == null)
         {
             //实例化模块
-            GameObject go = GameObject.Instantiate(list[0]) as GameObject;
+            GameObject go = GameObject.Instantiate(list[0]);
             // A new copy gets a PoorHelper so it can later return itself to the pool.
             go.SetActive(true);
             PoorHelper ph = go.AddComponent<PoorHelper>();

@@ -71,7 +71,7 @@ public class PushCamera : MonoBehaviour {
 			GameObject prefab = Resources.Load<GameObject>(groundEffectName);
 			if (prefab)
 			{
-				groundEffect = Instantiate(prefab) as GameObject;
+				groundEffect = Instantiate(prefab);
 				if (groundEffect)
 				{
 					groundEffect.SetActive(true);
@@ -88,7 +88,7 @@ public class PushCamera : MonoBehaviour {
 			GameObject prefab = Resources.Load<GameObject>(changeWeaponEffectName);
 			if (prefab)
 			{
-				changeWeaponEffect = Instantiate(prefab) as GameObject;
+				changeWeaponEffect = Instantiate(prefab);
 				if (changeWeaponEffect)
 				{
 					changeWeaponEffect.SetActive(true);

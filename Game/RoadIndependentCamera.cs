@@ -35,7 +35,7 @@ public class RoadIndependentCamera : MonoBehaviour
         {
             // Set before spawning so repeated calls are ignored and the polling loop ends.
             isTriggered = true;
-            GameObject instance = (GameObject)GameObject.Instantiate(SpawnManager.Instance.independentCameraPrefab);
+            GameObject instance = GameObject.Instantiate(SpawnManager.Instance.independentCameraPrefab);
             instance.transform.position = position;
             instance.SetActive(true);
 

@@ -100,7 +100,7 @@ public class SpawnManager : MonoBehaviour
 
         for (int i = 0; i < CoinNum; i++)
         {
-            GameObject add = Instantiate(pickups[0], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+            GameObject add = Instantiate(pickups[0], new Vector3(0, 1000, 0), Quaternion.identity);
             PutbackSpawnObject(add);
         }
 
@@ -112,7 +112,7 @@ public class SpawnManager : MonoBehaviour
                 // after each one.
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject add = Instantiate(prefabs[j], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(prefabs[j], new Vector3(0, 1000, 0), Quaternion.identity);
                     PutbackSpawnObject(add);
                     yield return 1;
                 }
@@ -125,7 +125,7 @@ public class SpawnManager : MonoBehaviour
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject add = Instantiate(builds[j], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(builds[j], new Vector3(0, 1000, 0), Quaternion.identity);
                     PutbackSpawnObject(add);
                     yield return 1;
                 }
@@ -138,7 +138,7 @@ public class SpawnManager : MonoBehaviour
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject add = Instantiate(enemys[j], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(enemys[j], new Vector3(0, 1000, 0), Quaternion.identity);
                     PutbackSpawnObject(add);
                     yield return 1;
                 }
@@ -152,32 +152,32 @@ public class SpawnManager : MonoBehaviour
         int index = GameDataManager.getCurrentRoleIndex();
         // The role index is 0-based while the resource names start at 1. Index 0 loads
         // "prop/weapon1_2".
-        weaponIcon1 = Instantiate(Resources.Load<GameObject>("prop/weapon" + (index + 1) + "_2")) as GameObject;
+        weaponIcon1 = Instantiate(Resources.Load<GameObject>("prop/weapon" + (index + 1) + "_2"));
         weaponIcon1.transform.parent = this.transform;
         weaponIcon1.SetActive(false);
 
-        weaponIcon2 = Instantiate(Resources.Load<GameObject>("prop/weapon" + (index + 1) + "_3")) as GameObject;
+        weaponIcon2 = Instantiate(Resources.Load<GameObject>("prop/weapon" + (index + 1) + "_3"));
         weaponIcon2.transform.parent = this.transform;
         weaponIcon2.SetActive(false);
 
-        wingIcon = Instantiate(Resources.Load<GameObject>("prop/wing_" + (index + 1))) as GameObject;
+        wingIcon = Instantiate(Resources.Load<GameObject>("prop/wing_" + (index + 1)));
         wingIcon.transform.parent = this.transform;
         wingIcon.SetActive(false);
 
-        goldRewardBox = Instantiate(Resources.Load<GameObject>("Open_scene/LevelRewardBox_gold")) as GameObject;
+        goldRewardBox = Instantiate(Resources.Load<GameObject>("Open_scene/LevelRewardBox_gold"));
         goldRewardBox.transform.parent = this.transform;
         goldRewardBox.SetActive(false);
 
-        cuprumRewardBox = Instantiate(Resources.Load<GameObject>("Open_scene/LevelRewardBox_cuprum")) as GameObject;
+        cuprumRewardBox = Instantiate(Resources.Load<GameObject>("Open_scene/LevelRewardBox_cuprum"));
         cuprumRewardBox.transform.parent = this.transform;
         cuprumRewardBox.SetActive(false);
 
-        leftFieldWall = Instantiate(Resources.Load<GameObject>("Build/Fx_fengqiang_1")) as GameObject;
+        leftFieldWall = Instantiate(Resources.Load<GameObject>("Build/Fx_fengqiang_1"));
         leftFieldWall.transform.parent = this.transform;
         leftFieldWall.SetActive(false);
 
         // Both walls come from the same prefab and differ only in where ShowFieldWall places them.
-        rightFieldWall = Instantiate(Resources.Load<GameObject>("Build/Fx_fengqiang_1")) as GameObject;
+        rightFieldWall = Instantiate(Resources.Load<GameObject>("Build/Fx_fengqiang_1"));
         rightFieldWall.transform.parent = this.transform;
         rightFieldWall.SetActive(false);
 
@@ -252,7 +252,7 @@ public class SpawnManager : MonoBehaviour
                 }
                 for (int j = 0; j < preloadData.buildDataList[i].count; j++)
                 {
-                    GameObject add = Instantiate(builds[i], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(builds[i], new Vector3(0, 1000, 0), Quaternion.identity);
                     // The name is set explicitly so the pool key matches the prefab name used on
                     // lookup.
                     add.name = buildNames[i];
@@ -288,7 +288,7 @@ public class SpawnManager : MonoBehaviour
                 }
                 for (int j = 0; j < preloadData.enemyDataList[i].count; j++)
                 {
-                    GameObject add = Instantiate(enemys[preloadData.enemyDataList[i].enemyID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(enemys[preloadData.enemyDataList[i].enemyID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                     add.name = enemyNames[preloadData.enemyDataList[i].enemyID - 1];
                     // The enemy's FSM is set up once here at preload, before the enemy enters the
                     // pool.
@@ -317,7 +317,7 @@ public class SpawnManager : MonoBehaviour
                 }
                 for (int j = 0; j < preloadData.obstacleDataList[i].count; j++)
                 {
-                    GameObject add = Instantiate(prefabs[preloadData.obstacleDataList[i].obstacleID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(prefabs[preloadData.obstacleDataList[i].obstacleID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                     add.name = prefabNames[preloadData.obstacleDataList[i].obstacleID - 1];
                     PutbackSpawnObject(add);
 
@@ -342,7 +342,7 @@ public class SpawnManager : MonoBehaviour
                 }
                 for (int j = 0; j < preloadData.trapDataList[i].count; j++)
                 {
-                    GameObject add = Instantiate(traps[preloadData.trapDataList[i].trapID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    GameObject add = Instantiate(traps[preloadData.trapDataList[i].trapID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                     add.name = trapNames[preloadData.trapDataList[i].trapID - 1];
                     PutbackSpawnObject(add);
 
@@ -400,7 +400,7 @@ public class SpawnManager : MonoBehaviour
         {
             if (pickups != null && pickups.Length != 0)
             {
-                GameObject add = Instantiate(pickups[0], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                GameObject add = Instantiate(pickups[0], new Vector3(0, 1000, 0), Quaternion.identity);
                 PutbackSpawnObject(add);
 
                 AssetManager.instance.loadedAssetPercent = 0.7f + 0.3f * preloadedCount / totalCount;
@@ -552,7 +552,7 @@ public class SpawnManager : MonoBehaviour
             }
             // When the pool is empty, a new instance is made at height 1000. It keeps its
             // "(Clone)" name until it is put back.
-            obj = Instantiate(prefab, new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+            obj = Instantiate(prefab, new Vector3(0, 1000, 0), Quaternion.identity);
             AddLightData(obj);
             return obj;
         }
@@ -583,7 +583,7 @@ public class SpawnManager : MonoBehaviour
                     return obj;
                 }
             }
-            obj = Instantiate(bossPrefabs[bossID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+            obj = Instantiate(bossPrefabs[bossID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
             return obj;
         }
         catch (System.Exception ex)
@@ -616,7 +616,7 @@ public class SpawnManager : MonoBehaviour
                 return obj;
             }
         }
-        obj = Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+        obj = Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity);
         return obj;
     }
 
@@ -651,7 +651,7 @@ public class SpawnManager : MonoBehaviour
                 }
             }
 
-            obj = Instantiate(prefabs[ID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+            obj = Instantiate(prefabs[ID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
             AddLightData(obj);
 
             return obj;
@@ -718,7 +718,7 @@ public class SpawnManager : MonoBehaviour
         GameObject obj = null;
         if (prefabs[(int)type] != null)
         {
-            obj = Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+            obj = Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity);
         }
 
         return obj;
@@ -749,7 +749,7 @@ public class SpawnManager : MonoBehaviour
             {
                 if (prefabs[ID - 1] != null)
                 {
-                    var obj = Instantiate(prefabs[ID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    var obj = Instantiate(prefabs[ID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                     AddLightData(obj);
 
                     return obj;
@@ -840,19 +840,19 @@ public class SpawnManager : MonoBehaviour
             case SpawnType.障碍物:
                 if (spawnID <= prefabs.Length && prefabs[spawnID - 1] != null)
                 {
-                    obj = Instantiate(prefabs[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    obj = Instantiate(prefabs[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                 }
                 break;
             case SpawnType.收集物:
                 if (spawnID <= pickups.Length && pickups[spawnID - 1] != null)
                 {
-                    obj = Instantiate(pickups[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    obj = Instantiate(pickups[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                 }
                 break;
             case SpawnType.道具:
                 if (spawnID <= props.Length && props[spawnID - 1] != null)
                 {
-                    obj = Instantiate(props[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity) as GameObject;
+                    obj = Instantiate(props[spawnID - 1], new Vector3(0, 1000, 0), Quaternion.identity);
                 }
 
                 break;

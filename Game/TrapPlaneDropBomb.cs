@@ -79,7 +79,7 @@ public class TrapPlaneDropBomb : TrapBase
 
     void CreateBombShell(Vector3 position, float deltaTime)
     {
-        GameObject go = Object.Instantiate(bombPrefab) as GameObject;
+        GameObject go = Object.Instantiate(bombPrefab);
         go.transform.position = position;
         go.SetActive(true);
         TrapBombShell trapBombShell = go.GetComponent<TrapBombShell>();

@@ -60,7 +60,7 @@ public class TrapStaticShoot : TrapBase
         // Without a prefab the timer still cycles but nothing fires.
         if (bulletPrefab)
         {
-            GameObject go = Object.Instantiate(bulletPrefab) as GameObject;
+            GameObject go = Object.Instantiate(bulletPrefab);
             go.transform.position = shootPoint.position;
             go.SetActive(true);
             TrapBullet trapBullet = go.GetComponent<TrapBullet>();

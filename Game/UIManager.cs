@@ -42,7 +42,7 @@ public class UIManager : MonoBehaviour
         GameObject panel = GetPanel(name);
         if (panel == null)
         {
-            panel = (GameObject)Instantiate(Resources.Load<GameObject>(c_panelPath + name), transform);
+            panel = Instantiate(Resources.Load<GameObject>(c_panelPath + name), transform);
             panel.name = name;
             m_dictPanel[name] = panel;
         }

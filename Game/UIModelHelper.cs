@@ -684,7 +684,7 @@ public class UIModelHelper : MonoBehaviour
     void RefreshUpgradeAnimation(ItemUpgradeEvent iEvt)
     {
         HowinLog.Log(new object[]{"itemId",iEvt.itemId});
-        if ((int)iEvt.itemId == m_item.itemId) {
+        if (iEvt.itemId == m_item.itemId) {
 
             switch (m_item.tag) {
                 case Constant.ITEM_WEAPON:
@@ -727,7 +727,7 @@ public class UIModelHelper : MonoBehaviour
     /// </summary>
     void RefreshUpgradeMusic(ItemUpgradeEvent iEvt)
     {
-        if ((int)iEvt.itemId == m_item.itemId) {
+        if (iEvt.itemId == m_item.itemId) {
             EquipmentConfig config;
             switch (m_item.tag) {
             case Constant.ITEM_WEAPON:
@@ -1127,7 +1127,7 @@ public class UIModelHelper : MonoBehaviour
     {
         if (roleUpgradeEffect == null) 
             return;
-        GameObject obj = GameObject.Instantiate(roleUpgradeEffect) as GameObject;
+        GameObject obj = GameObject.Instantiate(roleUpgradeEffect);
         RefreshPlayEffect(obj);
     }
 
@@ -1517,9 +1517,9 @@ public class UIModelHelper : MonoBehaviour
 		else
 		{
 			if(m_item.Count>0){
-				m_model.SendMessage("playSelectRoleAni", (int) roleID + "_" + (int) equipmentID + "_" + (int) backpackID+ "_" +1, SendMessageOptions.DontRequireReceiver);
+				m_model.SendMessage("playSelectRoleAni", roleID + "_" + equipmentID + "_" + backpackID+ "_" +1, SendMessageOptions.DontRequireReceiver);
 			}else{
-				m_model.SendMessage("playSelectRoleAni", (int) roleID + "_" + (int) equipmentID + "_" + (int) backpackID+ "_" +1, SendMessageOptions.DontRequireReceiver);
+				m_model.SendMessage("playSelectRoleAni", roleID + "_" + equipmentID + "_" + backpackID+ "_" +1, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		

@@ -149,7 +149,7 @@ public class UIShipUpgrade : MonoBehaviour
     public void OnItemUpgradeEvent(object sender, GameEvent evt)
     {
         ItemUpgradeEvent _evt = (ItemUpgradeEvent)evt;
-        if ((int)_evt.itemId == m_shipConfig.itemID)
+        if (_evt.itemId == m_shipConfig.itemID)
         {
             Refresh();
         }

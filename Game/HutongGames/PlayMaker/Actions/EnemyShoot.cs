@@ -108,7 +108,7 @@ namespace HutongGames.PlayMaker.Actions{
 		}
 
 		private void CreateBullet() {
-			GameObject tempGo = GameObject.Instantiate(bulletPrefab.Value) as GameObject;
+			GameObject tempGo = GameObject.Instantiate(bulletPrefab.Value);
 			tempGo.transform.position = shootPoint.Value.transform.position;
 			tempGo.transform.rotation = shootPoint.Value.transform.rotation;
 			Vector3 tempScale = Vector3.one;
