@@ -16,8 +16,7 @@ public class LuckyReward   {
 		string[] ss = reward.Split ('#');
 		foreach (string each in ss) 
 		{
-			string eachs = each;
-			string [] items = eachs.Split(',');
+			string [] items = each.Split(',');
 
 			listItem.Add(ItemManager.instance.CloneItem(int.Parse( items[0]) , int.Parse(items[1])));
 		}

@@ -183,8 +183,7 @@ public class ModelLevelManager : MonoBehaviour
 
 	public int getAllStarNumbers()
 	{
-		int num=  ModelLevelCompleteManager.instance.GetAllStarNumber();
-		return num;
+		return ModelLevelCompleteManager.instance.GetAllStarNumber();
 	}
 
 	#endregion
@@ -271,8 +270,7 @@ public class ModelLevelManager : MonoBehaviour
 
     private int getLevelStarNumer(int level)
     {
-        int starNum = ModelLevelCompleteManager.instance.GetStarNum(level);
-        return starNum;
+        return ModelLevelCompleteManager.instance.GetStarNum(level);
     }
 
     /// <summary>

@@ -121,8 +121,7 @@ public class PickupSpawnGroup : MonoBehaviour {
 				}
 				else
 				{
-					object[] tmpObjs = new object[]{"Init Pickup == null 1" + errInt};
-					HowinLog.Log(tmpObjs);
+					HowinLog.Log(new object[]{"Init Pickup == null 1" + errInt});
 				}
 			}
 			else
@@ -146,8 +145,7 @@ public class PickupSpawnGroup : MonoBehaviour {
 				}
 				else
 				{
-					object[] tmpObjs = new object[]{"Init Pickup == null 2"};
-					HowinLog.Log(tmpObjs);
+					HowinLog.Log(new object[]{"Init Pickup == null 2"});
 				}
 			}
 
@@ -200,8 +198,7 @@ public class PickupSpawnGroup : MonoBehaviour {
 			return;
 		position = new Vector3[count];
 		for (int i = 0; i < count; i++) {
-			UnityEngine.Transform tmpTrans = transform.GetChild (i);
-			position [i] = tmpTrans.localPosition;
+			position [i] = transform.GetChild (i).localPosition;
 		}
 		//节点序列化之后 清空当前收集物所在节点
 		while (transform.childCount > 0) {
@@ -231,8 +228,7 @@ public class PickupSpawnGroup : MonoBehaviour {
 
 		position = new Vector3[count];
 		for (int i = 0; i < count; i++) {
-			UnityEngine.Transform tmpTrans = transform.GetChild (i);
-			position [i] = tmpTrans.localPosition;
+			position [i] = transform.GetChild (i).localPosition;
 		}
 		//节点序列化之后 清空当前收集物所在节点
 		while (transform.childCount > 0) {

@@ -870,9 +870,8 @@ public class UIModelHelper : MonoBehaviour
     private void RefreshPackage()
     {
         GameObject obj = getPackageModel();
-        PosInfo posInfo = packagePos;
 
-        SetModelInfo(obj, posInfo, m_modelParent);
+        SetModelInfo(obj, packagePos, m_modelParent);
         playTreasureAnimationDefault();
     }
 

@@ -27,8 +27,7 @@ public class VipMessage : IPayData, IItemData
         List<Item> lstItems = new List<Item>();
         for (int i = 0; i < count; i++)
         {
-            string str2 = list[i];
-            string[] strArray2 = str2.Split(new char[] { '_' });
+            string[] strArray2 = list[i].Split(new char[] { '_' });
             int id = -1;
             int level = -1;
             int.TryParse(strArray2[0], out id);
