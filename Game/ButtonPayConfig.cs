@@ -57,7 +57,7 @@ public class ButtonPayConfig : MonoBehaviour
         {
             if (_itemCoin == null)
             {
-                _itemCoin = ItemManager.instance.CloneItem(2, 0);
+                _itemCoin = ItemManager.instance.CloneItem((int)ItemID.Coin, 0);
             }
             return _itemCoin;
         }
@@ -69,7 +69,7 @@ public class ButtonPayConfig : MonoBehaviour
         {
             if (_itemDiamond == null)
             {
-                _itemDiamond = ItemManager.instance.CloneItem(1, 0);
+                _itemDiamond = ItemManager.instance.CloneItem((int)ItemID.DIAMOND, 0);
             }
             return _itemDiamond;
         }

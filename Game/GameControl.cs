@@ -67,7 +67,7 @@ public class GameControl : MonoBehaviour {
         // stored with a 100 offset, so playerId 2 is saved as 102.
         if (!GameHelper.isGame)
         {
-            GameDataManager.setVal(G_DataType.LEVEL_PLAYER, 100 + this.playerId);
+            GameDataManager.setVal(G_DataType.LEVEL_PLAYER, Constant.ROLE_ID_FIX + this.playerId);
             GameDataManager.setVal(G_DataType.LEVEL_PET, this.petId);
             GameDataManager.setVal(G_DataType.LEVEL_WEAPON, this.weaponId);
         }

@@ -20,7 +20,7 @@ public class GameOver : MonoBehaviour
 
 	public AudioSource audio;//滑翔机的声音
 	
-	private int curState = 0;
+	private int curState = State_None;
 	
 	private Vector3 startMidPos;
 	

@@ -766,7 +766,7 @@ public class ModelLevelMapShowPanel : IptvPanel
     bool isEnableClick()
     {
         // For level 10, item 1150 needs Count of at least 9.
-        return ItemManager.instance.GetItem(1150).Count >= level - 1 ||
+        return ItemManager.instance.GetItem(ItemID.Open_Level).Count >= level - 1 ||
                                               level >= 500;
     }
 

@@ -255,7 +255,7 @@ public class PKAIControl : MonoBehaviour
             // When model loading fails, init runs again with the default role (0), its model data
             // included, as ShipsControl.createPlayer does; only if that also fails are aiModelCtrl,
             // turnDir, the action state and the pet left not set up.
-            ModelInfoItem item = gameModelHelper.loadModle(aiID < 100 ? aiID + 100 : aiID);
+            ModelInfoItem item = gameModelHelper.loadModle(aiID < Constant.ROLE_ID_FIX ? aiID + Constant.ROLE_ID_FIX : aiID);
             if (item.modelObj == null)
             {
                 HowinLog.Error("人物模型加载失败！！！");
@@ -345,7 +345,7 @@ public class PKAIControl : MonoBehaviour
             }
             else
             {
-                ModelInfoItem item = gameModelHelper.loadModle(petId < 31 ? petId + 31 : petId);
+                ModelInfoItem item = gameModelHelper.loadModle(petId < Constant.PET_ID_FIX ? petId + Constant.PET_ID_FIX : petId);
                 if (item.modelObj == null)
                 {
                     PetContainer.SetActive(false);

@@ -154,7 +154,7 @@ public class ShipsControl : MonoBehaviour
         {
             // The model helper uses ids offset by 100. playerId 3 asks for 103; ids already at 100
             // or above are passed unchanged.
-            ModelInfoItem player = gameModelHelper.loadModle(playerId < 100 ? (playerId + 100) : playerId);
+            ModelInfoItem player = gameModelHelper.loadModle(playerId < Constant.ROLE_ID_FIX ? (playerId + Constant.ROLE_ID_FIX) : playerId);
             if (player.modelObj == null)
             {
                 HowinLog.Error("人物模型加载失败！！！");
@@ -256,7 +256,7 @@ public class ShipsControl : MonoBehaviour
             {
                 // The model helper uses pet ids offset by 31. petId 2 asks for 33; ids of 31 or
                 // more pass unchanged.
-                ModelInfoItem pet = gameModelHelper.loadModle(petId < 31 ? petId + 31 : petId);
+                ModelInfoItem pet = gameModelHelper.loadModle(petId < Constant.PET_ID_FIX ? petId + Constant.PET_ID_FIX : petId);
                 if (pet.modelObj == null)
                 {
                     PetContainer.SetActive(false);

@@ -155,7 +155,7 @@ public class UIPackagePetAnimation : MonoBehaviour
     void PlayAction(Animator ai,int itemID)
     {
         // The id is mapped back to a sound index: 31 gives 0 and 35 gives 4.
-        MusicManager.instance.PlaySelectPet(itemID - 31);
+        MusicManager.instance.PlaySelectPet(itemID - Constant.PET_ID_FIX);
         ai.SetTrigger("IsSelect");
         ai.SetInteger("selectId", 3);
     }

@@ -50,7 +50,7 @@ public class VipMessage : IPayData, IItemData
         get
         {
             if (null == _item)
-                _item = ItemManager.instance.GetItem(1000);
+                _item = ItemManager.instance.GetItem(ItemID.VIP);
             return _item;
         }
     }
