@@ -34,7 +34,7 @@ public class LevelTests : EngineTest
         Assert.Equal(new[] { "30秒", "60秒", "90秒" }, show.starTargets);
         Assert.Equal("保护动物30秒", show.target);
         Assert.Equal(new[] { 1, 2, 2 }, show.Star_Reward.Select(r => r.Count));
-        Assert.Equal(new[] { 700, 701 }, Levels.getModelLevelMessage(2).getSkillIDs());
+        Assert.Equal(new[] { 700, 701 }, Levels.getModelLevelMessage(2).getCompanionIDs());
     }
 
     [Fact]

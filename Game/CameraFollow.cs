@@ -584,14 +584,14 @@ public class CameraFollow : MonoBehaviour
                     {
                         // On the frame a leg finishes, the step is cut to the time that was left,
                         // so the camera stops exactly on the end of its path.
-                        float timeTou = Time.deltaTime;
+                        float stepTime = Time.deltaTime;
                         m_FtimeSelf -= Time.deltaTime;
                         if (m_FtimeSelf < 0)
                         {
-                            timeTou += m_FtimeSelf;
+                            stepTime += m_FtimeSelf;
                         }
-                        tr.position += timeTou * m_vec3PositionSpeed;
-                        Vector3 vec3 = timeTou * m_vec3RotateSpeed + tr.localRotation.eulerAngles;
+                        tr.position += stepTime * m_vec3PositionSpeed;
+                        Vector3 vec3 = stepTime * m_vec3RotateSpeed + tr.localRotation.eulerAngles;
                         tr.localRotation = Quaternion.Euler(vec3);
                     }
                     else

@@ -38,7 +38,7 @@ public class EquipmentManage
     /// <summary>
     /// The role's next weapon after config; a role's last weapon gives itself.
     /// </summary>
-    public EquipmentConfig getNextEquipmentItemID(EquipmentConfig config)
+    public EquipmentConfig getNextEquipment(EquipmentConfig config)
     {
         return config.getWeaponStepLv() < 3 ? getEquipmentByItemID(config.itemID + 1) : config;
     }

@@ -375,9 +375,9 @@ public class MathUtils
             if (det >= 0.0f)
             {
                 det = Mathf.Sqrt(det);
-                float inv2a = 2.0f * a;
-                float root1 = (-b - det) / inv2a;
-                float root2 = (-b + det) / inv2a;
+                float twoA = 2.0f * a;
+                float root1 = (-b - det) / twoA;
+                float root2 = (-b + det) / twoA;
                 roots = new float[2];
                 roots[0] = root1;
                 roots[1] = root2;

@@ -431,7 +431,7 @@ public class ModelLevelMapShowPanel : IptvPanel
         {
             EquipmentConfig equip = m_payAttr as EquipmentConfig;
             // Equipment shows the name of the next equipment in the chain.
-            EquipmentConfig equipNext = EquipmentManage.instance.getNextEquipmentItemID(equip);
+            EquipmentConfig equipNext = EquipmentManage.instance.getNextEquipment(equip);
             m_modelName.text = equipNext.Iitem.name;
             // When equipmentID is a multiple of 3, the current level is shown. Otherwise it is the
             // next item's level, one lower if that item is at max.
@@ -729,9 +729,9 @@ public class ModelLevelMapShowPanel : IptvPanel
 
         if (isOK)
         {
-            GameHelper.dealPay(m_payAttr, DealReason.BUY, PayPosCustom.TYPE_GetTestUI, (bool IO) =>
+            GameHelper.dealPay(m_payAttr, DealReason.BUY, PayPosCustom.TYPE_GetTestUI, (bool paid) =>
             {
-                if (IO)
+                if (paid)
                     UIQuickToBuyView.Hide();
             });
         }

@@ -64,7 +64,7 @@ public class ModelLevelMessage : IComparable
 	/// Parses "itemId_count_probability" entries joined by '#'. The result is cached on the first
 	/// call, so later changes to dropItem are not seen.
 	/// </summary>
-	public List<DropItem>  getDropItemIDs()
+	public List<DropItem>  getDropItems()
 	{
 	 
 		if (_dropItem == null) {
@@ -88,18 +88,18 @@ public class ModelLevelMessage : IComparable
 
 	/// <summary>
 	/// IDs are '_'-separated; unparseable entries are logged and skipped. The result is cached like
-	/// getDropItemIDs.
+	/// getDropItems.
 	/// </summary>
-	public List<int> getSkillIDs()
+	public List<int> getCompanionIDs()
 	{
 		if (_companionIDs == null) {
 			_companionIDs = new List<int> ();
 			if (!string.IsNullOrEmpty (companionIDs)) {
-				string[] skillIds = companionIDs.Split ('_');
-				foreach(string skill in skillIds)
+				string[] idTexts = companionIDs.Split ('_');
+				foreach(string idText in idTexts)
 				{
 					int id;
-					if(int.TryParse(skill , out id))
+					if(int.TryParse(idText , out id))
 					{
 						_companionIDs.Add(id);
 					}
@@ -212,7 +212,7 @@ public class ModelLevelMessage : IComparable
 
 		this._VIP_Reward = ModelLevelUtil.ChangeStringToItemListArray(VIP_Reward_Str);
 
-		getSkillIDs ();
+		getCompanionIDs ();
 		
 		#region 处理 Star_Condition_Str
 

@@ -24,7 +24,7 @@ public class MoveObstacleAttribute
     public Vector3 pointA;
     public Vector3 pointB;
 
-    private bool A_B = false;
+    private bool isReturning = false;
     private float dis;
 
     private Vector3 TempPos;
@@ -83,7 +83,7 @@ public class MoveObstacleAttribute
         
 	public void Reset()
 	{
-		A_B = false;
+		isReturning = false;
 		enableMove = true;
 		start = true;
 		
@@ -147,7 +147,7 @@ public class MoveObstacleAttribute
 
     void UpdateMoveSpaceWorld()
     {
-        if (!A_B)
+        if (!isReturning)
         {
             child.Translate((pointB - pointA).normalized * Speed * Time.deltaTime, Space.World);
             // Arrival test without distance math: the dot product turns non-positive once the
@@ -162,12 +162,12 @@ public class MoveObstacleAttribute
                 {
                     if (isRestart)
                     {
-                        // A_B stays false, so the child teleports to A and travels A→B again.
+                        // isReturning stays false, so the child teleports to A and travels A→B again.
                         child.position = pointA;
                     }
                     else
                     {
-                        A_B = true;
+                        isReturning = true;
                     }
                 }
                 else
@@ -191,11 +191,11 @@ public class MoveObstacleAttribute
             if (Vector3.Dot(pointA - pointB, pointA - child.position) <= 0)
             {
                 child.position = pointA;
-                A_B = false;
+                isReturning = false;
             }
         }
 
-        TempPos = A_B ? pointA - pointB : pointB - pointA;
+        TempPos = isReturning ? pointA - pointB : pointB - pointA;
 
         // LookRotation is only called with a non-zero direction; otherwise QTemp keeps its last
         // value.
@@ -210,7 +210,7 @@ public class MoveObstacleAttribute
 
     void UpdateMoveSpaceSelf()
     {
-        if (!A_B)
+        if (!isReturning)
         {
             child.localPosition += PointB.normalized * Speed * Time.deltaTime;
             // In local space the path runs from the local origin towards PointB. PointA sets no
@@ -227,7 +227,7 @@ public class MoveObstacleAttribute
                     }
                     else
                     {
-                        A_B = true;
+                        isReturning = true;
                     }
                 }
                 else
@@ -250,11 +250,11 @@ public class MoveObstacleAttribute
             if (Vector3.Dot(PointB, child.localPosition) <= 0)
             {
                 child.localPosition = Vector3.zero;
-                A_B = false;
+                isReturning = false;
             }
         }
 
-        TempPos = A_B ? -PointB : PointB;
+        TempPos = isReturning ? -PointB : PointB;
         if (TempPos != Vector3.zero)
             QTemp = Quaternion.LookRotation(TempPos.normalized);
 

@@ -191,7 +191,7 @@ public class PlayerEffect : MonoBehaviour
             // Clamped so the remaining fraction never goes below 0; e.g. duration 5 and time 2.5
             // shows 0.5.
             if (time > duration) time = duration;
-            // The bar is skipped once IsDefendIconShow has been called, since that flag is never
+            // The bar is skipped once SetDefendIconShown has been called, since that flag is never
             // cleared here.
             if(GameRunUI.instance && !isDefendIconEffectShow) GameRunUI.instance.ShowBuff(GameRunUI.TypeBuff.DEFENSE, 1.0f - time / duration, defendAdd);
             yield return 1;
@@ -251,7 +251,7 @@ public class PlayerEffect : MonoBehaviour
     }
 
     //boss的防御图标特效播放还是使用他自己的 播报时使用角色的特效图标
-    public void IsDefendIconShow()
+    public void SetDefendIconShown()
     {
         isDefendIconEffectShow = true;
     }
@@ -334,7 +334,7 @@ public class PlayerEffect : MonoBehaviour
     }
 
     //boss的攻击图标特效播放还是使用他自己的 播报时使用角色的特效图标
-    public void IsAttackIconEffectShow()
+    public void SetAttackIconShown()
     {
         isAttackIconEffectShow = true;
     }

@@ -66,7 +66,7 @@ public class PreviewScenes : MonoBehaviour
 
     ModelControl m_modelControl;
 
-    int attackGroundId = 0;
+    int attackGroupId = 0;
 
     bool m_isLoop = false;
     public static void Show(bool isShow)
@@ -139,7 +139,7 @@ public class PreviewScenes : MonoBehaviour
         }
         DestroySkill();
         m_isShowHidePlayer = false;
-        attackGroundId = 0;
+        attackGroupId = 0;
 
         StopCoroutine("coroutine_refreshSkill");
         StopCoroutine("coroutine_refreshBatter");
@@ -155,39 +155,39 @@ public class PreviewScenes : MonoBehaviour
         m_isLoop = isLoop;
     }
 
-    public void initRoleSkill(int roleID, int equipmentID, bool wingID, int skillType, bool isGoldDress)
+    public void initRoleSkill(int roleID, int equipmentID, bool isWing, int skillType, bool isGoldDress)
     {
         init();
         m_roleOldID = m_roleID;
         m_roleID = roleID;
         m_equipmentID = equipmentID;
-        m_isWing = wingID;
+        m_isWing = isWing;
         m_skillType = skillType;
         m_petID = -1;
         m_isGoldDress = isGoldDress;
         Refresh();
     }
 
-    public void initRoleBattle(int roleID, int equipmentID, bool wingID, bool isGoldDress)
+    public void initRoleBattle(int roleID, int equipmentID, bool isWing, bool isGoldDress)
     {
         init();
         m_roleOldID = m_roleID;
         m_roleID = roleID;
         m_equipmentID = equipmentID;
-        m_isWing = wingID;
+        m_isWing = isWing;
         m_skillType = -1;
         m_petID = -1;
         m_isGoldDress = isGoldDress;
         RefreshModel();
     }
 
-    public void initRole(int roleID, int equipmentID, bool wingID, int skillType, bool isGoldDress)
+    public void initRole(int roleID, int equipmentID, bool isWing, int skillType, bool isGoldDress)
     {
         init();
         m_roleOldID = m_roleID;
         m_roleID = roleID;
         m_equipmentID = equipmentID;
-        m_isWing = wingID;
+        m_isWing = isWing;
         m_skillType = skillType;
         m_petID = -1;
         m_isGoldDress = isGoldDress;
@@ -278,8 +278,8 @@ public class PreviewScenes : MonoBehaviour
         while (true)
         {
             // Clamps to the last configured group, so a weapon with one group keeps replaying
-            // group 0 while attackGroundId still toggles between 0 and 1.
-            int group = attackGroundId < playerAttackDataCfg.Length ? attackGroundId : playerAttackDataCfg.Length - 1;
+            // group 0 while attackGroupId still toggles between 0 and 1.
+            int group = attackGroupId < playerAttackDataCfg.Length ? attackGroupId : playerAttackDataCfg.Length - 1;
 
             // Effect lookups are rebuilt only when the group changes; otherwise the cached
             // children from the previous pass are reused.
@@ -311,7 +311,7 @@ public class PreviewScenes : MonoBehaviour
             // state "Attack1".."Attack4" before firing that step's effects.
             for (int index = 0; index <= 3; index++)
             {
-                m_modelControlRole.aniControl.playAttack(attackGroundId, index);
+                m_modelControlRole.aniControl.playAttack(attackGroupId, index);
                 while (!m_modelControlRole.aniControl.IsName(attackString + (index + 1)))
                 {
                     yield return null;
@@ -346,7 +346,7 @@ public class PreviewScenes : MonoBehaviour
             }
 
             // Alternates between group 0 and 1 on each pass of the combo.
-            attackGroundId = 1 - attackGroundId;
+            attackGroupId = 1 - attackGroupId;
 
             GameEventDispatcher.dispatcherEvent(m_modelControlRole, new PlayerAnimatorEvent(PlayerAnimatorEventType.Stand));
 

@@ -218,12 +218,12 @@ public class PushCamera : MonoBehaviour {
                     }
                     else if (_cfg.propType == PropSpawnType.防御)
                     {
-                        PlayerEffect.instance.IsDefendIconShow();
+                        PlayerEffect.instance.SetDefendIconShown();
                         isDefend = true;
                     }
                     else if (_cfg.propType == PropSpawnType.攻击)
                     {
-                        PlayerEffect.instance.IsAttackIconEffectShow();
+                        PlayerEffect.instance.SetAttackIconShown();
                         isAttack = true;
                     }
                     else if (_cfg.propType == PropSpawnType.怒气)

@@ -183,7 +183,7 @@ public class RowingUIGameInterface : UIInterface
     public void PreviewScenes_SetLoop(bool isLoop) { PreviewScenes.instance.SetLoop(isLoop); }
     public void PreviewScenes_initRoleSkill(int roleID, int equipmentID, bool isWing, int skillType, bool showGold) { PreviewScenes.instance.initRoleSkill(roleID, equipmentID, isWing, skillType, showGold); }
     public void PreviewScenes_initRole(int roleID, int equipmentID, bool isWing, int skillType, bool showGold) { PreviewScenes.instance.initRole(roleID, equipmentID, isWing, skillType, showGold); }
-    public void PreviewScenes_initWeapon(int roleID, int equmentID, bool wingID, bool showGold) { PreviewScenes.instance.initRoleBattle(roleID, equmentID, wingID, showGold); }
+    public void PreviewScenes_initWeapon(int roleID, int equmentID, bool isWing, bool showGold) { PreviewScenes.instance.initRoleBattle(roleID, equmentID, isWing, showGold); }
     public void PreviewScenes_initPetSkill(int petID, int skillType) { PreviewScenes.instance.initPetSkill(petID, skillType); }
     public void PreviewScenes_initPet(int petID, int skillType) { PreviewScenes.instance.initPet(petID, skillType); }
     public void PreviewScenes_playSkill() { PreviewScenes.instance.RefreshPreviews(); }

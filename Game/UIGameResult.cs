@@ -193,9 +193,9 @@ public class UIGameResult : IptvPanel {
         m_listDropItem = new List<Item>();
         if (!m_isSuccess)
             return;
-        List<DropItem> dropIds = m_message.Full_Message.getDropItemIDs();
+        List<DropItem> drops = m_message.Full_Message.getDropItems();
         Item item;
-        foreach (DropItem drop in dropIds)
+        foreach (DropItem drop in drops)
         {
             // Range(0, 100) yields 0..99, so a probality of 30 succeeds 30 times in 100. A
             // probality of 0 never succeeds, and 100 or more always does.

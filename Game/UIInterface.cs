@@ -308,7 +308,7 @@ public interface UIInterface
 
     void PreviewScenes_playPetSkill();
 
-    void PreviewScenes_initWeapon(int roleID, int equmentID, bool wingID, bool showGold);
+    void PreviewScenes_initWeapon(int roleID, int equmentID, bool isWing, bool showGold);
 
     void PreviewScenes_playWeapon();
     /// <summary>

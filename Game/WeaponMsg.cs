@@ -9,7 +9,7 @@ public class WeaponMsg : MonoBehaviour
     /// <summary>
     /// 武器信息
     /// </summary>
-    private EquipmentConfig m_qument;
+    private EquipmentConfig m_equipment;
 
     /// <summary>
     /// 名字
@@ -96,7 +96,7 @@ public class WeaponMsg : MonoBehaviour
         RoleAttr roleAttr = RoleManager.instance.getRoleAttrsByItemIDByIndex(showIndex);
         m_alreadyCarry.enabled = roleAttr.getCurWeaponItemID() == config.itemID;
 
-        m_qument = config;
+        m_equipment = config;
         m_weaponName.text = config.Iitem.name;
         int evolutionPayConfigID;
         // Equipment IDs divisible by 3 show the full level range and sell super evolution. Others
@@ -104,13 +104,13 @@ public class WeaponMsg : MonoBehaviour
         if (config.equipmentID % 3 == 0)
         {
             m_lv.text = GameHelper.getLevel(config) + "/" + config.getMaxLevel();
-            evolutionPayConfigID = m_qument.getPayConfigIDSuperEvolution();
+            evolutionPayConfigID = m_equipment.getPayConfigIDSuperEvolution();
         }
         else
         {
             // For example, with max level 10 this shows x/9, and level 10 itself also shows 9/9.
             m_lv.text = ((GameHelper.isMaxLevel(config)) ? GameHelper.getLevel(config) - 1 : GameHelper.getLevel(config)) + "/" + (config.getMaxLevel() - 1);
-            evolutionPayConfigID = m_qument.getPayConfigIDEvolution();
+            evolutionPayConfigID = m_equipment.getPayConfigIDEvolution();
         }
 
         //升级攻击
@@ -138,28 +138,28 @@ public class WeaponMsg : MonoBehaviour
         m_nextFightValue.value = (float)fightNext / fightMax;
 
         //若已获得武器，则显示此
-        m_objectupgrade.SetActive(m_qument.isGet());
+        m_objectupgrade.SetActive(m_equipment.isGet());
         //若有显示进阶
-        m_objectEvolution.SetActive(!GameHelper.isMaxLevel(m_qument));
+        m_objectEvolution.SetActive(!GameHelper.isMaxLevel(m_equipment));
 
 
         //设置升级按钮的文字
-        string btnStr = GameHelper.getLevel(m_qument) == m_qument.evolutionStep1Lv ||
-            GameHelper.getLevel(m_qument) == m_qument.evolutionStep2Lv ? m_strEvolution : m_strUpgrade;
+        string btnStr = GameHelper.getLevel(m_equipment) == m_equipment.evolutionStep1Lv ||
+            GameHelper.getLevel(m_equipment) == m_equipment.evolutionStep2Lv ? m_strEvolution : m_strUpgrade;
         // Upgrade is enabled only while owned and below max. At either breakthrough level, it
         // reads as evolution.
-        m_buttonlUpgrade.init(m_qument.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_qument)), () =>
+        m_buttonlUpgrade.init(m_equipment.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_equipment)), () =>
         {
-            return m_qument.isGet() && !GameHelper.isMaxLevel(m_qument);
-        }, btnStr, "", TypeButtonPay.Upgrade, GameHelper.getLevel(m_qument));
+            return m_equipment.isGet() && !GameHelper.isMaxLevel(m_equipment);
+        }, btnStr, "", TypeButtonPay.Upgrade, GameHelper.getLevel(m_equipment));
 
         if (m_buttonEvolution == null) return;
 
         // The evolution button is enabled only while the weapon is not yet owned.
         m_buttonEvolution.init(evolutionPayConfigID, () =>
         {
-            return !m_qument.isGet();
-        }, m_strSupEvolution, "", TypeButtonPay.Evolution, GameHelper.getLevel(m_qument));
+            return !m_equipment.isGet();
+        }, m_strSupEvolution, "", TypeButtonPay.Evolution, GameHelper.getLevel(m_equipment));
     }
 
     /// <summary>
@@ -169,27 +169,27 @@ public class WeaponMsg : MonoBehaviour
     public void OnClickUpgrade()
     {
         //若未满级
-        if (m_qument.getMaxLevel() > m_qument.Iitem.Level)
+        if (m_equipment.getMaxLevel() > m_equipment.Iitem.Level)
         {
             //若是突破点
-            if (GameHelper.getLevel(m_qument) == m_qument.evolutionStep1Lv)
+            if (GameHelper.getLevel(m_equipment) == m_equipment.evolutionStep1Lv)
             {
                 // At the first breakthrough level, the upgrade is sold as evolution, capped at the
                 // evolution max level.
-                GameHelper.dealPay(m_qument, DealReason.Evolution, PayPosCustom.WeaponPanel, m_qument.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_qument)), m_qument.getEvolutionMaxLevel());
+                GameHelper.dealPay(m_equipment, DealReason.Evolution, PayPosCustom.WeaponPanel, m_equipment.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_equipment)), m_equipment.getEvolutionMaxLevel());
             }
-            else if (GameHelper.getLevel(m_qument) == m_qument.evolutionStep2Lv)
+            else if (GameHelper.getLevel(m_equipment) == m_equipment.evolutionStep2Lv)
             {
                 // At the second breakthrough level, it is sold as super evolution, capped at that
                 // stage's max level.
-                GameHelper.dealPay(m_qument, DealReason.SuperEvolution, PayPosCustom.WeaponPanel, m_qument.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_qument)), m_qument.getSuperEvolutionMaxLevel());
+                GameHelper.dealPay(m_equipment, DealReason.SuperEvolution, PayPosCustom.WeaponPanel, m_equipment.getPayConfigIDUpgradeByLevel(GameHelper.getLevel(m_equipment)), m_equipment.getSuperEvolutionMaxLevel());
             }
             else
             {
                 //升级
-                GameHelper.dealPay(m_qument, DealReason.UpgradeWeapon, PayPosCustom.WeaponPanel);
+                GameHelper.dealPay(m_equipment, DealReason.UpgradeWeapon, PayPosCustom.WeaponPanel);
             }
-            UnityEngine.Debug.LogError(GameHelper.getLevel(m_qument));
+            UnityEngine.Debug.LogError(GameHelper.getLevel(m_equipment));
         }
         else
         {
@@ -205,8 +205,8 @@ public class WeaponMsg : MonoBehaviour
         //热云升级埋点
         MissionOrderCensor.instance.RecordForCharge1 = string.Format("{0}_{1}", 1, ChallengeManager.SelectRoleIndex);
         //进阶
-        GameHelper.dealPay(m_qument, DealReason.Evolution, PayPosCustom.WeaponPanel, m_qument.getPayConfigIDEvolution(), m_qument.getEvolutionMaxLevel());
-        UnityEngine.Debug.LogError(GameHelper.getLevel(m_qument));
+        GameHelper.dealPay(m_equipment, DealReason.Evolution, PayPosCustom.WeaponPanel, m_equipment.getPayConfigIDEvolution(), m_equipment.getEvolutionMaxLevel());
+        UnityEngine.Debug.LogError(GameHelper.getLevel(m_equipment));
     }
 
     public void OnClickSuperEvolution()
@@ -214,8 +214,8 @@ public class WeaponMsg : MonoBehaviour
         //超进阶
         //热云升级埋点
         MissionOrderCensor.instance.RecordForCharge2 = string.Format("{0}_{1}", 1, ChallengeManager.SelectRoleIndex);
-        GameHelper.dealPay(m_qument, DealReason.SuperEvolution, PayPosCustom.WeaponPanel);
-        UnityEngine.Debug.LogError(GameHelper.getLevel(m_qument));
+        GameHelper.dealPay(m_equipment, DealReason.SuperEvolution, PayPosCustom.WeaponPanel);
+        UnityEngine.Debug.LogError(GameHelper.getLevel(m_equipment));
     }
 
     public void OnClickBigBuyCheckEvolution()
@@ -223,7 +223,7 @@ public class WeaponMsg : MonoBehaviour
         // Big-buy buttons do nothing unless the package config turns them on.
         if (PackageConfigUI.s_isBigButton)
         {
-            GameHelper.dealPay(m_qument, DealReason.Evolution, PayPosCustom.WeaponPanel, m_qument.getPayConfigIDEvolution(), m_qument.getEvolutionMaxLevel());
+            GameHelper.dealPay(m_equipment, DealReason.Evolution, PayPosCustom.WeaponPanel, m_equipment.getPayConfigIDEvolution(), m_equipment.getEvolutionMaxLevel());
         }
     }
 
@@ -231,7 +231,7 @@ public class WeaponMsg : MonoBehaviour
     {
         if (PackageConfigUI.s_isBigButton)
         {
-            GameHelper.dealPay(m_qument, DealReason.SuperEvolution, PayPosCustom.WeaponPanel);
+            GameHelper.dealPay(m_equipment, DealReason.SuperEvolution, PayPosCustom.WeaponPanel);
         }
     }
 }
