@@ -117,8 +117,8 @@ public class DortanorSoundManager : DortanorInstanceMono<DortanorSoundManager>
         {
             volumeList[i] = 1;	// 默认参数
         }
-        // Defaults of 1 are the fallback when nothing is saved. The saved array may be shorter
-        // than groupList if groups were added later, and the loop below indexes it by group count.
+        // Defaults of 1 are the fallback when nothing is saved. Load fills this array in place from
+        // the per-slot keys and returns it, so a slot never saved, such as a group added later, keeps 1.
         volumeList = DortanorEncryptPlayerPrefs.Load(VOLUME_KEY, volumeList);
 
         for (int i = 0; i < groupList.Count; i++)
