@@ -140,11 +140,10 @@ public class SkillJY : SkillBase {
 
 					// When the arrow lands it spawns the impact effect at its position and
 					// schedules both for removal.
-					int tickI = i;
-					int tickLast = tmp;
+					bool isLastWave = tmp - 1 == i;
 					obj.GetComponent<SkillCollider>().initSkill(m_speed, m_speedAdd, vec3, delegate() {
 							GameObject tmpObj = SkillHelper.InstanceObject(getStringName(m_type) + "_2");
-							SkillCollider.initSkillBase(tmpObj, this, m_isHitFly?tickLast - 1 == tickI:false, userIsPKAI);
+							SkillCollider.initSkillBase(tmpObj, this, m_isHitFly?isLastWave:false, userIsPKAI);
 							tmpObj.transform.SetParent(m_transformParent);
 							tmpObj.transform.localScale = Vector3.one;
 							tmpObj.transform.position = obj.transform.position;
