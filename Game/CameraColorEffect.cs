@@ -137,9 +137,5 @@ public class CameraColorEffect : MonoBehaviour
             
         }
         ResetLayer();
-
-        if (GameControl.instance != null && GameControl.instance.isPKMode && CameraFollow.Instance.audienceCamera != null) {
-            CameraFollow.Instance.audienceCamera.enabled = true;
-        }
     }
 }
