@@ -146,7 +146,7 @@ public class GameScenePlayerTests : GameSceneTest
         StandInEngine.RunFrames(2);
         LTUIInterface.instance.ShowTipUI(true);
         Assert.Equal("2", UIGameResult.instance.m_textCoins.text);
-        Assert.Equal(600 + 50 + 2, ItemManager.instance.GetItem(ItemID.GOLD).Count); // the stars' rewards, the level's drop, the run's coins
+        Assert.Equal(50 + 2, ItemManager.instance.GetItem(ItemID.GOLD).Count); // the level's drop and the run's coins (a win with no score earns no star)
     }
 
     [Fact]

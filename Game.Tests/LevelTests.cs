@@ -63,9 +63,13 @@ public class LevelTests : EngineTest
         Assert.Equal(1, Count(ItemID.Open_Level));
         Levels.CurLevelID = 2;
         Assert.Equal(EnterGameResult.Success, Levels.CheckCanGame(false));
-        // every tier of Star_Reward is granted on a win (2_100 # 2_200,1_5 # 2_300,1_10)
-        Assert.Equal(600, Count(ItemID.Coin));
-        Assert.Equal(15, Count(ItemID.DIAMOND));
+        // the Star_Reward tiers of the stars earned are granted (2_100 # 2_200,1_5 of 2_100 # 2_200,1_5 # 2_300,1_10)
+        Assert.Equal((300, 5), (Count(ItemID.Coin), Count(ItemID.DIAMOND)));
+        // a replay pays only for stars above the best: none for two again, the third tier for three
+        WinLevelOne(40);
+        Assert.Equal((300, 5), (Count(ItemID.Coin), Count(ItemID.DIAMOND)));
+        WinLevelOne(60);
+        Assert.Equal((600, 15), (Count(ItemID.Coin), Count(ItemID.DIAMOND)));
     }
 
     [Fact]
@@ -80,7 +84,7 @@ public class LevelTests : EngineTest
         Assert.True(result.m_TitleSuccess.gameObject.activeSelf);
         Assert.Equal(2, result.m_listAniamtorStar.Count(star => star.gameObject.activeSelf));
         Assert.Equal("X300", result.m_listRewardItem2[0].m_labNum.text);
-        Assert.Equal(650, Count(ItemID.Coin)); // the level's drop, 50 coins, is added
+        Assert.Equal(300 + 50, Count(ItemID.Coin)); // the two stars' tiers and the level's drop, 50 coins
         Assert.True(result.m_listDropItemUI[0].gameObject.activeSelf);
         Assert.Equal("Win", MusicManager.instance.GetComponents<AudioSource>()[2].clip.name);
 

@@ -31,8 +31,9 @@ public class ModelLevelCompleteManager
 		{
 			ItemManager.instance.AddItem( ItemID.Open_Level ,modelLevelMsg.levelID - icount);
 		}
-		// Grants every tier of Star_Reward in full.
-		for( int i = 0 ; i < messge.Star_Reward.Length ; ++i)
+		// Grants the Star_Reward tiers of the stars earned above the previous best (the message's
+		// bestStarNum), so a replay pays only for new stars.
+		for( int i = messge.bestStarNum ; i < starNum && i < messge.Star_Reward.Length ; ++i)
 		{
 			for( int j =0; j<messge.Star_Reward[i].Count; ++j)
 			{

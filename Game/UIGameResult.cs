@@ -474,9 +474,9 @@ public class UIGameResult : IptvPanel {
     }
     public void OnDoubleReward() {
         string str = "Congratulations!You get:";
-        // Grants every tier's rewards a second time (the win granted them once) and lists them as
-        // "nameXcount" lines for the alert.
-        for (int i = 0; i < m_message.Star_Reward.Length; i++) {
+        // Grants the tiers the win granted (the stars earned above the previous best) a second time and
+        // lists them as "nameXcount" lines for the alert.
+        for (int i = m_message.bestStarNum; i < m_message.starNumber && i < m_message.Star_Reward.Length; i++) {
             for (int j = 0; j < m_message.Star_Reward[i].Count; j++) {
                 Item item = ItemManager.instance.CloneItem(m_message.Star_Reward[i][j].itemId, m_message.Star_Reward[i][j].Count);
                 ItemManager.instance.AddItem(item.itemId, item.Count);
