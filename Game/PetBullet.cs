@@ -23,6 +23,7 @@ public class PetBullet : MonoBehaviour {
     private bool isEnemyDead;
     private bool isHitObject;
     private bool shooterIsPlayer;
+    private int attack;
     public void StartShoot(EnemyBase enemy,Transform enemyTarget)
     {
         this.enemy = enemy;
@@ -39,9 +40,10 @@ public class PetBullet : MonoBehaviour {
 
         isHitObject = false;
     }
-    public void StartPKShoot(bool isPlayer)
+    public void StartPKShoot(bool isPlayer, int attack)
     { 
         shooterIsPlayer = isPlayer;
+        this.attack = attack;
         startPos = transform.position;
 
         isEnemyDead = false;
@@ -97,12 +99,11 @@ public class PetBullet : MonoBehaviour {
                     {
                         if (shooterIsPlayer)
                         {
-                            // Damage is read from PetControl.instance's pet action, whichever pet
-                            // fired the bullet.
-                            PKAIControl.Instance.OnHurtBullet(PetControl.instance.petAction.attack);
+                            // Damage is the attack of the pet that fired the bullet.
+                            PKAIControl.Instance.OnHurtBullet(attack);
                         }
                         else {
-                            PlayerControl.Instance.OnHurtBullet(PetControl.instance.petAction.attack);
+                            PlayerControl.Instance.OnHurtBullet(attack);
                         }
                     }
                     else {

@@ -356,7 +356,7 @@ public class PetControl : MonoBehaviour {
         tempObj.SetActive(true);
 
         PetBullet tempBullet = tempObj.GetComponent<PetBullet>();
-        tempBullet.StartPKShoot(owner == PetOwner.玩家);
+        tempBullet.StartPKShoot(owner == PetOwner.玩家, petAction.attack);
     }
 
     Vector3 tempPetPos;
