@@ -1,5 +1,5 @@
 // The plain slips of the game's actions that give a wrong result, each shown through the game's own code:
-// the enemy bullets' flight (EnemyBullet), an obstacle's idle clip and chain of clips (ObstacleComponent).
+// the enemy bullets' flight (EnemyBullet), an obstacle's idle clip, chain of clips and sound (ObstacleComponent).
 using UnityEngine;
 using Xunit;
 
@@ -81,5 +81,11 @@ public class SlipTests : EngineTest, System.IDisposable
         chained.Init();
         StandInEngine.RunFrames(60);
         Assert.True(target.transform.localPosition == new Vector3(0, 0, 5));
+
+        // An endless sound on an obstacle with no model (obstacleTrans) gets no audio source; its Init still runs.
+        ObstacleComponent humming = new GameObject("humming").AddComponent<ObstacleComponent>();
+        humming.audioType = ObstacleAudioType.无限循环;
+        humming.Init();
+        Assert.Null(humming.audioSource);
     }
 }

@@ -842,7 +842,7 @@ public class ObstacleComponent : MonoBehaviour
     }
     private void EnableAudio()
     {
-        if (enableAudio)
+        if (enableAudio && audioSource != null)
         {
             switch (audioType)
             {
@@ -1495,7 +1495,7 @@ public class ObstacleComponent : MonoBehaviour
     private String audioName = null;
     private void UpdateAudio()
     {
-        if (enableAudio)
+        if (enableAudio && audioSource != null)
         {
             switch (audioType)
             {
