@@ -90,6 +90,23 @@ public class LevelDataTests : EngineTest
 		Assert.Equal(5, RoundTrip(reward, BossRewardFactory.Instance).drops[0].items[1].num);
 	}
 
+	// An obstacle's build settings as the editor saves them into the level data and a road's BuildGroup loads them back.
+	[Fact]
+	public void ABuildsSettingsSurviveTheSaveAndTheLoad()
+	{
+		BuildComponent saved = new GameObject().AddComponent<BuildComponent>();
+		saved.moveType = BuildComponent.MoveType.静止;
+		saved.animType = BuildComponent.AnimType.暂停后播放一次;
+		BuildInfo info = new BuildInfo { buildName = "tree", buildCompInfo = new BuildComponentInfo() };
+		saved.Serialize(info.buildCompInfo);
+		BuildInfoData data = new BuildInfoData();
+		BuildGroupTransition.TransBuildInfoData(data, info);
+		BuildGroupTransition.TransBuildInfo(info, RoundTrip(data, DefaultDataSerializableFactory<BuildInfoData>.Instance));
+		BuildComponent loaded = new GameObject().AddComponent<BuildComponent>();
+		loaded.Deserialize(info.buildCompInfo);
+		Assert.Equal((BuildComponent.MoveType.静止, BuildComponent.AnimType.暂停后播放一次), (loaded.moveType, loaded.animType));
+	}
+
 	[Fact]
 	public void TheSegmentSequenceWalksAndPlacesItsChunks()
 	{

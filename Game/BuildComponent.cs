@@ -224,6 +224,7 @@ public class BuildComponent : MonoBehaviour
     {
         info.moveType = (int)moveType;
         info.rotateType = (int)rotateType;
+        info.animType = (int)animType;
         info.target = target;
         info.speed = speed;
         info.acceration = acceration;
@@ -235,6 +236,7 @@ public class BuildComponent : MonoBehaviour
     {
         moveType = (MoveType)info.moveType;
         rotateType = (RotateType)info.rotateType;
+        animType = (AnimType)info.animType;
         target = info.target;
         speed = info.speed;
         acceration = info.acceration;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A decoration's BuildComponent settings in the level data: its move and rotate kinds (stored as
-/// ints), target, speed, acceleration, activation distance and clip.
+/// A decoration's BuildComponent settings in the level data: its move, rotate and animation kinds
+/// (stored as ints), target, speed, acceleration, activation distance and clip.
 /// </summary>
 public class BuildComponentInfoData : IDataSerializable
 {
@@ -11,6 +11,9 @@ public class BuildComponentInfoData : IDataSerializable
 
     [DataSerializable]
     public int rotateType;
+
+    [DataSerializable]
+    public int animType;
 
     [DataSerializable]
     public Vector3 target;
@@ -31,6 +34,7 @@ public class BuildComponentInfoData : IDataSerializable
     {
         dataSerializer.Serialize("moveType", ref moveType);
         dataSerializer.Serialize("rotateType", ref rotateType);
+        dataSerializer.Serialize("animType", ref animType);
         dataSerializer.Serialize("target", ref target);
         dataSerializer.Serialize("speed", ref speed);
         dataSerializer.Serialize("acceration", ref acceration);

@@ -535,6 +535,7 @@ public class BuildComponentInfo
 {
 	public int moveType;
 	public int rotateType;
+	public int animType;
 	public Vector3 target;
 	public float speed;
 	public float acceration;
@@ -559,6 +560,7 @@ public class BuildGroupTransition
 			data.buildCompInfo = new BuildComponentInfoData();
 			data.buildCompInfo.moveType = info.buildCompInfo.moveType;
 			data.buildCompInfo.rotateType = info.buildCompInfo.rotateType;
+			data.buildCompInfo.animType = info.buildCompInfo.animType;
 			data.buildCompInfo.target = info.buildCompInfo.target;
 			data.buildCompInfo.speed = info.buildCompInfo.speed;
 			data.buildCompInfo.acceration = info.buildCompInfo.acceration;
@@ -593,6 +595,7 @@ public class BuildGroupTransition
 		{
 			info.buildCompInfo.moveType = data.buildCompInfo.moveType;
 			info.buildCompInfo.rotateType = data.buildCompInfo.rotateType;
+			info.buildCompInfo.animType = data.buildCompInfo.animType;
 			info.buildCompInfo.target = data.buildCompInfo.target;
 			info.buildCompInfo.speed = data.buildCompInfo.speed;
 			info.buildCompInfo.acceration = data.buildCompInfo.acceration;
