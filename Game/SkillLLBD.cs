@@ -58,11 +58,10 @@ public class SkillLLBD : SkillBase {
 					curTime += Time.deltaTime;
 					if (curTime >= moveData[index].time)
 					{
-						// curTime is reset to zero just after, so this clamp has no lasting
-						// effect.
+						// The clamp marks the step done for the check below, which then resets
+						// curTime for the next step or the delay.
 						curTime = moveData[index].time;
 						needDelay = moveData[index].delay > 0;
-						curTime = 0;
 						// Knock-up applies only on the last move point.
 						if(m_isGame)
 							EnemyManager.instance
@@ -71,6 +70,7 @@ public class SkillLLBD : SkillBase {
 					}
 					if (curTime >= moveData[index].time)
 					{
+						curTime = 0;
 						if (!needDelay)
 							index++;
 					}
